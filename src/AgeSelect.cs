@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class AgeSelect : MonoBehaviour {
+
+	[SerializeField]
+	private GameObject ageC;
+
+	public bool dec;
+
+	public int number; // Can you get -1 and +1
+
+	 /// <summary>
+	 /// Called by Unity only when the object has a collider.
+	 /// </summary>
+	 private void OnMouseDown()
+	{
+		AgeCount ageChoose = ageC.GetComponent<AgeCount>();
+		ageChoose.InputCountAge (dec, number);
+	}
+
+	 /// <summary>
+	 /// Unity does not call OnClick or OnTouch itself; something else must send them.
+	 /// </summary>
+	 private void OnClick()  
+	{
+		AgeCount ageChoose = ageC.GetComponent<AgeCount>();
+		ageChoose.InputCountAge (dec, number);
+	}
+
+	 private void OnTouch()  
+	{
+		AgeCount ageChoose = ageC.GetComponent<AgeCount>();
+		ageChoose.InputCountAge (dec, number);
+	}
+}

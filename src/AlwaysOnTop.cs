@@ -1,0 +1,36 @@
+using UnityEngine;
+
+[RequireComponent(typeof(BoxCollider2D))]
+public class AlwaysOnTop : MonoBehaviour 
+{
+	Vector3 cameraPos;
+
+	void Start()
+	{
+		UpdateSize();
+	}
+
+	void Update() {
+		UpdateSize();
+	}
+
+	/// <summary>
+	/// Repositions only when the main camera has moved since the last placement. The first call
+	/// always runs because cameraPos starts as the zero vector, unless the camera sits exactly at
+	/// the origin.
+	/// </summary>
+	private void UpdateSize()
+	{
+		if (cameraPos == Camera.main.transform.position) {
+			return;
+		}
+		Vector3 pos = transform.position;
+		float WIDTH = Screen.width/3f;
+		// Height divided by one third of the width gives 3*h/w world units; for 1080x1920 that is
+		// 5.33. Subtracting the collider's half-height puts its top edge at that y.
+		pos.y = Screen.height/WIDTH - this.GetComponent<Collider2D>().bounds.extents.y;
+		transform.position = pos;
+		cameraPos = Camera.main.transform.position;
+	}
+	
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ButtonChangeScene : ZaltariaButton
+{
+    [SerializeField]
+    private string SceneName;
+
+    protected override void ButtonActivated()
+    {
+        LoadingManager.Instance.SwitchToScene(SceneName, false);
+    }
+}

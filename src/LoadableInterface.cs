@@ -1,0 +1,264 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Interface panel that is placed at InvisiblePosition on Start. It slides and fades to
+/// VisiblePosition when the scene is being exited, then back out after the next scene is entered.
+/// </summary>
+public class LoadableInterface : LoadableObject {
+	#region Inspector: Variables
+	[SerializeField,Range(0.0f, 1.0f)]
+	public float FadeFromAlpha = 0f;
+
+	[SerializeField]
+	public AudioSource StartAudio;
+	
+	[SerializeField]
+	public AudioSource EndAudio;
+
+	[SerializeField]
+	public Vector3 VisiblePosition = Vector3.zero;
+
+	[SerializeField]
+	public Vector3 InvisiblePosition = Vector3.zero;
+
+	[SerializeField]
+	public bool FadeIn = true;
+	
+	[SerializeField]
+	public bool FadeOut = true;
+	
+	[SerializeField]
+	public bool shiftIn = true;
+
+	[SerializeField]
+	public bool shiftOut = true;
+	
+	[SerializeField]
+	public float FadeTime = 1f;
+	
+	[SerializeField,Range(0,1)]
+	public float FadeToAlpha = 1f;
+	
+	[SerializeField]
+	public float ShiftTime = 1f;
+
+
+	#endregion
+	#region Mono: Methnods/
+	protected override void Awake ()
+	{
+
+	}
+
+	protected override void Start()
+	{
+		// Start, not Awake, does the setup, because Awake is overridden empty. The base-class
+		// fields are ready only from here on.
+		GetComponents ();
+		transform.localPosition = InvisiblePosition;
+		originalObjectColor = GetObjectColor ();
+		LoadingManager.BeforeExitingScene += PrepareCloudsForExitScene;
+	}
+
+	protected override void Update()
+	{
+
+	}
+
+	#endregion
+	#region Methods
+	private void PrepareCloudsForEnterScene ()
+	{
+		if (gameObject != null && gameObject.activeSelf)
+		{
+			StartCoroutine (SceneStartMovement ());
+		}
+		else
+		{
+			Destroy (gameObject);
+		}
+	}
+
+	void PrepareCloudsForExitScene ()
+	{
+		if (gameObject != null && gameObject.activeSelf)
+		{
+			StartCoroutine (SceneExitMovement ());
+		}
+		else
+		{
+			Destroy (gameObject);
+		}
+	}
+
+
+	IEnumerator SceneExitMovement()
+	{
+		Color  objectColor = GetObjectColor ();
+		float timer = 0f;
+		if (EndAudio != null)
+		{
+			EndAudio.Play ();
+		}
+		
+		if (StartDelay > 0)
+		{
+			timer = 0f;
+			while (timer < StartDelay)
+			{
+				timer += Time.unscaledDeltaTime;
+				yield return null;
+			}
+		}
+		
+		if (shiftIn || FadeIn)
+		{
+			bool shiftComplete = false;
+			bool fadeComplete = false;
+			timer = 0f;
+			// Shift and fade run in one loop on a shared timer. The loop ends when the longer of
+			// the two finishes; a disabled one counts as done at once.
+			while (!shiftComplete || !fadeComplete)
+			{
+				if(!shiftIn)
+					shiftComplete = true;
+
+				if(!FadeIn)
+					fadeComplete = true;
+
+				if(!shiftComplete)
+				{
+					if(timer >= ShiftTime)
+					{
+						shiftComplete = true;
+					}
+					else
+					{
+						float xVal = (float)AuthenticMotion.Ease (timer, InvisiblePosition.x, VisiblePosition.x - InvisiblePosition.x, ShiftTime, MovementEase);
+						float yVal = (float)AuthenticMotion.Ease (timer, InvisiblePosition.y, VisiblePosition.y - InvisiblePosition.y, ShiftTime, MovementEase);
+						float zVal = (float)AuthenticMotion.Ease (timer, InvisiblePosition.z, VisiblePosition.z - InvisiblePosition.z, ShiftTime, MovementEase);
+						transform.localPosition = new Vector3 (xVal, yVal, zVal);
+					}
+				}
+
+				if(!fadeComplete)
+				{
+					if(timer >= FadeTime)
+					{
+						fadeComplete = true;
+					}
+					else
+					{
+						// The fade always goes from clear to white and ignores FadeFromAlpha,
+						// FadeToAlpha and the saved colour.
+						Color newObjColor = Color.Lerp(Color.clear, Color.white, timer / FadeTime);
+						SetObjectColor(newObjColor);
+					}
+				}
+			
+				timer += Time.unscaledDeltaTime;
+				yield return null;
+			}
+			SetObjectColor (Color.white);
+			transform.localPosition = VisiblePosition;
+		}
+
+		LoadingManager.BeforeExitingScene -= PrepareCloudsForExitScene;
+		// The panel swaps to the enter-scene event. The two handlers alternate, so each transition
+		// runs only one movement.
+		LoadingManager.AfterEnteringScene += PrepareCloudsForEnterScene;
+	}
+
+	IEnumerator SceneStartMovement()
+	{
+		Color objectColor = GetObjectColor ();
+		float timer = 0f;
+		if (StartAudio != null)
+		{
+			StartAudio.Play ();
+		}
+
+		if (StartDelay > 0)
+		{
+			timer = 0f;
+			while (timer < StartDelay)
+			{
+				timer += Time.unscaledDeltaTime;
+				yield return null;
+			}
+		}
+		
+		if (shiftIn || FadeIn)
+		{
+			bool shiftComplete = false;
+			bool fadeComplete = false;
+			timer = 0f;
+			while (!shiftComplete || !fadeComplete)
+			{
+				if(!shiftIn)
+					shiftComplete = true;
+				
+				if(!FadeIn)
+					fadeComplete = true;
+				
+				if(!shiftComplete)
+				{
+					if(timer >= ShiftTime)
+					{
+						shiftComplete = true;
+					}
+					else
+					{
+						// The reverse path uses the same shiftIn and FadeIn flags, not shiftOut or
+						// FadeOut.
+						float xVal = (float)AuthenticMotion.Ease (timer, VisiblePosition.x, InvisiblePosition.x - VisiblePosition.x, ShiftTime, MovementEase);
+						float yVal = (float)AuthenticMotion.Ease (timer, VisiblePosition.y, InvisiblePosition.y - VisiblePosition.y, ShiftTime, MovementEase);
+						float zVal = (float)AuthenticMotion.Ease (timer, VisiblePosition.z, InvisiblePosition.z - VisiblePosition.z, ShiftTime, MovementEase);
+						transform.localPosition = new Vector3 (xVal, yVal, zVal);
+					}
+				}
+				
+				if(!fadeComplete)
+				{
+					if(timer >= FadeTime)
+					{
+						fadeComplete = true;
+					}
+					else
+					{
+						Color newObjColor = Color.Lerp(Color.white, Color.clear, timer / FadeTime);
+						SetObjectColor(newObjColor);
+					}
+				}
+				
+				timer += Time.unscaledDeltaTime;
+				yield return null;
+			}
+			// After fading to clear the colour is reset to white. The panel is hidden only because
+			// it is moved to InvisiblePosition.
+			SetObjectColor (Color.white);
+			transform.localPosition = InvisiblePosition;
+		}
+		
+		LoadingManager.AfterEnteringScene -= PrepareCloudsForEnterScene;
+		LoadingManager.BeforeExitingScene += PrepareCloudsForExitScene;
+	}
+	#endregion
+
+	#region Event: Methods
+
+	/// <summary>
+	/// Both handlers are removed because either one may be subscribed at the time of destruction.
+	/// </summary>
+	void OnDestroy ()
+	{
+		LoadingManager.BeforeExitingScene -= PrepareCloudsForExitScene;
+		LoadingManager.AfterEnteringScene -= PrepareCloudsForEnterScene;
+	}
+	#endregion
+
+	#region Co-Routines
+
+	#endregion
+}
