@@ -97,7 +97,7 @@ public class LivesSystem : MonoBehaviour
             if (pendingLives > 0) {
                 // Moves the stamp back by the time already spent toward the next life, which keeps
                 // the next reading in Start consistent with the running timer.
-                UpdateUserPrefsTimeString(-timeToNextLifeAfterCatchingUpPendingLives);//Update timeStamp to
+                UpdateUserPrefsTimeString(-(exactPassedTimeInSeconds % m_timePerLifeInSeconds));//Update timeStamp to
                 //match incoming life event with new previousTime -> "previousTime = previousTime.AddSeconds(YOUR_TIMER)", see below.
                 m_currentLives = Mathf.Clamp(m_currentLives + pendingLives, 0, m_maxLives);
             }

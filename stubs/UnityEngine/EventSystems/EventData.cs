@@ -1,0 +1,12 @@
+// Stand-in for the Unity engine (its event system, UnityEngine.EventSystems): the data passed to event handlers.
+namespace UnityEngine.EventSystems
+{
+    public class BaseEventData { }
+
+    /// <summary>A pointer (touch or mouse) event.</summary>
+    public class PointerEventData : BaseEventData
+    {
+        /// <summary>The pointer's place in screen pixels.</summary>
+        public Vector2 position { get; set; }
+    }
+}

@@ -1,0 +1,54 @@
+// Stand-in for the Unity engine (UnityEngine): Rigidbody2D, a 2D body moved by the engine each fixed step.
+namespace UnityEngine
+{
+    public enum ForceMode2D { Force, Impulse }
+
+    /// <summary>
+    /// A 2D body. A dynamic body falls with Physics2D.gravity × gravityScale, takes forces and bounces off colliders;
+    /// a kinematic one only moves by its velocity.
+    /// </summary>
+    public sealed class Rigidbody2D : Component
+    {
+        public Vector2 velocity;
+        /// <summary>Degrees per second about z.</summary>
+        public float angularVelocity;
+        public float gravityScale = 1f;
+        public float mass = 1f;
+        public bool isKinematic;
+
+        internal bool Dynamic { get { return !isKinematic; } }
+
+        /// <summary>Force: velocity gains force × fixed step / mass; Impulse: force / mass.</summary>
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (isKinematic) return;
+            velocity += force * Scale(mode) / mass;
+        }
+
+        /// <summary>AddForce, plus the torque of the force about the object's position.</summary>
+        public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
+        {
+            AddForce(force, mode);
+            Vector2 arm = position - (Vector2)transform.position;
+            AddTorque(arm.x * force.y - arm.y * force.x, mode);
+        }
+
+        /// <summary>Turns the body as a unit ring of its mass would turn.</summary>
+        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
+        {
+            if (isKinematic) return;
+            angularVelocity += torque * Scale(mode) / mass * Mathf.Rad2Deg;
+        }
+
+        static float Scale(ForceMode2D mode) { return mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f; }
+
+        /// <summary>Moves the object by velocity (and gravity when dynamic) over dt seconds.</summary>
+        internal void Integrate(float dt)
+        {
+            if (Dynamic) velocity += Physics2D.gravity * (gravityScale * dt);
+            Transform t = transform;
+            if (velocity != Vector2.zero) t.position += (Vector3)(velocity * dt);
+            if (angularVelocity != 0) t.rotation = Quaternion.AngleAxis(angularVelocity * dt, Vector3.forward) * t.rotation;
+        }
+    }
+}
