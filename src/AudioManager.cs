@@ -112,7 +112,7 @@ public class AudioManager : MonoBehaviour
   #endregion [INIT]
 
   #region [PUBLIC_FUNCS]
-  public void ChangeBgMusicVolume(float inVolume)
+  public void ChangeBgMusicVolume(float inVolume = 1.0f)
   {
     m_levelMenuThemeSongSource.volume = inVolume;
   }

@@ -1009,23 +1009,23 @@ public class LevelManager : MonoBehaviour
                     // Explosions caused by power ups also hit indestructible bricks and chain
                     // explosives, but give no power up.
                     coll.SendMessage("ExplodeBrick", new Brick.DestroyBrickArgs(
-                                isIndestructive: true,
-                                destroyGameObject: true,
-                                delay: explosionDelayMs,
-                                triggerExplosive: true,
-                                createParticle: true,
-                                receivePU: false),
+                                destroyIndestructibles: true,
+                                rewardPoints: true,
+                                delayTime: explosionDelayMs,
+                                rewardCombo: true,
+                                pofAllowed: true,
+                                rewardAllowed: false),
                                 SendMessageOptions.DontRequireReceiver);
                 }
                 else
                 {
                     coll.SendMessage("ExplodeBrick", new Brick.DestroyBrickArgs(
-                                isIndestructive: false,
-                                destroyGameObject: true,
-                                delay: explosionDelayMs,
-                                triggerExplosive: false,
-                                createParticle: true,
-                                receivePU: true),
+                                destroyIndestructibles: false,
+                                rewardPoints: true,
+                                delayTime: explosionDelayMs,
+                                rewardCombo: false,
+                                pofAllowed: true,
+                                rewardAllowed: true),
                                 SendMessageOptions.DontRequireReceiver);
                 }
             }

@@ -121,7 +121,7 @@ public class LevelMenuMapUI: MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 		
-		if (type == GoToStoreButton.Type.ASSIST)
+		if (type == GoToStoreButton.Type.ASSIST_STORE)
 		{
 			m_assistStoreButton.onClick.Invoke();
 		}
@@ -142,7 +142,7 @@ public class LevelMenuMapUI: MonoBehaviour
 			Pulley pulley = FindObjectOfType<Pulley>();
 			pulley.ChangeState();
 
-			if (outType == GoToStoreButton.Type.ASSIST)
+			if (outType == GoToStoreButton.Type.ASSIST_STORE)
 			{
 				m_assistStoreButton.onClick.Invoke();
 			}

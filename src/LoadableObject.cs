@@ -152,9 +152,9 @@ public class LoadableObject : MonoBehaviour
       loadableType = LoadableObjectType.IMAGE;
     }
 
-    // Only reaches EMPTY if nothing matched and the serialized value was EMPTY; the colour helpers
+    // Only reaches NONE if nothing matched and the serialized value was NONE; the colour helpers
     // then do nothing.
-    if (loadableType == LoadableObjectType.EMPTY)
+    if (loadableType == LoadableObjectType.NONE)
     {
       Debug.LogWarning("[LoadableObject] Warning, Object <" + gameObject.name + "> has EMPTY type!");
     }

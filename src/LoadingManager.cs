@@ -154,6 +154,7 @@ public class LoadingManager : MonoBehaviour
   private static void Raise(SceneLoadState state, Delegate loadEvent)
   {
     CurrentLoadState = state;
+    Debug.Log("LoadingManager: " + state);
     if (loadEvent == null)
     {
       return;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using BitStrap;
 using GameSpace;
-using SmartPrefs;
 using UnityEngine;
 using UnityEngine.Assertions;
 

@@ -120,7 +120,7 @@ public class TVVideo : MonoBehaviour
             return;
         }
 
-        if (state == HideUIElement.State.SHOWN)
+        if (state == HideUIElement.State.SHOWING)
         {
             if (minMax.y > Screen.height)
             {

@@ -1,0 +1,34 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// What the device and the project settings give the game before its first scene: the screen,
+/// the layers, the scenes in build order and the Resources folder.
+/// </summary>
+public static class Game
+{
+    /// <summary>Whether the developer helpers are put into the scenes.</summary>
+    public static bool Debug { get; private set; }
+
+    /// <summary>Sets up the project and loads the first scene, Logo.</summary>
+    public static void Start(bool debug = false)
+    {
+        Debug = debug;
+        UnityEngine.Screen.SetResolution(720, 1280, true);
+        UnityEngine.Screen.dpi = 320;
+        LayerMask.SetLayerName(8, "Ball");
+        LayerMask.SetLayerName(9, "Player");
+        LayerMask.SetLayerName(10, "Frame");
+        LayerMask.SetLayerName(11, "Brick");
+        SortingLayer.SetLayers("Default", "Background", "Bricks", "Ball", "Player", "Foreground", "UI");
+
+        Resources.Add("unibillInventory.json", new TextAsset(EmbeddedText.Read("unibillInventory.json")));
+        Prefabs.Register();
+
+        SceneManager.Register("Logo", LogoScene.Build);
+        SceneManager.Register("Motion_Comix", ComicScene.Build);
+        SceneManager.Register("Level_Menu", MapScene.Build);
+        SceneManager.Register("game", GameScene.Build);
+        SceneManager.LoadScene("Logo");
+    }
+}

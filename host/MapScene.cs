@@ -1,0 +1,8 @@
+/// <summary>The level map.</summary>
+public static class MapScene
+{
+    public static void Build()
+    {
+        Scenes.Camera();
+    }
+}
