@@ -1,8 +1,13 @@
-/// <summary>The motion comic shown on the first launch.</summary>
-public static class ComicScene
+using UnityEngine;
+
+/// <summary>The motion comic shown on the first launch and replayed from Settings and the comic book.</summary>
+public static partial class ComicScene
 {
     public static void Build()
     {
         Scenes.Camera();
+        AddDecoration();
     }
+
+    static partial void AddDecoration();
 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// The first scene: the splash logo, whose clip ends with the LoadNextScene event, and the managers
 /// that live for the whole game, each kept across scenes by the DontDestroyOnLoad component.
 /// </summary>
-public static class LogoScene
+public static partial class LogoScene
 {
     public static void Build()
     {
@@ -28,7 +28,14 @@ public static class LogoScene
         LoadingUI();
         TimeManager();
         LevelManager();
+        AddPopups();
+        AddCollectibles();
+        AddSettingsManagers();
     }
+
+    static partial void AddPopups();
+    static partial void AddCollectibles();
+    static partial void AddSettingsManagers();
 
     /// <summary>A manager on its own root object, kept across scene loads.</summary>
     public static T Kept<T>(string name) where T : Component

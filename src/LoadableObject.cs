@@ -119,6 +119,14 @@ public class LoadableObject : MonoBehaviour
   #region [UNITY_FUNCS]
   protected virtual void Awake()
   {
+    // Sets up the base-class fields and hides the object until the scene enters; each handler
+    // removes itself once its transition is done.
+    GetComponents();
+    PreLoadInHide();
+    LoadingManager.EnteringScene += OnEnterScene;
+    LoadingManager.EnteringLoad += OnEnterLoad;
+    LoadingManager.ExitingScene += OnExitScene;
+    LoadingManager.ExitingLoad += OnExitLoad;
   }
   protected virtual void Start()
   {

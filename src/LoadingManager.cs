@@ -106,12 +106,11 @@ public class LoadingManager : MonoBehaviour
     }
 
     yield return EnterScene();
-    m_switching = false;
   }
 
   /// <summary>
   /// The entering half, also run for a scene loaded without a switch (the first scene, or a
-  /// direct SceneManager load).
+  /// direct SceneManager load). Switch requests are ignored until it ends.
   /// </summary>
   private IEnumerator EnterScene()
   {
@@ -134,6 +133,7 @@ public class LoadingManager : MonoBehaviour
     Raise(SceneLoadState.ENTERING_SCENE, EnteringScene);
     yield return new WaitForSecondsRealtime(m_transitionTime);
     Raise(SceneLoadState.POST_ENTERING_SCENE, AfterEnteringScene);
+    m_switching = false;
     Raise(SceneLoadState.RUNNING_SCENE, SceneIsReady);
   }
   #endregion [COROUTINES]
@@ -143,6 +143,7 @@ public class LoadingManager : MonoBehaviour
   {
     if (!m_switching)
     {
+      m_switching = true;
       StartCoroutine(EnterScene());
     }
   }

@@ -68,7 +68,26 @@ public class SmartPrefs : MonoBehaviour {
 
     static int setStructRecursionCount = 0;
 
+    // writes what GetStruct<T> reads: arrays through SetArray<T>, else every field under key + "_" + field name
     public static void SetStruct<T>(string key, T data) {
+        Type typeofT = typeof(T);
+
+        if (typeofT.IsArray) {
+            MethodInfo setArrayMethod = typeof(SmartPrefs).GetMethod("SetArray");
+            setArrayMethod.MakeGenericMethod(typeofT.GetElementType()).Invoke(null, new object[] { key, data });
+            return;
+        }
+        foreach (FieldInfo field in typeofT.GetFields()) {
+            object value = field.GetValue(data);
+            Type type = field.FieldType;
+
+            // enums are kept as their underlying type, as GetValue reads them
+            if (type.IsEnum) {
+                type = Enum.GetUnderlyingType(type);
+                value = Convert.ChangeType(value, type);
+            }
+            SetValue(type, key + "_" + field.Name, value);
+        }
     }
 
     // reads one type of element at a timem dynamically calls GetStruct<T>  GetList<T>,  or GetInt, GetBool, GetFloat,  

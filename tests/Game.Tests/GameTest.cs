@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -41,17 +42,32 @@ public abstract class GameTest : IDisposable
     /// <summary>Runs a host command and gives back what it prints.</summary>
     protected static string Do(string command) { return Commands.Execute(command); }
 
-    /// <summary>Clears the static fields of the game's own classes and runs their static initializers again.</summary>
+    static Dictionary<FieldInfo, object> s_initialStatics;
+
+    /// <summary>
+    /// Puts the static fields of the game's own classes back to the values they had before any test ran
+    /// (collections and arrays as fresh copies), as a new process would have them.
+    /// </summary>
     static void ResetStatics()
     {
-        foreach (Type type in typeof(LevelManager).Assembly.GetTypes())
+        if (s_initialStatics == null)
         {
-            if (type.Namespace != null || type.ContainsGenericParameters || type.IsEnum) continue;
-            FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            foreach (FieldInfo f in fields)
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (fields.Length > 0 && type.TypeInitializer != null) type.TypeInitializer.Invoke(null, null);
+            s_initialStatics = new Dictionary<FieldInfo, object>();
+            foreach (Type type in typeof(LevelManager).Assembly.GetTypes())
+                if (type.Namespace == null && !type.ContainsGenericParameters)
+                    foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.IsLiteral && !f.IsInitOnly) s_initialStatics[f] = f.GetValue(null);
+            return;
         }
+        foreach (KeyValuePair<FieldInfo, object> pair in s_initialStatics) pair.Key.SetValue(null, Fresh(pair.Value));
+    }
+
+    static object Fresh(object value)
+    {
+        if (value is Array) return ((Array)value).Clone();
+        if (value == null || value is string || value is Delegate || value.GetType().IsValueType) return value;
+        try { return Activator.CreateInstance(value.GetType(), value); }
+        catch (MissingMethodException) { return value; }
     }
 
     public void Dispose()

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LoadingManagerTest : GameTest
+{
+    readonly List<string> m_events = new List<string>();
+
+    void Listen()
+    {
+        LoadingManager.BeforeExitingScene += () => m_events.Add("BeforeExiting " + LoadingManager.CurrentLoadState);
+        LoadingManager.ExitingScene += () => m_events.Add("Exiting " + LoadingManager.CurrentLoadState);
+        LoadingManager.AfterExitingScene += () => m_events.Add("AfterExiting " + LoadingManager.CurrentLoadState);
+        LoadingManager.BeforeEnteringScene += () => m_events.Add("BeforeEntering " + LoadingManager.CurrentLoadState + " in " + SceneManager.GetActiveScene().name);
+        LoadingManager.EnteringScene += () => m_events.Add("Entering " + LoadingManager.CurrentLoadState);
+        LoadingManager.AfterEnteringScene += () => m_events.Add("AfterEntering " + LoadingManager.CurrentLoadState);
+        LoadingManager.SceneIsReady += () => m_events.Add("Ready " + LoadingManager.CurrentLoadState);
+    }
+
+    [Fact]
+    public void ASwitchRaisesTheEventsInOrderEvenWhilePausedAndIgnoresRepeats()
+    {
+        Launch(1.5f);
+        Listen();
+        Time.timeScale = 0;
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        LoadingManager.Instance.SwitchToScene("game");
+        Engine.Run(5);
+
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal("Logo", LoadingManager.lastScene);
+        Assert.Equal(new[]
+        {
+            "BeforeExiting PRE_EXITING_SCENE", "Exiting EXITING_SCENE", "AfterExiting POST_EXITING_SCENE",
+            "BeforeEntering PRE_ENTERING_SCENE in Level_Menu", "Entering ENTERING_SCENE",
+            "AfterEntering POST_ENTERING_SCENE", "Ready RUNNING_SCENE",
+        }, m_events);
+    }
+
+    [Fact]
+    public void ASceneLoadedStraightThroughSceneManagerStillEnters()
+    {
+        Launch(1.5f);
+        Listen();
+        SceneManager.LoadScene("Level_Menu");
+        Engine.Run(3);
+        Assert.Equal(new[]
+        {
+            "BeforeEntering PRE_ENTERING_SCENE in Level_Menu", "Entering ENTERING_SCENE",
+            "AfterEntering POST_ENTERING_SCENE", "Ready RUNNING_SCENE",
+        }, m_events);
+    }
+}
