@@ -21,7 +21,7 @@ public static class Commands
             switch (words[0])
             {
                 case "wait": Engine.Run(Number(words[1])); return null;
-                case "click": return Click(words[1]);
+                case "click": return Click(words[1], words.Length > 2 ? Number(words[2]) : 0);
                 case "tap": Tap(new Vector2(Number(words[1]), Number(words[2]))); return null;
                 case "key": return Key(words[1], words.Length > 2 ? Number(words[2]) : 0);
                 case "send": return Send(words[1], words[2], words.Length > 3 ? Value(words[3]) : null);
@@ -81,25 +81,35 @@ public static class Commands
 
     #region Input
 
-    /// <summary>A tap on the object: its UI handlers and button, or a mouse press and release over its collider.</summary>
-    static string Click(string path)
+    /// <summary>
+    /// A tap on the object, or a press held for the given seconds: on a UI object its pointer handlers and button,
+    /// else a mouse press and release over its collider.
+    /// </summary>
+    static string Click(string path, float seconds)
     {
         GameObject go = Find(path);
         if (go == null) return "no active object " + path;
-        if (UIPointer.Click(go))
-        {
-            Engine.Frame();
-            return null;
-        }
         Collider2D collider = go.GetComponent<Collider2D>();
-        if (collider == null || Camera.main == null) return "nothing to click on " + path;
-        Vector3 point = Camera.main.WorldToScreenPoint(collider.bounds.center);
-        Input.mousePosition = point;
+        if (go.transform is RectTransform || collider == null || Camera.main == null)
+        {
+            bool handled = UIPointer.Press(go);
+            Hold(seconds);
+            handled |= UIPointer.Release(go);
+            Engine.Frame();
+            return handled ? null : "nothing to click on " + path;
+        }
+        Input.mousePosition = Camera.main.WorldToScreenPoint(collider.bounds.center);
         Input.SetMouseButton(0, true);
-        Engine.Frame();
+        Hold(seconds);
         Input.SetMouseButton(0, false);
         Engine.Frame();
         return null;
+    }
+
+    static void Hold(float seconds)
+    {
+        if (seconds > 0) Engine.Run(seconds);
+        else Engine.Frame();
     }
 
     /// <summary>A touch and a mouse press at a screen point for one frame, then the release.</summary>

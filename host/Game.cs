@@ -20,6 +20,16 @@ public static class Game
         LayerMask.SetLayerName(9, "Player");
         LayerMask.SetLayerName(10, "Frame");
         LayerMask.SetLayerName(11, "Brick");
+        // The 2D collision matrix: balls pass each other, a rising ball (BallUp, set by CollisionController) passes the
+        // player, and a collectible meets only the player (and Fluffy on his layer).
+        LayerMask.SetLayerName(12, "Collectible");
+        LayerMask.SetLayerName(13, "BallUp");
+        Physics2D.IgnoreLayerCollision(8, 8);
+        Physics2D.IgnoreLayerCollision(8, 13);
+        Physics2D.IgnoreLayerCollision(13, 13);
+        Physics2D.IgnoreLayerCollision(13, 9);
+        for (int layer = 0; layer < 32; layer++)
+            if (layer != 9) Physics2D.IgnoreLayerCollision(12, layer);
         SortingLayer.SetLayers("Default", "Background", "Bricks", "Ball", "Player", "Foreground", "UI");
 
         Resources.Add("unibillInventory.json", new TextAsset(EmbeddedText.Read("unibillInventory.json")));

@@ -347,6 +347,8 @@ public class Brick : LoadableObject
     /// </summary>
     void OnDestroy()
     {
+        // The base stops listening to the scene events, as Unity calls only this OnDestroy.
+        base.OnDestroy();
         layer.LoseHP(this);
         if(m_dustCoroutine != null)
         {

@@ -150,7 +150,12 @@ public class CollectibleManager : MonoBehaviour
             s_explosiveBallTime -= Time.deltaTime;
             if (s_explosiveBallTime <= 0)
             {
-                Ball.CancelAllPowerUps();
+                // An armed ball that fell meanwhile waits in the pool (or in the player's hands)
+                // and would come back armed, so every ball is disarmed, not only those in play.
+                foreach (Ball ball in Resources.FindObjectsOfTypeAll<Ball>())
+                {
+                    ball.GetComponentInChildren<Explosive>(true).enabled = false;
+                }
             }
         }
     }

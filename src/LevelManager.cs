@@ -329,10 +329,6 @@ public class LevelManager : MonoBehaviour
 
     public void LevelQuit()
     {
-        // Lives are handed back before the analytics call, but the Lives value itself is left as
-        // it was.
-        Instance.RefundRemainingLives();
-
         UnityAnalyticsCustomEvents.LevelQuit((int)TimeElapsed,
                                                 CurrentStage + " " + CurrentLevel().LevelAssetName,
                                                 CurrentLevel().levelValue,
@@ -343,6 +339,10 @@ public class LevelManager : MonoBehaviour
                                                 CollectibleManager.Instance.PowerUpCollected,
                                                 CollectibleManager.Instance.PowerUpSpawned,
                                                 Score);
+
+        // Lives are handed back once the lives lost are reported, but the Lives value itself is
+        // left as it was.
+        Instance.RefundRemainingLives();
     }
 
     /// <summary>
@@ -358,10 +358,6 @@ public class LevelManager : MonoBehaviour
         
         if (cur_level != null)
         {
-            // The remaining lives are refunded before scoring, yet Lives still counts toward the
-            // life bonus below.
-            RefundRemainingLives();
-
             UnityAnalyticsCustomEvents.RefundLevelLives(Instance.CurrentStage + " " + Instance.CurrentLevel().LevelAssetName,
                                                         cur_level.levelValue,
                                                         Lives,
@@ -518,6 +514,10 @@ public class LevelManager : MonoBehaviour
                                                 CollectibleManager.Instance.PowerUpSpawned,
                                                 cur_level.levelInfo.Score,
                                                 NumberOfStarsThisPlay);
+
+            // The remaining lives are refunded once the lives lost are counted; Lives still counts
+            // toward the life bonus above.
+            RefundRemainingLives();
 
             GameEnded(true);
         }

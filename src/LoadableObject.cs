@@ -589,7 +589,7 @@ public class LoadableObject : MonoBehaviour
   /// <summary>
   /// When the object is destroyed make sure the functions aren't listening to events.
   /// </summary>
-  private void OnDestroy()
+  protected void OnDestroy()
   {
     LoadingManager.ExitingScene -= OnExitScene;
     LoadingManager.ExitingLoad -= OnExitLoad;

@@ -120,7 +120,7 @@ public class TVVideo : MonoBehaviour
             return;
         }
 
-        if (state == HideUIElement.State.SHOWING)
+        if (state == HideUIElement.State.HIDDEN)
         {
             if (minMax.y > Screen.height)
             {

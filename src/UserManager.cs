@@ -83,6 +83,8 @@ public class UserManager : MonoBehaviour {
 			CreateNewPlayerProfile ();
 
 		}
+        // The language chosen in Settings is applied again at start.
+        I2.Loc.LocalizationManager.CurrentLanguage = PlayerInfo.Language;
     }
 
     public static void CreateNewPlayerProfile()

@@ -313,13 +313,11 @@ public class VictoryGamePopUp : MonoBehaviour {
     }
 
     /// <summary>
-    /// Coroutines were started by method reference, so these string-based stops may not halt them;
-    /// the flags are cleared so Update stops driving phases.
+    /// Stops the running tally coroutines and clears the flags so Update stops driving phases.
     /// </summary>
     void StopShowingAnimations()
     {
-        StopCoroutine("ShowStars");
-        StopCoroutine("IncreaseScoreByLives");
+        StopAllCoroutines();
         m_showingVictoryPanel = m_showCandies = m_showTimePoints = m_showLivesPoints = false;
         UnRegisterEvents();
     }

@@ -1,7 +1,7 @@
 // Stand-in for I2 Localization (the localization plug-in for Unity): the terms and languages come from the plain terms
 // file Localization.tsv shipped in the Game assembly (a header "Key<TAB>English<TAB>Português", a "Code" line with the
-// language codes, then one line per term). The current language is kept in PlayerPrefs, as the plug-in keeps it, and
-// starts as the file's first language.
+// language codes, then one line per term). The language in use starts as the file's first language and lasts for the
+// run; the game keeps the player's choice itself (PlayerInfo.Language) and sets it here.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -12,7 +12,6 @@ namespace I2.Loc
     public static class LocalizationManager
     {
         const string FileName = "Localization.tsv";
-        const string LanguagePref = "I2 Language";
 
         static string[] s_languages, s_codes;
         static Dictionary<string, string[]> s_terms;
@@ -35,7 +34,6 @@ namespace I2.Loc
                     return;
                 }
                 s_current = index;
-                PlayerPrefs.SetString(LanguagePref, s_languages[index]);
             }
         }
 
@@ -71,11 +69,7 @@ namespace I2.Loc
             get
             {
                 Load();
-                if (s_current < 0)
-                {
-                    int saved = IndexOf(PlayerPrefs.GetString(LanguagePref, ""));
-                    s_current = saved < 0 ? 0 : saved;
-                }
+                if (s_current < 0) s_current = 0;
                 return s_current;
             }
         }
@@ -121,7 +115,7 @@ namespace I2.Loc
             s_terms = terms;
         }
 
-        /// <summary>Forgets the language in use, so it is read again from PlayerPrefs (the engine reset calls it).</summary>
+        /// <summary>Back to the file's first language, as a new run starts (the engine reset calls it).</summary>
         internal static void Reset()
         {
             s_current = -1;

@@ -66,6 +66,7 @@ namespace UnityEngine
             get { return m_enabled; }
             set
             {
+                Engine.CheckAlive(this);
                 if (m_enabled == value) return;
                 m_enabled = value;
                 Engine.EnabledChanged(this);

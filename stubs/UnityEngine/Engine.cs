@@ -90,6 +90,8 @@ namespace UnityEngine
                     if (mb.m_update != null && mb.m_live && mb.m_started) Safe(mb.m_update);
                 ProcessInvokes();
                 ResumeCoroutines(Phase.Update);
+                // Scripts made during Update or by a coroutine start now, with the coroutines, not a frame later.
+                RunStarts();
                 StepAnimators();
                 foreach (MonoBehaviour mb in s_behaviours.ToArray())
                     if (mb.m_lateUpdate != null && mb.m_live && mb.m_started) Safe(mb.m_lateUpdate);
@@ -315,7 +317,7 @@ namespace UnityEngine
                 bool any = false;
                 foreach (MonoBehaviour mb in s_behaviours.ToArray())
                 {
-                    if (!mb.m_live || mb.m_started || mb.m_destroyed) continue;
+                    if (!mb.m_live || mb.m_started || mb.m_destroyed || PendingDestroy(mb)) continue;
                     mb.m_started = true;
                     any = true;
                     IEnumerator routine = CallMessage(mb, "Start") as IEnumerator;
@@ -323,6 +325,15 @@ namespace UnityEngine
                 }
                 if (!any) return;
             }
+        }
+
+        /// <summary>Destroyed at the end of this frame (itself or an object above it): such a script gets no Start.</summary>
+        static bool PendingDestroy(Component c)
+        {
+            if (s_destroyQueue.Contains(c)) return true;
+            for (Transform t = c.m_gameObject.Transform; t != null; t = t.m_parent)
+                if (s_destroyQueue.Contains(t.m_gameObject)) return true;
+            return false;
         }
 
         static void FixedSteps()

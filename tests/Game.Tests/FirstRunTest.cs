@@ -3,38 +3,39 @@ using Xunit;
 
 public class FirstRunTest : GameTest
 {
-    static FirstRunScript StartOverlay()
+    /// <summary>The map after the first launch, with the comic marked as seen.</summary>
+    void LaunchOnTheMap()
     {
-        FirstRunScript firstRun = null;
-        Engine.Deferred(() =>
-        {
-            firstRun = Wiring.Add<FirstRunScript>(null, "FirstRun");
-            firstRun.overlay = Wiring.Child(firstRun.transform, "Overlay");
-            firstRun.statesObject = new[]
-            {
-                Wiring.Child(firstRun.overlay.transform, "ConnectFacebook"),
-                Wiring.Child(firstRun.overlay.transform, "AgeVerify"),
-                Wiring.Child(firstRun.overlay.transform, "InApp"),
-            };
-        });
-        Engine.Frame();
-        return firstRun;
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        Restart();
+        Launch(6);
     }
 
     [Fact]
-    public void ThreePressesStepThePanelsSaveAndHideTheOverlayForGood()
+    public void ThreeContinuesStepThePanelsTheAgeIsSavedAndTheOverlayStaysHiddenAfterARestart()
     {
-        FirstRunScript firstRun = StartOverlay();
-        firstRun.MainSwitch();
-        Assert.True(firstRun.statesObject[1].activeSelf);
-        Assert.False(firstRun.statesObject[0].activeSelf);
-        firstRun.MainSwitch();
-        Assert.True(firstRun.statesObject[2].activeSelf);
-        firstRun.MainSwitch();
-        Assert.False(firstRun.overlay.activeSelf);
+        LaunchOnTheMap();
+        Assert.Contains("FirstRun/Overlay/ConnectFacebook/Continue", Do("screen"));
+        Do("click FirstRun/Overlay/ConnectFacebook/Continue");
+        Assert.DoesNotContain("AgeVerify/Continue", Do("screen"));
+        Do("click FirstRun/Overlay/AgeVerify/TensUp");
+        Do("click FirstRun/Overlay/AgeVerify/TensUp");
+        Do("click FirstRun/Overlay/AgeVerify/UnitsDown");
+        Do("click FirstRun/Overlay/AgeVerify/UnitsUp");
+        string screen = Do("screen");
+        Assert.Contains("AgeVerify/Tens: \"2\"", screen);
+        Assert.Contains("AgeVerify/Units: \"1\"", screen);
+        Assert.Equal(21, PlayerPrefs.GetInt("Age"));
+
+        Do("click FirstRun/Overlay/AgeVerify/Continue");
+        Assert.Contains("FirstRun/Overlay/InApp", Do("screen"));
+        Do("click FirstRun/Overlay/InApp/Continue");
+        Assert.DoesNotContain("FirstRun/", Do("screen"));
         Assert.Equal(1, PlayerPrefs.GetInt("FirstRun"));
 
         Restart();
-        Assert.False(StartOverlay().overlay.activeSelf);
+        Launch(6);
+        Assert.DoesNotContain("FirstRun/", Do("screen"));
     }
 }

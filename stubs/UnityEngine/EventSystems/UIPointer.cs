@@ -13,10 +13,24 @@ namespace UnityEngine.EventSystems
         /// </summary>
         public static bool Click(GameObject target)
         {
+            bool handled = Press(target);
+            return Release(target) | handled;
+        }
+
+        /// <summary>The pointer goes down on target (and stays down until Release).</summary>
+        public static bool Press(GameObject target)
+        {
             if (target == null || !target.activeInHierarchy) return false;
             PointerEventData data = new PointerEventData { position = ScreenPosition(target) };
-            bool handled = Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
-            handled |= Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+            return Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+        }
+
+        /// <summary>The pointer comes up on target: pointer up, then click.</summary>
+        public static bool Release(GameObject target)
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            PointerEventData data = new PointerEventData { position = ScreenPosition(target) };
+            bool handled = Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             handled |= Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             return handled;
         }

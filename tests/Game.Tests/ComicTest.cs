@@ -1,0 +1,88 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class ComicTest : GameTest
+{
+    static string Scene() { return SceneManager.GetActiveScene().name; }
+
+    static int SawComic() { return PlayerPrefs.GetInt("player_info_SawMotionComix"); }
+
+    /// <summary>Runs the comic until its end starts the switch to the next scene.</summary>
+    static void RunToTheEnd()
+    {
+        for (int i = 0; i < 60 * 20 && LoadingManager.CurrentLoadState == SceneLoadState.RUNNING_SCENE; i++) Engine.Frame();
+    }
+
+    static void Touches(int count)
+    {
+        Input.SetTouches(new Touch[count]);
+        Engine.Frame();
+        Input.SetTouches();
+    }
+
+    [Fact]
+    public void AFirstLaunchPlaysEveryFrameToTheEndSavesThatItWasSeenAndTheNextLaunchGoesToTheMap()
+    {
+        Launch(6);
+        Assert.Equal("Motion_Comix", Scene());
+        Assert.Null(Do("click ComicStrip"));
+        RunToTheEnd();
+
+        Assert.Empty(Object.FindObjectsOfType<ABEvent>());
+        Assert.Equal(new Vector3(0, -30, -10), Camera.main.transform.position);
+        Transform kid = Commands.Find("Frame1/Kid").transform, ball = Commands.Find("Frame2/Ball").transform;
+        Assert.Equal(0, kid.localPosition.x, 3);
+        Assert.Equal(1, kid.GetComponent<SpriteRenderer>().color.a);
+        Assert.Equal(180, ball.localEulerAngles.z, 3);
+        Assert.Equal(1.5f, ball.localScale.x, 3);
+        Assert.Equal(1, ball.localPosition.y, 3);
+        Assert.Equal(new Vector3(0, 1, 0), Commands.Find("Frame3/Wall").transform.localPosition);
+        Assert.True(Commands.Find("Frame3/Wall/sfx_comic_crash").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(1, Commands.Find("Frame3/Dust").GetComponent<SpriteRenderer>().color.a);
+
+        Engine.Run(4);
+        Assert.Equal("Level_Menu", Scene());
+        Assert.Equal(1, SawComic());
+        Restart();
+        Launch(6);
+        Assert.Equal("Level_Menu", Scene());
+    }
+
+    [Fact]
+    public void FiveTouchesGoToTheMapWithoutSavingAndSixEndTheComicEarly()
+    {
+        Launch(6);
+        Touches(5);
+        Engine.Run(4);
+        Assert.Equal("Level_Menu", Scene());
+        Assert.Equal(0, SawComic());
+
+        Restart();
+        Launch(6);
+        Assert.Equal("Motion_Comix", Scene());
+        Touches(6);
+        Assert.Equal(1, SawComic());
+        Engine.Run(4);
+        Assert.Equal("Level_Menu", Scene());
+    }
+
+    [Fact]
+    public void AReplayFromSettingsReturnsToTheMapAndLeavesSawMotionComixAsItWas()
+    {
+        Launch(6);
+        Touches(6);
+        Engine.Run(4);
+        Assert.Equal("Level_Menu", Scene());
+
+        SettingsManager.PLAYING_COMICS = true;
+        LoadingManager.Instance.SwitchToScene("Motion_Comix", false);
+        Engine.Run(4);
+        Assert.Equal("Motion_Comix", Scene());
+        RunToTheEnd();
+        Engine.Run(4);
+        Assert.Equal("Level_Menu", Scene());
+        Assert.False(SettingsManager.PLAYING_COMICS);
+        Assert.Equal(1, SawComic());
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class EconomyTest : GameTest
+{
+    const string LivesKey = "LivesSystemCurrentPlayerLives", StampKey = "LivesSystemLastLifeAcquisition", TvKey = "TV_DAILY_TIMER";
+
+    /// <summary>
+    /// A first launch creates the profile; then the save is given the candy and lives, levels 1 and 2
+    /// completed (enough for the lives system and the TV) and the level tutorials seen (they pause the
+    /// game), and the game starts again on the map.
+    /// </summary>
+    void LaunchOnTheMap(int candy, int lives)
+    {
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        PlayerPrefs.SetInt("FirstRun", 1);
+        foreach (string tutorial in new[] { "Kickoff", "RequiredBrick", "ExplosiveBrick" })
+            PlayerPrefs.SetInt("player_info_Completed" + tutorial + "Tutorial", 1);
+        PlayerPrefs.SetInt("player_info_Candy", candy);
+        PlayerPrefs.SetInt(LivesKey, lives);
+        PlayerPrefs.SetString(StampKey, DateTime.Now.ToString());
+        int[] status = { 4, 4, 2 };
+        for (int i = 0; i < status.Length; i++)
+        {
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_ID", i + 1);
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_Status", status[i]);
+        }
+        Restart();
+        Launch(6);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ALevelTakesThreeLivesAndRefundsTheRestAndTheMapCountsDownTheLostOne()
+    {
+        LaunchOnTheMap(0, 10);
+        Do("click Level_3");
+        Engine.Run(4);
+        Assert.Equal(7, PlayerPrefs.GetInt(LivesKey));
+        Assert.Contains("HUD/Lives: \"3\"", Do("screen"));
+
+        Do("send LevelManager AddLives -1");
+        Do("send LevelManager LevelCompleted");
+        Assert.Equal(9, PlayerPrefs.GetInt(LivesKey));
+
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        Engine.Run(5);
+        string screen = Do("screen");
+        Assert.Contains("Lives/LivesCount: \"9\"", screen);
+        Assert.Contains("Lives/LivesTimer: \"9:5", screen);
+    }
+
+    [Fact]
+    public void WithNoLivesAPodOffersLivesThatCandyBuys()
+    {
+        LaunchOnTheMap(400, 0);
+        Do("click Level_3");
+        Engine.Run(1);
+        Assert.Contains("Popups/LivesOffer/BuyWithCandy/Price: \"300\"", Do("screen"));
+
+        Do("click BuyWithCandy");
+        Engine.Run(1);
+        string screen = Do("screen");
+        Assert.Contains("Lives/LivesCount: \"3\"", screen);
+        Assert.Contains("TopBar/Candy: \"100\"", screen);
+        Assert.DoesNotContain("Popups/LivesOffer", screen);
+        Assert.Equal(3, PlayerPrefs.GetInt(LivesKey));
+        Assert.Equal(100, PlayerPrefs.GetInt("player_info_Candy"));
+    }
+
+    [Fact]
+    public void TooLittleCandyLeadsToTheStoreWhereAPackPurchaseFailsAndLeavesTheBalance()
+    {
+        LaunchOnTheMap(100, 0);
+        Do("click Level_3");
+        Engine.Run(1);
+        Do("click BuyWithCandy");
+        Engine.Run(1);
+        Assert.Contains("PopupCanvas/BuyCandy/Balance: \"100\"", Do("screen"));
+
+        Do("click GoToStore");
+        Engine.Run(1);
+        Do("click Candies500");
+        Engine.Run(1);
+        string screen = Do("screen");
+        Assert.Contains("CandyStorePanel/Balance: \"100\"", screen);
+        Assert.Contains("PopupCanvas/GenericError/Explained: \"Purchases are not available on this device.\"", screen);
+        Assert.Equal(0, PlayerPrefs.GetInt(LivesKey));
+        Assert.Equal(100, (int)Unibiller.GetCurrencyBalance("Candy"));
+    }
+
+    [Fact]
+    public void AStoreButtonInAPopupDuringALevelOpensTheMapsStore()
+    {
+        LaunchOnTheMap(0, 10);
+        Do("click Level_3");
+        Engine.Run(6);
+        Assert.Equal("game", SceneManager.GetActiveScene().name);
+
+        PopupCanvasManager.Instance.ShowBuyCandyPopup();
+        Engine.Run(1);
+        Do("click GoToStore");
+        Engine.Run(6);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        Assert.Contains("CandyStorePanel/Candies500", Do("screen"));
+    }
+
+    [Fact]
+    public void AWatchedTvVideoCreditsCandyAndStartsTheSavedCooldownASkippedOneDoesNot()
+    {
+        LaunchOnTheMap(50, 10);
+        Assert.Contains("Content/TV: (button)", Do("screen"));
+
+        Advertisement.SetNextResultForTest(ShowResult.Skipped);
+        Do("click TV");
+        Do("click Watch");
+        Engine.Run(2);
+        Assert.Contains("GenericError/Explained: \"Watch the whole video to get the reward.\"", Do("screen"));
+        Assert.Equal(50, UserManager.PlayerInfo.Candy);
+        Assert.False(PlayerPrefs.HasKey(TvKey));
+
+        Do("click PopupCanvas/GenericError/OK");
+        Engine.Run(1);
+        Do("click TV");
+        Do("click Watch");
+        Engine.Run(2);
+        string screen = Do("screen");
+        Assert.Contains("CandyGiver/Amount: \"10\"", screen);
+        Assert.Contains("TopBar/Candy: \"60\"", screen);
+        Assert.Contains("Content/TV: (button, not interactable)", screen);
+
+        Restart();
+        Launch(6);
+        Assert.True(PlayerPrefs.HasKey(TvKey));
+        Assert.Contains("Content/TV: (button, not interactable)", Do("screen"));
+    }
+}

@@ -1,0 +1,62 @@
+using Facebook.Unity;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class FacebookTest : GameTest
+{
+    const string Panel = "MapCanvas/Popups/Facebook/";
+
+    /// <summary>The comic seen, the game started again on the map, and the Facebook panel opened from the side menu.</summary>
+    void LaunchToFacebook()
+    {
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        Restart();
+        Launch(6);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        Do("click MenuButton");
+        Do("click MapCanvas/Menu/Facebook");
+    }
+
+    [Fact]
+    public void LoginThenLogoutTogglesTheButtonAndRaisesTheEvents()
+    {
+        LaunchToFacebook();
+        int logins = 0, logouts = 0;
+        FacebookManager.OnLogin += () => logins++;
+        FacebookManager.OnLogout += () => logouts++;
+        Assert.Contains(Panel + "FacebookLogin/LogIn: \"Log in with Facebook\"", Do("screen"));
+
+        Do("click " + Panel + "FacebookLogin");
+        Assert.True(FB.IsLoggedIn);
+        Assert.Equal(1, logins);
+        string screen = Do("screen");
+        Assert.Contains(Panel + "FacebookLogin/LogOut: \"Log out\"", screen);
+        Assert.DoesNotContain("FacebookLogin/LogIn", screen);
+
+        Do("click " + Panel + "FacebookLogin");
+        Assert.False(FB.IsLoggedIn);
+        Assert.Equal(1, logouts);
+        Assert.Contains(Panel + "FacebookLogin/LogIn: \"Log in with Facebook\"", Do("screen"));
+    }
+
+    [Fact]
+    public void AnInviteThatReachesFriendsRewardsOnceADayAndAnInviteLoggedOutShowsTheError()
+    {
+        LaunchToFacebook();
+        FB.StandInFriendPicker.AddRange(new[] { "friend_1", "friend_2" });
+        Do("click " + Panel + "Invite");
+        Engine.Run(1);
+        Assert.Contains("GenericError/Explained: \"Facebook could not complete the request. Please try again.\"", Do("screen"));
+        Do("click PopupCanvas/GenericError/OK");
+        Engine.Run(1);
+
+        Do("click " + Panel + "FacebookLogin");
+        Do("click " + Panel + "Invite");
+        Assert.Equal(20, PlayerPrefs.GetInt("player_info_Candy"));
+        Assert.Equal(20, PlayerPrefs.GetInt("player_info_CandyRewardFromFriendInvite"));
+        Do("click " + Panel + "Invite");
+        Assert.Equal(20, UserManager.PlayerInfo.Candy);
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class MapTest : GameTest
+{
+    static string Scene() { return SceneManager.GetActiveScene().name; }
+
+    /// <summary>
+    /// A first launch creates the profile; then the comic is marked as seen, the saved progress
+    /// changed as given, and the game starts again on the map.
+    /// </summary>
+    void LaunchOnTheMap(Action changeSave)
+    {
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        changeSave();
+        Restart();
+        Launch(6);
+        Assert.Equal("Level_Menu", Scene());
+    }
+
+    /// <summary>Level 1 completed with two stars, level 2 open, level 3 locked, as LevelCompleted saves them.</summary>
+    static void LevelOneCompleted()
+    {
+        PlayerPrefs.SetInt("FirstRun", 1);
+        int[] status = { 4, 2, 1 };
+        for (int i = 0; i < status.Length; i++)
+        {
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_ID", i + 1);
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_Status", status[i]);
+        }
+        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_TotalStarsCollected", 2);
+    }
+
+    [Fact]
+    public void TheMapShowsTheSavedProgressAndAnOpenPodStartsItsLevelWhereALockedOneDoesNot()
+    {
+        LaunchOnTheMap(LevelOneCompleted);
+        string screen = Do("screen");
+        Assert.Contains("Content/Level_1: [pod_unlocked]", screen);
+        Assert.Contains("Content/Level_1/Stars: [stars_2]", screen);
+        Assert.DoesNotContain("Content/Level_1/Glow", screen);
+        Assert.Contains("Content/Level_2: [pod_unlocked]", screen);
+        Assert.Contains("Content/Level_2/Glow: [pod_glow]", screen);
+        Assert.Contains("Content/Level_3: [pod_locked]", screen);
+        Assert.DoesNotContain("Content/Level_3/Stars", screen);
+        Assert.Contains("TopBar/StarsCollected: \"2\"", screen);
+        Assert.Contains("TopBar/StarsTotal: \"9\"", screen);
+        Assert.Contains("TopBar/StagesCompleted: \"1\"", screen);
+        Assert.Contains("TopBar/StagesTotal: \"3\"", screen);
+
+        Do("click Level_3");
+        Engine.Run(3);
+        Assert.Equal("Level_Menu", Scene());
+
+        Do("click Level_2");
+        Engine.Run(4);
+        Assert.Equal("game", Scene());
+        Assert.Equal(2, LevelManager.Instance.CurrentLevel().id);
+
+        // Back on the map, the scroll centres on the level just played.
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        Engine.Run(5);
+        RectTransform pod = (RectTransform)Commands.Find("Level_2").transform;
+        Assert.Equal(640, pod.TransformPoint(Vector3.zero).y, 0);
+    }
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+using Xunit;
+
+public class PlayTest : GameTest
+{
+    /// <summary>The player's knee on the screen while he stands in the middle of the court (one unit is 240 pixels).</summary>
+    internal const string KickOffTap = "tap 360 72";
+
+    /// <summary>
+    /// A later launch (the comic and the tutorials seen) on the map; there onMap may change the
+    /// player's state, then the level starts as a map pod starts it (chosen, reset, the switch to
+    /// "game"). Runs until the level has started.
+    /// </summary>
+    internal static void StartLevel(int id, System.Action restart, System.Action onMap = null)
+    {
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
+        PlayerPrefs.SetInt("player_info_CompletedRequiredBrickTutorial", 1);
+        PlayerPrefs.SetInt("player_info_CompletedExplosiveBrickTutorial", 1);
+        restart();
+        Launch(6);
+        if (onMap != null) onMap();
+        LevelManager.Instance.SetCurrentLevel(id);
+        LevelManager.Instance.ResetGame();
+        LoadingManager.Instance.SwitchToScene("game");
+        Engine.Run(4);
+    }
+
+    internal static string Brick(string layer, int brick)
+    {
+        return "LayerManager/" + layer + "(Clone)/Brick_" + brick;
+    }
+
+    [Fact]
+    public void ALevelIsPlayedByTapAndKeysUntilBricksBreakAndTheScoreRises()
+    {
+        StartLevel(1, Restart);
+        string screen = Do("screen");
+        Assert.Contains("HUD/Score: \"0\"", screen);
+        Assert.Contains("HUD/Lives: \"3\"", screen);
+        Assert.Contains(Brick("Layer_1a", 3) + ":", screen);
+
+        Do(KickOffTap);
+        Do("wait 2");
+        screen = Do("screen");
+        Assert.DoesNotContain(Brick("Layer_1a", 3) + ":", screen);
+        Assert.Contains("HUD/Score: \"20\"", screen);
+        Assert.Contains("HUD/Time: \"2\"", screen);
+
+        Do("key A 0.4");
+        Assert.InRange(Player.Instance.transform.position.x, 0.3f, 1.2f);
+    }
+
+    [Fact]
+    public void BricksHitInOneFlightScoreByTheCombo()
+    {
+        StartLevel(1, Restart);
+        Do("send " + Brick("Layer_1a", 1) + " OnHit 1");
+        Do("wait 0.1");
+        Do("send " + Brick("Layer_1a", 2) + " OnHit 1");
+        Do("wait 0.1");
+        string screen = Do("screen");
+        Assert.Contains("HUD/Score: \"60\"", screen);
+        Assert.Contains("HUD/ScoreIncrement: \"+40\"", screen);
+        Assert.Contains("combo_x2(Clone): [combo_x2]", screen);
+    }
+
+    [Fact]
+    public void AWeakenedLayerShakesFallsAndTheLayerAboveBecomesHittable()
+    {
+        StartLevel(1, Restart);
+        BrickLayer top = GameObject.Find("Layer_1c(Clone)").GetComponent<BrickLayer>();
+        Assert.True(top.Invulnerable);
+
+        foreach (int brick in new[] { 1, 2, 4, 5 }) Do("send " + Brick("Layer_1a", brick) + " OnHit 1");
+        Do("wait 4.5");
+        Assert.True(Commands.Find(Brick("Layer_1a", 3)).GetComponent<Brick>().Shaking);
+        Assert.True(top.Invulnerable);
+        Do("wait 2");
+        Assert.Null(GameObject.Find("Layer_1a(Clone)"));
+        Assert.False(top.Invulnerable);
+    }
+}
