@@ -33,7 +33,7 @@ public static partial class GameScene
     /// <summary>The background filling the view and the level's art in front of it, both replaced by the level's own sprites.</summary>
     static void LevelContent()
     {
-        SpriteRenderer background = Sprite(Wiring.Child(null, "LevelBackground"), "game_background", 3, 16 / 3f);
+        SpriteRenderer background = Sprite(Wiring.Child(null, "LevelBackground"), "game_background", 7.2f, 12.8f);
         background.sortingLayerName = "Background";
         background.gameObject.AddComponent<AdjustSizeToScreen>();
 

@@ -41,6 +41,8 @@ public static class Levels
         level.id = id;
         level.levelName = name;
         level.layers = layers;
+        level.bgSprite = Art.Sprite("bg_" + name.ToLowerInvariant(), 7.2f, 12.8f);
+        level.levelSprite = Art.Sprite("art_" + name.ToLowerInvariant(), 3, 1);
         level.nextLevels = new List<LevelObject>();
         level.prevLevels = new List<LevelObject>();
         return level;

@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class DecorationTest : GameTest
+{
+    static GameObject Find(string path) { return Commands.Find(path); }
+
+    static void Near(Vector2 expected, Vector3 actual) { Assert.True(Vector2.Distance(expected, actual) < 0.001f, expected + " " + actual); }
+
+    /// <summary>A later launch on the map: comic and first run done, 250 candy, level 1 completed with a score of 420.</summary>
+    void LaunchOnTheMap(bool debug = false)
+    {
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
+        PlayerPrefs.SetInt("FirstRun", 1);
+        PlayerPrefs.SetInt("player_info_Candy", 250);
+        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_ID", 1);
+        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_Status", 4);
+        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_Score", 420);
+        Restart();
+        Game.Start(debug);
+        Engine.Run(6);
+    }
+
+    [Fact]
+    public void TheMapAndALevelRunWithTheirDecorationWithoutAnErrorAndDebugShowsTheSavedValues()
+    {
+        LaunchOnTheMap();
+        Transform windmill = Find("Windmill").transform;
+        float turned = windmill.localEulerAngles.z;
+        Engine.Run(0.5f);
+        Assert.NotEqual(turned, windmill.localEulerAngles.z);
+        Assert.Equal(2, Find("Bushes").GetComponentsInChildren<Image>().Length);
+        Transform curtain = Find("SwitchCurtain").transform;
+        Assert.Equal(1280, curtain.localPosition.y);
+
+        Do("click Level_1");
+        Engine.Run(2);
+        Assert.Equal(0, curtain.localPosition.y);
+        Engine.Run(5);
+        Assert.Equal("game", SceneManager.GetActiveScene().name);
+        // The level asset's own background, which ContentManager puts up, fitted to the view.
+        Assert.Contains("LevelBackground: [bg_level_1]", Do("screen"));
+        Near(new Vector2(3 / 7.2f, 16 / 3f / 12.8f), Find("LevelBackground").transform.localScale);
+        Assert.Equal(100 / 240f, Find("LevelArt").transform.localScale.x, 3);
+        Near(new Vector2(2.55f, 4.8f), Find("Sun").transform.position);
+        Assert.Equal(16 / 3f - 0.15f, Find("TopTrim").transform.position.y, 3);
+        Color sun = Find("Sun").GetComponent<Renderer>().material.color;
+        Engine.Run(0.5f);
+        Assert.NotEqual(sun, Find("Sun").GetComponent<Renderer>().material.color);
+        Assert.Equal(3, Find("Sky").GetComponentsInChildren<Cloud>().Length);
+        Assert.DoesNotContain(Debug.History, line => line.Key == LogType.Error || line.Key == LogType.Exception);
+
+        // With --debug, from a folder of its own, as the dump writes into LevelData there.
+        string cwd = Directory.GetCurrentDirectory();
+        string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        Directory.SetCurrentDirectory(folder);
+        try
+        {
+            Restart();
+            Game.Start(true);
+            Engine.Run(6);
+            string screen = Do("screen");
+            Assert.Contains("DebugPanel/PlayerInfo_CASH: \"Cash: 250\"", screen);
+            Assert.Contains("ID(1) gSt(---) gC(N) Sc(00420)", screen);
+            Assert.InRange(float.Parse(Find("MapCanvas/DebugPanel/FPS").GetComponent<Text>().text, System.Globalization.CultureInfo.InvariantCulture), 59, 61);
+            Do("click DumpLevelData");
+            Assert.Contains("Sc(00420)", File.ReadAllText(Assert.Single(Directory.GetFiles("LevelData"))));
+
+            // The comic book in the side menu wiggles, and the wiggle's end replays the comic.
+            Do("click MenuButton");
+            Do("click ComicBook");
+            Engine.Run(4);
+            Assert.Equal("Motion_Comix", SceneManager.GetActiveScene().name);
+        }
+        finally
+        {
+            Directory.SetCurrentDirectory(cwd);
+            Directory.Delete(folder, true);
+        }
+    }
+
+    [Fact]
+    public void TheCloudsCloseOverTheViewWhenALevelIsLeftAndPartInTheNextScene()
+    {
+        LaunchOnTheMap();
+        Do("click Level_1");
+        Engine.Run(6);
+        Transform cloud = Find("CurtainCloudLeft").transform;
+        Assert.Equal(-4, cloud.localPosition.x, 3);
+
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        Engine.Run(1.2f);
+        Assert.Null(cloud.parent);
+        Near(new Vector2(0.7f, 8 / 3f), cloud.position);
+        Engine.Run(1.5f);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        Assert.True(cloud != null);
+        Engine.Run(2.5f);
+        Assert.True(cloud == null);
+    }
+}
