@@ -6,8 +6,8 @@ using UnityEngine.UI;
 /// The level's decoration: the camera fitted to the screen's width, the level's background
 /// stretched over the view and its art drawn pixel for pixel in front of it, the sky with drifting
 /// clouds and the sun held in its corner, the trim along the top edge of the screen, the cloud
-/// curtain that closes over a scene switch, and the panels that leave the level (a title and a back
-/// button). With --debug: the frame rate, god mode and the stress test.
+/// curtain that closes over a scene switch, the panels that leave the level (a title and a back
+/// button), and the take-a-break panel that pauses a long level. With --debug: the frame rate, god mode and the stress test.
 /// </summary>
 public static partial class GameScene
 {
@@ -21,6 +21,7 @@ public static partial class GameScene
         TopTrim();
         CloudCurtain(Camera.transform);
         GamePanels();
+        TakeABreak();
         if (Game.Debug)
         {
             Text fps = Ui.Text(Hud, "FPS", "", 280, 620);
@@ -28,6 +29,21 @@ public static partial class GameScene
             Wiring.Child(null, "GodMode").AddComponent<GodMode>();
             Wiring.Child(null, "StressTest").AddComponent<StressTest>();
         }
+    }
+
+    /// <summary>
+    /// After three minutes of play a panel fades in and pauses the level until its button is tapped
+    /// (ActivateOnScene on this scene only).
+    /// </summary>
+    static void TakeABreak()
+    {
+        SpriteRenderer panel = Sprite(Wiring.Child(null, "TakeABreak"), "take_a_break", 2.5f, 2);
+        panel.sortingLayerName = "UI";
+        panel.color = Color.clear;
+        ActivateOnScene hint = panel.gameObject.AddComponent<ActivateOnScene>();
+        Button playOn = Ui.Button(Hud, "PlayOn", hint, "DisableObjects", null, 0, -200);
+        playOn.gameObject.SetActive(false);
+        hint.Set("m_sceneName", "game").Set("m_activationDelay", 180f).Set("activatedObjects", new[] { playOn.gameObject });
     }
 
     /// <summary>The background filling the view and the level's art in front of it, both replaced by the level's own sprites.</summary>

@@ -6,8 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The map's decoration: the paths from pod to pod, a windmill turning, a fish that jumps now and
 /// then, a random pick of bushes, the TV's sparkle, the comic book in the side menu (it wiggles, and
-/// the wiggle's end replays the comic), the panel for a player idle on the map, and the panel that
-/// covers the screen while the map is left.
+/// the wiggle's end replays the comic) and the panel that covers the screen while the map is left.
 /// With --debug: the frame rate, the saved player values, the levels' saved data with a button that
 /// writes them to a file, and the other developer helpers.
 /// </summary>
@@ -20,7 +19,6 @@ public static partial class MapScene
         for (int i = 0; i + 1 < levels.Count; i++) Path(i + 1, Content.Find(levels[i].levelName), Content.Find(levels[i + 1].levelName));
         Scenery();
         ComicBook();
-        StillThere();
 
         // Last on the canvas, so it covers everything when it comes in.
         LoadableInterface curtain = Ui.Image(Canvas, "SwitchCurtain", "switch_curtain", 0, 1280, 720, 1280).gameObject.AddComponent<LoadableInterface>();
@@ -29,22 +27,6 @@ public static partial class MapScene
         curtain.EndAudio = Art.Sound(curtain.transform, "sfx_curtain_in", 1);
 
         if (Game.Debug) DebugPanel();
-    }
-
-    /// <summary>
-    /// A player idle on the map for five minutes: a panel fades in over the map with a button to play
-    /// on, and the map pauses until it is tapped.
-    /// </summary>
-    static void StillThere()
-    {
-        GameObject panel = Wiring.Child(null, "StillThere");
-        SpriteRenderer sprite = panel.AddComponent<SpriteRenderer>();
-        sprite.sprite = Art.Sprite("still_there", 6, 4);
-        sprite.color = Color.clear;
-        ActivateOnScene hint = panel.AddComponent<ActivateOnScene>();
-        Button playOn = Ui.Button(Canvas, "PlayOn", hint, "DisableObjects", null, 0, -200);
-        playOn.gameObject.SetActive(false);
-        hint.Set("m_sceneName", "Level_Menu").Set("m_activationDelay", 300f).Set("activatedObjects", new[] { playOn.gameObject });
     }
 
     /// <summary>A ribbon from one pod to the next, arching a little.</summary>

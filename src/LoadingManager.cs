@@ -52,6 +52,12 @@ public class LoadingManager : MonoBehaviour
   #region [INIT]
   private void Awake()
   {
+    // The first manager is kept; a copy from the first scene loaded again destroys itself.
+    if (Instance != null)
+    {
+      Destroy(gameObject);
+      return;
+    }
     Instance = this;
     SceneManager.sceneLoaded += OnSceneLoaded;
   }

@@ -27,8 +27,6 @@ namespace Facebook.Unity
         /// </summary>
         public static readonly List<string> StandInFriendPicker = new List<string>();
 
-        public static bool IsInitialized { get { return s_initialized; } }
-
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
         /// <summary>Loads the SDK and calls back at once.</summary>
@@ -48,7 +46,7 @@ namespace Facebook.Unity
                 { "user_id", StandInUserId },
                 { "access_token", AccessToken.CurrentAccessToken.TokenString }
             };
-            if (callback != null) callback(new StandInResult(result) { AccessToken = AccessToken.CurrentAccessToken });
+            if (callback != null) callback(new StandInResult(result));
         }
 
         public static void LogOut()
@@ -74,7 +72,6 @@ namespace Facebook.Unity
                     string id = "standin-request-" + (++s_requests);
                     result = new StandInResult(new Dictionary<string, object> { { "request", id }, { "to", string.Join(",", recipients) } })
                     {
-                        RequestID = id,
                         To = recipients
                     };
                 }
@@ -93,7 +90,7 @@ namespace Facebook.Unity
             else
             {
                 string id = AccessToken.CurrentAccessToken.UserId + "_" + (++s_posts);
-                result = new StandInResult(new Dictionary<string, object> { { "id", id } }) { PostId = id };
+                result = new StandInResult(new Dictionary<string, object> { { "id", id } });
             }
             if (callback != null) callback(result);
         }
@@ -132,24 +129,20 @@ namespace Facebook.Unity
     public interface IResult
     {
         string Error { get; }
-        bool Cancelled { get; }
         IDictionary<string, object> ResultDictionary { get; }
     }
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public interface IAppRequestResult : IResult
     {
-        string RequestID { get; }
         IEnumerable<string> To { get; }
     }
 
     public interface IShareResult : IResult
     {
-        string PostId { get; }
     }
 
     /// <summary>What a call hands its callback.</summary>
@@ -163,15 +156,11 @@ namespace Facebook.Unity
         /// <summary>A dialog the player closed without choosing.</summary>
         public static StandInResult Closed()
         {
-            return new StandInResult(new Dictionary<string, object> { { "cancelled", true } }) { Cancelled = true };
+            return new StandInResult(new Dictionary<string, object> { { "cancelled", true } });
         }
 
         public string Error { get; private set; }
-        public bool Cancelled { get; private set; }
         public IDictionary<string, object> ResultDictionary { get; private set; }
-        public AccessToken AccessToken { get; set; }
-        public string RequestID { get; set; }
         public IEnumerable<string> To { get; set; }
-        public string PostId { get; set; }
     }
 }

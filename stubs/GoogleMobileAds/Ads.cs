@@ -1,8 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in for Unity (GoogleMobileAds.Api): banners and interstitials that load at
-// once from any request and report their events with the ad itself as sender. Nothing is drawn; a banner keeps whether
-// it is shown, and an interstitial is loaded until it is shown. Only what src/GoogleMobileAds lacks is here.
+// once from any request and report their events with the ad itself as sender. Nothing is drawn; an interstitial is loaded
+// until it is shown. Only what src/GoogleMobileAds lacks is here.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -15,17 +14,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        readonly string m_adUnitId;
-        readonly AdSize m_size;
-        readonly AdPosition m_position;
-        bool m_shown = true;
-
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
-        {
-            m_adUnitId = adUnitId;
-            m_size = adSize;
-            m_position = position;
-        }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
 
         /// <summary>Loads an ad and raises OnAdLoaded.</summary>
         public void LoadAd(AdRequest request)
@@ -33,8 +22,8 @@ namespace GoogleMobileAds.Api
             if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
         }
 
-        public void Show() { m_shown = true; }
-        public void Hide() { m_shown = false; }
+        public void Show() { }
+        public void Hide() { }
     }
 
     /// <summary>A full-screen ad: loaded by LoadAd, shown once (opened then closed), then loaded again.</summary>
@@ -46,10 +35,9 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        readonly string m_adUnitId;
         bool m_loaded, m_destroyed;
 
-        public InterstitialAd(string adUnitId) { m_adUnitId = adUnitId; }
+        public InterstitialAd(string adUnitId) { }
 
         /// <summary>Loads an ad and raises OnAdLoaded; a destroyed ad does nothing.</summary>
         public void LoadAd(AdRequest request)
@@ -81,25 +69,18 @@ namespace GoogleMobileAds.Api
     /// <summary>The targeting of one ad request, made by its Builder.</summary>
     public class AdRequest
     {
-        readonly List<string> m_testDevices = new List<string>();
-        readonly List<string> m_keywords = new List<string>();
-        readonly Dictionary<string, string> m_extras = new Dictionary<string, string>();
-        bool m_childDirected;
-        Gender m_gender;
-        DateTime? m_birthday;
-
         AdRequest() { }
 
         public class Builder
         {
             readonly AdRequest m_request = new AdRequest();
 
-            public Builder AddTestDevice(string deviceId) { m_request.m_testDevices.Add(deviceId); return this; }
-            public Builder AddKeyword(string keyword) { m_request.m_keywords.Add(keyword); return this; }
-            public Builder TagForChildDirectedTreatment(bool tagForChildDirectedTreatment) { m_request.m_childDirected = tagForChildDirectedTreatment; return this; }
-            public Builder AddExtra(string key, string value) { m_request.m_extras[key] = value; return this; }
-            public Builder SetGender(Gender gender) { m_request.m_gender = gender; return this; }
-            public Builder SetBirthday(DateTime birthday) { m_request.m_birthday = birthday; return this; }
+            public Builder AddTestDevice(string deviceId) { return this; }
+            public Builder AddKeyword(string keyword) { return this; }
+            public Builder TagForChildDirectedTreatment(bool tagForChildDirectedTreatment) { return this; }
+            public Builder AddExtra(string key, string value) { return this; }
+            public Builder SetGender(Gender gender) { return this; }
+            public Builder SetBirthday(DateTime birthday) { return this; }
             public AdRequest Build() { return m_request; }
         }
     }
@@ -113,13 +94,7 @@ namespace GoogleMobileAds.Api
         /// <summary>The screen's width, with a height chosen from it.</summary>
         public static readonly AdSize SmartBanner = new AdSize(0, 0);
 
-        readonly int m_width, m_height;
-
-        AdSize(int width, int height)
-        {
-            m_width = width;
-            m_height = height;
-        }
+        AdSize(int width, int height) { }
     }
 
     public enum AdPosition { Top, Bottom }

@@ -4,12 +4,6 @@ namespace Unibill
     /// <summary>A completed purchase.</summary>
     public class PurchaseEvent
     {
-        internal PurchaseEvent(PurchasableItem item, string receipt)
-        {
-            PurchasedItem = item;
-            Receipt = receipt;
-        }
-
         public PurchasableItem PurchasedItem { get; private set; }
         public string Receipt { get; private set; }
     }

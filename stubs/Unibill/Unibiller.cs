@@ -1,7 +1,6 @@
 // Stand-in for Unibill (the in-app purchase plug-in for Unity): the store front of the game. It lists the items of
 // the unibillInventory.json text asset that Resources holds, keeps a real in-memory ledger of virtual currencies
-// ("Candy"), answers every paid purchase as failed (no billing here) and counts no purchases, except those a test
-// records itself with RecordPurchaseForTest.
+// ("Candy"), answers every paid purchase as failed (no billing here) and counts no purchases.
 using System;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -14,8 +13,6 @@ public static class Unibiller
 
     static PurchasableItem[] s_items = new PurchasableItem[0];
     static readonly Dictionary<string, decimal> s_balances = new Dictionary<string, decimal>();
-    static readonly Dictionary<string, int> s_purchaseCounts = new Dictionary<string, int>();
-    static int s_receipts;
 
     public static event Action<UnibillState> onBillerReady;
     public static event Action<bool> onTransactionsRestored;
@@ -62,9 +59,6 @@ public static class Unibiller
             {
                 PurchasableItem item = new PurchasableItem(e.GetProperty("id").GetString(), e.GetProperty("name").GetString(),
                     e.GetProperty("type").GetString() == "consumable", e.GetProperty("price").GetDecimal(), currency);
-                JsonElement credits;
-                if (e.TryGetProperty("credits", out credits))
-                    foreach (JsonProperty c in credits.EnumerateObject()) item.m_credits[c.Name] = c.Value.GetDecimal();
                 items.Add(item);
             }
         }
@@ -86,11 +80,10 @@ public static class Unibiller
         else initiatePurchase(item);
     }
 
-    /// <summary>How many times the item was bought (0 unless a test recorded a purchase).</summary>
+    /// <summary>How many times the item was bought: never, with no billing here.</summary>
     public static int GetPurchaseCount(PurchasableItem item)
     {
-        int count;
-        return item != null && s_purchaseCounts.TryGetValue(item.Id, out count) ? count : 0;
+        return 0;
     }
 
     /// <summary>Raises onTransactionsRestored(true); the items owned are those GetPurchaseCount already counts.</summary>
@@ -120,20 +113,6 @@ public static class Unibiller
         return s_balances.TryGetValue(currencyId, out balance) ? balance : 0m;
     }
 
-    /// <summary>
-    /// Not a Unibill member, for tests only: records a completed, paid purchase of the item as the store would (count
-    /// up, the item's currency credited, onPurchaseCompleteEvent raised). Nothing in the game or the host calls it.
-    /// </summary>
-    public static void RecordPurchaseForTest(string purchasableId)
-    {
-        PurchasableItem item = Find(purchasableId);
-        if (item == null) throw new ArgumentException("No purchasable item with id '" + purchasableId + "' (was Unibiller.Initialise called?)");
-        s_purchaseCounts[item.Id] = GetPurchaseCount(item) + 1;
-        foreach (KeyValuePair<string, decimal> credit in item.m_credits) CreditBalance(credit.Key, credit.Value);
-        string receipt = "test-receipt-" + (++s_receipts);
-        if (onPurchaseCompleteEvent != null) onPurchaseCompleteEvent(new Unibill.PurchaseEvent(item, receipt));
-    }
-
     static PurchasableItem Find(string id)
     {
         return Array.Find(s_items, i => i.Id == id);
@@ -144,8 +123,6 @@ public static class Unibiller
     {
         s_items = new PurchasableItem[0];
         s_balances.Clear();
-        s_purchaseCounts.Clear();
-        s_receipts = 0;
         onBillerReady = null;
         onTransactionsRestored = null;
         onPurchaseDeferred = null;
@@ -166,7 +143,6 @@ public enum UnibillState
 public class PurchasableItem
 {
     internal readonly bool m_consumable;
-    internal readonly Dictionary<string, decimal> m_credits = new Dictionary<string, decimal>();
 
     internal PurchasableItem(string id, string name, bool consumable, decimal price, string currency)
     {

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): animation. No clip is played: the Animator keeps its parameters and
 // follows a small rule table the host gives it in place of the controller asset (state tags and animation events
-// after a delay); the legacy Animation keeps its playing state; AnimationCurve evaluates its keys.
+// after a delay); the legacy Animation only takes Play; AnimationCurve evaluates its keys.
 using System;
 using System.Collections.Generic;
 
@@ -82,20 +82,11 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetBool(int id, bool value) { Set(id, value, false); }
 
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { return Get<float>(id); }
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
         public void SetFloat(int id, float value) { Set(id, value, false); }
 
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { return Get<int>(id); }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public void SetInteger(int id, int value) { Set(id, value, false); }
-
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void SetTrigger(int id) { Set(id, true, true); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-        public void ResetTrigger(int id) { m_parameters[id] = false; }
 
         T Get<T>(int id)
         {
@@ -144,12 +135,6 @@ namespace UnityEngine
             return new AnimatorStateInfo { m_tag = layerIndex == 0 ? m_stateTag : null };
         }
 
-        public float GetLayerWeight(int layerIndex)
-        {
-            float w;
-            return m_layerWeights.TryGetValue(layerIndex, out w) ? w : layerIndex == 0 ? 1f : 0f;
-        }
-
         public void SetLayerWeight(int layerIndex, float weight) { m_layerWeights[layerIndex] = weight; }
 
         #endregion
@@ -195,20 +180,13 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The legacy animation component: Play only marks it as playing.</summary>
+    /// <summary>The legacy animation component: Play does nothing.</summary>
     public sealed class Animation : Behaviour
     {
-        [NonSerialized] bool m_playing;
-
-        public bool isPlaying { get { return m_playing && m_live; } }
-
         public bool Play()
         {
-            m_playing = true;
             return true;
         }
-
-        internal override void EngineDisable() { m_playing = false; }
     }
 
     [Serializable]

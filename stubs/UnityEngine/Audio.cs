@@ -22,7 +22,6 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         [NonSerialized] bool m_playing;
-        [NonSerialized] bool m_paused;
         [NonSerialized] float m_end;
 
         public AudioClip clip { get; set; }
@@ -33,42 +32,26 @@ namespace UnityEngine
         /// <summary>Plays the clip each time the source becomes enabled on an active object.</summary>
         public bool playOnAwake { get; set; } = true;
 
-        /// <summary>From Play until the clip's length has passed in real time (unless looping), or until Stop or Pause.</summary>
-        public bool isPlaying { get { return m_playing && !m_paused && (loop || Time.realtimeSinceStartup < m_end); } }
+        /// <summary>From Play until the clip's length has passed in real time (unless looping), or until Stop.</summary>
+        public bool isPlaying { get { return m_playing && (loop || Time.realtimeSinceStartup < m_end); } }
 
         /// <summary>Plays the clip from its start; a disabled or inactive source, or one without a clip, does not play.</summary>
         public void Play()
         {
             if (!m_enabled || m_destroyed || !m_gameObject.activeInHierarchy || clip == null) return;
             m_playing = true;
-            m_paused = false;
             m_end = Time.realtimeSinceStartup + clip.length;
         }
 
-        public void Stop() { m_playing = m_paused = false; }
-
-        public void Pause()
-        {
-            if (!isPlaying) return;
-            m_paused = true;
-            m_end -= Time.realtimeSinceStartup;
-        }
-
-        public void UnPause()
-        {
-            if (!m_paused) return;
-            m_paused = false;
-            m_end += Time.realtimeSinceStartup;
-        }
+        public void Stop() { m_playing = false; }
 
         internal override void EngineEnable() { if (playOnAwake) Play(); }
         internal override void EngineDisable() { Stop(); }
     }
 
-    /// <summary>The listener; its static pause and volume are stored only.</summary>
+    /// <summary>The listener; its static pause is stored only.</summary>
     public sealed class AudioListener : Behaviour
     {
         public static bool pause { get; set; }
-        public static float volume { get; set; } = 1f;
     }
 }

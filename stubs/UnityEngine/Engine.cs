@@ -55,7 +55,6 @@ namespace UnityEngine
             s_defer = 0;
             s_fixedAccumulator = 0;
             s_scenes.Clear();
-            s_sceneOrder.Clear();
             s_activeScene = null;
             s_pendingLoad = null;
             s_pendingOperation = null;
@@ -167,7 +166,6 @@ namespace UnityEngine
 
         static void AddObject(GameObject go, bool withChildren)
         {
-            go.m_registered = true;
             s_objects.Add(go);
             foreach (Component c in go.m_components) AddBehaviour(c);
             if (withChildren)
@@ -342,7 +340,6 @@ namespace UnityEngine
             while (s_fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0)
             {
                 s_fixedAccumulator -= Time.fixedDeltaTime;
-                Time.AdvanceFixed();
                 InFixedStep = true;
                 try
                 {
@@ -645,11 +642,6 @@ namespace UnityEngine
             s_invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return s_invokes.Exists(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
         static void ProcessInvokes()
         {
             foreach (Invocation i in s_invokes.ToArray())
@@ -671,12 +663,11 @@ namespace UnityEngine
         class SceneInfo
         {
             public string name;
-            public int handle, buildIndex;
+            public int handle;
             public Action build;
         }
 
         static readonly Dictionary<string, SceneInfo> s_scenes = new Dictionary<string, SceneInfo>();
-        static readonly List<string> s_sceneOrder = new List<string>();
         static SceneInfo s_activeScene;
         static string s_pendingLoad;
         static AsyncOperation s_pendingOperation;
@@ -686,33 +677,14 @@ namespace UnityEngine
 
         internal static void RegisterScene(string name, Action build)
         {
-            if (!s_scenes.ContainsKey(name)) s_sceneOrder.Add(name);
-            s_scenes[name] = new SceneInfo { name = name, buildIndex = s_sceneOrder.IndexOf(name), build = build };
+            s_scenes[name] = new SceneInfo { name = name, build = build };
         }
-
-        internal static int SceneCount { get { return s_sceneOrder.Count; } }
-        internal static string SceneNameAt(int index) { return index >= 0 && index < s_sceneOrder.Count ? s_sceneOrder[index] : null; }
 
         internal static Scene ActiveScene { get { return MakeScene(s_activeScene); } }
 
         static Scene MakeScene(SceneInfo info)
         {
-            return info == null ? new Scene() : new Scene(info.handle, info.name, info.buildIndex);
-        }
-
-        internal static Scene SceneOf(GameObject go)
-        {
-            int handle = go.Root.m_sceneHandle;
-            if (handle == DontDestroyOnLoadHandle) return new Scene(handle, "DontDestroyOnLoad", -1);
-            return s_activeScene != null && s_activeScene.handle == handle ? MakeScene(s_activeScene) : new Scene();
-        }
-
-        internal static GameObject[] RootObjects(int handle)
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in SceneObjects())
-                if (go.Transform.m_parent == null && go.m_sceneHandle == handle) roots.Add(go);
-            return roots.ToArray();
+            return info == null ? new Scene() : new Scene(info.handle, info.name);
         }
 
         /// <summary>Loads at the end of the running frame, or at once between frames.</summary>
@@ -738,7 +710,6 @@ namespace UnityEngine
             SceneInfo info = s_scenes[name];
             info.handle = ++s_nextHandle;
             s_activeScene = info;
-            Time.LevelLoaded();
             Deferred(info.build);
             SceneManager.RaiseLoaded(old, ActiveScene);
             if (operation != null) operation.Complete();

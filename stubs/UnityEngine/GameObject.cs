@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): GameObject with its components, activation, tags, layers and messages.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -13,14 +12,9 @@ namespace UnityEngine
         [NonSerialized] internal bool m_activeSelf = true;
         [NonSerialized] internal int m_sceneHandle;
         [NonSerialized] internal bool m_isAsset;
-        [NonSerialized] internal bool m_registered;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
 
         internal GameObject(string name, bool register)
         {
@@ -39,8 +33,6 @@ namespace UnityEngine
         public Transform transform { get { Engine.CheckAlive(this); return (Transform)m_components[0]; } }
         internal Transform Transform { get { return (Transform)m_components[0]; } }
 
-        public Scene scene { get { return Engine.SceneOf(this); } }
-
         public string tag
         {
             get { return m_tag; }
@@ -53,8 +45,6 @@ namespace UnityEngine
             get { return m_layer; }
             set { m_layer = value; }
         }
-
-        public bool isStatic { get; set; }
 
         #region Activation
 
@@ -107,8 +97,7 @@ namespace UnityEngine
             if (typeof(Transform).IsAssignableFrom(type))
                 return transform.GetType() == type ? transform : ReplaceTransform(type);
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type required in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (required != null && GetComponent(required) == null) AddComponent(required.IsAbstract ? DefaultFor(required) : required);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0.IsAbstract ? DefaultFor(rc.m_Type0) : rc.m_Type0);
             Component c = AttachNew(type);
             Engine.ComponentAdded(c);
             return c;
@@ -147,35 +136,16 @@ namespace UnityEngine
                 if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_components)
-                if (!c.m_destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
 
         public T[] GetComponents<T>() { return ToArray<T>(Collect(typeof(T), false, true, false)); }
-        public Component[] GetComponents(Type type) { return Collect(type, false, true, false).ToArray(); }
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            foreach (Component c in Collect(typeof(T), false, true, false)) results.Add((T)(object)c);
-        }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             List<Component> all = Collect(typeof(T), true, includeInactive, true);
             return all.Count > 0 ? (T)(object)all[0] : default(T);
         }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> all = Collect(type, true, includeInactive, true);
-            return all.Count > 0 ? all[0] : null;
-        }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return ToArray<T>(Collect(typeof(T), true, includeInactive, false)); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Collect(type, true, includeInactive, false).ToArray(); }
 
         public T GetComponentInParent<T>()
         {
@@ -186,14 +156,6 @@ namespace UnityEngine
                 if (c != null) return (T)(object)c;
             }
             return default(T);
-        }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            for (Transform t = transform; t != null; t = t.m_parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    list.AddRange(t.gameObject.Collect(typeof(T), false, true, false));
-            return ToArray<T>(list);
         }
 
         /// <summary>This object's components of the type, then (with children) its children's depth first.</summary>
@@ -234,7 +196,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         /// <summary>Calls the method (of any visibility) on every script of this active object.</summary>
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -242,27 +203,6 @@ namespace UnityEngine
             Engine.CheckAlive(this);
             if (!Engine.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (Transform t in transform.GetComponentsInChildren<Transform>())
-                received |= Engine.SendMessage(t.gameObject, methodName, parameter);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (Transform t = transform; t != null; t = t.m_parent)
-                received |= Engine.SendMessage(t.gameObject, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
         }
 
         #endregion
@@ -288,20 +228,6 @@ namespace UnityEngine
                 else if (go.name == name) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && go.m_tag == tag) list.Add(go);
-            return list.ToArray();
         }
 
         #endregion

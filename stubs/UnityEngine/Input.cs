@@ -7,52 +7,39 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        LeftShift = 304, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+        Escape = 27,
+        A = 97, D = 100, J = 106,
+        RightArrow = 275, LeftArrow = 276
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public class Gyroscope
     {
-        public bool enabled { get; set; }
         public Vector3 gravity { get; set; }
-        public Vector3 rotationRate { get; set; }
-        public Quaternion attitude { get; set; } = Quaternion.identity;
     }
 
     public static class Input
     {
         static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>(), s_wasHeld = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
         static readonly bool[] s_buttons = new bool[3], s_wasButtons = new bool[3], s_buttonDown = new bool[3], s_buttonUp = new bool[3];
         static Touch[] s_touches = new Touch[0];
         static readonly Gyroscope s_gyro = new Gyroscope();
 
         public static Vector3 mousePosition { get; set; }
-        public static Vector3 acceleration { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported { get { return true; } }
         public static Gyroscope gyro { get { return s_gyro; } }
 
         public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-        public static bool anyKey { get { return s_held.Count > 0; } }
-        public static bool anyKeyDown { get { return s_down.Count > 0; } }
 
         public static bool GetMouseButton(int button) { return s_buttons[button]; }
         public static bool GetMouseButtonDown(int button) { return s_buttonDown[button]; }
@@ -60,7 +47,6 @@ namespace UnityEngine
 
         public static int touchCount { get { return s_touches.Length; } }
         public static Touch[] touches { get { return (Touch[])s_touches.Clone(); } }
-        public static Touch GetTouch(int index) { return s_touches[index]; }
 
         #region Set by the host (not Unity members)
 
@@ -79,9 +65,7 @@ namespace UnityEngine
         internal static void BeginFrame()
         {
             s_down.Clear();
-            s_up.Clear();
             foreach (KeyCode k in s_held) if (!s_wasHeld.Contains(k)) s_down.Add(k);
-            foreach (KeyCode k in s_wasHeld) if (!s_held.Contains(k)) s_up.Add(k);
             for (int i = 0; i < 3; i++)
             {
                 s_buttonDown[i] = s_buttons[i] && !s_wasButtons[i];
@@ -98,7 +82,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_held.Clear(); s_wasHeld.Clear(); s_down.Clear(); s_up.Clear();
+            s_held.Clear(); s_wasHeld.Clear(); s_down.Clear();
             for (int i = 0; i < 3; i++) s_buttons[i] = s_wasButtons[i] = s_buttonDown[i] = s_buttonUp[i] = false;
             s_touches = new Touch[0];
             mousePosition = Vector3.zero;

@@ -88,15 +88,11 @@ namespace UnityEngine
         public Collider2D otherCollider { get; internal set; }
     }
 
-    /// <summary>A contact as its receiver sees it: collider is the other one, otherCollider its own.</summary>
+    /// <summary>A contact as its receiver sees it: collider is the other one.</summary>
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
-        public Rigidbody2D rigidbody { get; internal set; }
         public GameObject gameObject { get { return collider.m_gameObject; } }
-        /// <summary>The other body's velocity minus the receiver's, before the bounce.</summary>
-        public Vector2 relativeVelocity { get; internal set; }
         /// <summary>One contact while touching; none in OnCollisionExit2D.</summary>
         public ContactPoint2D[] contacts { get; internal set; }
     }
@@ -313,7 +309,6 @@ namespace UnityEngine
             public Rigidbody2D bodyA, bodyB;
             public bool trigger;
             public Shape2D.Contact contact;
-            public Vector2 relativeVelocity;
         }
 
         static Dictionary<long, Pair> s_contacts = new Dictionary<long, Pair>();
@@ -435,8 +430,7 @@ namespace UnityEngine
 
         static Pair MakePair(Shape2D a, Shape2D b, bool trigger, Shape2D.Contact c)
         {
-            Vector2 va = a.body != null ? a.body.velocity : Vector2.zero, vb = b.body != null ? b.body.velocity : Vector2.zero;
-            return new Pair { a = a.collider, b = b.collider, bodyA = a.body, bodyB = b.body, trigger = trigger, contact = c, relativeVelocity = vb - va };
+            return new Pair { a = a.collider, b = b.collider, bodyA = a.body, bodyB = b.body, trigger = trigger, contact = c };
         }
 
         /// <summary>Pushes the dynamic bodies out of the overlap (half each when both are) and reflects the velocity of each one moving in.</summary>
@@ -481,12 +475,12 @@ namespace UnityEngine
             Shape2D.Contact c = p.contact;
             SendToCollider(p.a, p.bodyA, "OnCollision" + phase, new Collision2D
             {
-                collider = p.b, otherCollider = p.a, rigidbody = p.bodyB, relativeVelocity = p.relativeVelocity,
+                collider = p.b,
                 contacts = exit ? new ContactPoint2D[0] : new[] { new ContactPoint2D { point = c.point, normal = c.normal, collider = p.b, otherCollider = p.a } }
             });
             SendToCollider(p.b, p.bodyB, "OnCollision" + phase, new Collision2D
             {
-                collider = p.a, otherCollider = p.b, rigidbody = p.bodyA, relativeVelocity = -p.relativeVelocity,
+                collider = p.a,
                 contacts = exit ? new ContactPoint2D[0] : new[] { new ContactPoint2D { point = c.point, normal = -c.normal, collider = p.a, otherCollider = p.b } }
             });
         }

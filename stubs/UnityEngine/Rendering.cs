@@ -50,12 +50,6 @@ namespace UnityEngine
 
         internal override bool IsEnabled { get { return m_enabled; } }
 
-        public Material sharedMaterial
-        {
-            get { return m_sharedMaterial; }
-            set { m_sharedMaterial = value; m_ownMaterial = false; }
-        }
-
         /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
         public Material material
         {
@@ -153,8 +147,6 @@ namespace UnityEngine
             m_end = Time.time + duration;
         }
 
-        public void Stop() { m_playing = false; }
-
         internal override void EngineDisable() { m_playing = false; }
     }
 
@@ -204,7 +196,6 @@ namespace UnityEngine
             s_visibleRenderers.Clear();
             SortingLayer.Reset();
             AudioListener.pause = false;
-            AudioListener.volume = 1f;
         }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
         internal static void Clear() { s_assets.Clear(); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -53,13 +52,6 @@ namespace UnityEngine
                 if (!(asset is GameObject) && type.IsInstanceOfType(asset)) list.Add(asset);
             return list.ToArray();
         }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation op = new AsyncOperation();
-            op.Complete();
-            return op;
-        }
     }
 
     public struct LayerMask
@@ -81,7 +73,6 @@ namespace UnityEngine
         static LayerMask() { Reset(); }
 
         public static int NameToLayer(string layerName) { return Array.IndexOf(s_names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_names[layer] ?? "" : ""; }
 
         public static int GetMask(params string[] layerNames)
         {

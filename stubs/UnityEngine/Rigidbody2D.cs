@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): Rigidbody2D, a 2D body moved by the engine each fixed step.
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
-
     /// <summary>
     /// A 2D body. A dynamic body falls with Physics2D.gravity × gravityScale, takes forces and bounces off colliders;
     /// a kinematic one only moves by its velocity.
@@ -18,29 +16,27 @@ namespace UnityEngine
 
         internal bool Dynamic { get { return !isKinematic; } }
 
-        /// <summary>Force: velocity gains force × fixed step / mass; Impulse: force / mass.</summary>
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        /// <summary>Velocity gains force × fixed step / mass.</summary>
+        public void AddForce(Vector2 force)
         {
             if (isKinematic) return;
-            velocity += force * Scale(mode) / mass;
+            velocity += force * Time.fixedDeltaTime / mass;
         }
 
         /// <summary>AddForce, plus the torque of the force about the object's position.</summary>
-        public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForceAtPosition(Vector2 force, Vector2 position)
         {
-            AddForce(force, mode);
+            AddForce(force);
             Vector2 arm = position - (Vector2)transform.position;
-            AddTorque(arm.x * force.y - arm.y * force.x, mode);
+            AddTorque(arm.x * force.y - arm.y * force.x);
         }
 
         /// <summary>Turns the body as a unit ring of its mass would turn.</summary>
-        public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
+        public void AddTorque(float torque)
         {
             if (isKinematic) return;
-            angularVelocity += torque * Scale(mode) / mass * Mathf.Rad2Deg;
+            angularVelocity += torque * Time.fixedDeltaTime / mass * Mathf.Rad2Deg;
         }
-
-        static float Scale(ForceMode2D mode) { return mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f; }
 
         /// <summary>Moves the object by velocity (and gravity when dynamic) over dt seconds.</summary>
         internal void Integrate(float dt)

@@ -1,48 +1,29 @@
 // Stand-in for the Unity engine (UnityEngine): the device screen and the Camera (orthographic projection between
 // screen pixels, the viewport and the world).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-
     public static class Screen
     {
         /// <summary>Size in pixels and density; the host sets them as the device would (settable only in this stand-in).</summary>
         public static int width { get; set; }
         public static int height { get; set; }
         public static float dpi { get; set; }
-        public static ScreenOrientation orientation { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; }
 
         internal static void Reset()
         {
             width = 720;
             height = 1280;
             dpi = 320;
-            orientation = ScreenOrientation.Portrait;
         }
 
         static Screen() { Reset(); }
 
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
-
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public sealed class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public int cullingMask = -1;
-        public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.SolidColor;
-        public Rect rect = new Rect(0, 0, 1, 1);
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -55,13 +36,9 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras { get { return Engine.Live<Camera>().ToArray(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
-
-        public float aspect { get { return (float)pixelWidth / pixelHeight; } set { } }
+        public float aspect { get { return (float)pixelWidth / pixelHeight; } }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
-        public Rect pixelRect { get { return new Rect(0, 0, pixelWidth, pixelHeight); } }
 
         /// <summary>Half the visible width and height in world units.</summary>
         internal Vector2 HalfExtents { get { return new Vector2(orthographicSize * aspect, orthographicSize); } }

@@ -8,17 +8,14 @@ namespace UnityEngine
 
         /// <summary>Game time: the frames' real time multiplied by timeScale (the fixed time inside FixedUpdate).</summary>
         public static float time { get; private set; }
-        public static float fixedTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get; private set; }
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; }
         public static float maximumDeltaTime { get; set; }
 
         public static float deltaTime { get { return Engine.InFixedStep ? fixedDeltaTime : s_deltaTime; } }
-        public static float smoothDeltaTime { get { return s_deltaTime; } }
 
         /// <summary>0 stops game time, FixedUpdate and WaitForSeconds; unscaled time goes on.</summary>
         public static float timeScale
@@ -35,7 +32,7 @@ namespace UnityEngine
         {
             s_timeScale = 1f;
             s_deltaTime = 0;
-            time = fixedTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = timeSinceLevelLoad = 0;
+            time = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = 0;
             frameCount = 0;
             fixedDeltaTime = 0.02f;
             maximumDeltaTime = 1f / 3f;
@@ -51,10 +48,6 @@ namespace UnityEngine
             realtimeSinceStartup += dt;
             s_deltaTime = System.Math.Min(dt, maximumDeltaTime) * s_timeScale;
             time += s_deltaTime;
-            timeSinceLevelLoad += s_deltaTime;
         }
-
-        internal static void AdvanceFixed() { fixedTime += fixedDeltaTime; }
-        internal static void LevelLoaded() { timeSinceLevelLoad = 0; }
     }
 }

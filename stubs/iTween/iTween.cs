@@ -12,17 +12,9 @@ public class iTween : MonoBehaviour
     /// <summary>The ease curves a tween can follow.</summary>
     public enum EaseType
     {
-        easeInQuad, easeOutQuad, easeInOutQuad,
-        easeInCubic, easeOutCubic, easeInOutCubic,
-        easeInQuart, easeOutQuart, easeInOutQuart,
-        easeInQuint, easeOutQuint, easeInOutQuint,
-        easeInSine, easeOutSine, easeInOutSine,
-        easeInExpo, easeOutExpo, easeInOutExpo,
-        easeInCirc, easeOutCirc, easeInOutCirc,
-        linear, spring,
-        easeInBounce, easeOutBounce, easeInOutBounce,
-        easeInBack, easeOutBack, easeInOutBack,
-        easeInElastic, easeOutElastic, easeInOutElastic
+        easeInQuad, easeOutQuad,
+        linear,
+        easeOutBack
     }
 
     enum Kind { Move, Scale, Value }
@@ -128,63 +120,11 @@ public class iTween : MonoBehaviour
         {
             case EaseType.easeInQuad: return t * t;
             case EaseType.easeOutQuad: return Out(t, x => x * x);
-            case EaseType.easeInOutQuad: return InOut(t, x => x * x);
-            case EaseType.easeInCubic: return t * t * t;
-            case EaseType.easeOutCubic: return Out(t, x => x * x * x);
-            case EaseType.easeInOutCubic: return InOut(t, x => x * x * x);
-            case EaseType.easeInQuart: return t * t * t * t;
-            case EaseType.easeOutQuart: return Out(t, x => x * x * x * x);
-            case EaseType.easeInOutQuart: return InOut(t, x => x * x * x * x);
-            case EaseType.easeInQuint: return t * t * t * t * t;
-            case EaseType.easeOutQuint: return Out(t, x => x * x * x * x * x);
-            case EaseType.easeInOutQuint: return InOut(t, x => x * x * x * x * x);
-            case EaseType.easeInSine: return 1 - Mathf.Cos(t * Mathf.PI / 2);
-            case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI / 2);
-            case EaseType.easeInOutSine: return (1 - Mathf.Cos(t * Mathf.PI)) / 2;
-            case EaseType.easeInExpo: return t <= 0 ? 0 : Mathf.Pow(2, 10 * (t - 1));
-            case EaseType.easeOutExpo: return Out(t, x => x <= 0 ? 0 : Mathf.Pow(2, 10 * (x - 1)));
-            case EaseType.easeInOutExpo: return InOut(t, x => x <= 0 ? 0 : Mathf.Pow(2, 10 * (x - 1)));
-            case EaseType.easeInCirc: return 1 - Mathf.Sqrt(1 - t * t);
-            case EaseType.easeOutCirc: return Out(t, x => 1 - Mathf.Sqrt(1 - x * x));
-            case EaseType.easeInOutCirc: return InOut(t, x => 1 - Mathf.Sqrt(1 - x * x));
-            case EaseType.spring: return 1 - Mathf.Exp(-6 * t) * Mathf.Cos(t * Mathf.PI * 2.5f);
-            case EaseType.easeInBounce: return 1 - Bounce(1 - t);
-            case EaseType.easeOutBounce: return Bounce(t);
-            case EaseType.easeInOutBounce: return InOut(t, x => 1 - Bounce(1 - x));
-            case EaseType.easeInBack: return t * t * ((back + 1) * t - back);
             case EaseType.easeOutBack: return Out(t, x => x * x * ((back + 1) * x - back));
-            case EaseType.easeInOutBack: return InOut(t, x => x * x * ((back * 1.525f + 1) * x - back * 1.525f));
-            case EaseType.easeInElastic: return 1 - Elastic(1 - t);
-            case EaseType.easeOutElastic: return Elastic(t);
-            case EaseType.easeInOutElastic: return InOut(t, x => 1 - Elastic(1 - x));
             default: return t;
         }
     }
 
     /// <summary>The mirror of an ease-in curve.</summary>
     static float Out(float t, Func<float, float> easeIn) { return 1 - easeIn(1 - t); }
-
-    /// <summary>The ease-in curve on the first half and its mirror on the second.</summary>
-    static float InOut(float t, Func<float, float> easeIn)
-    {
-        return t < 0.5f ? easeIn(t * 2) / 2 : 1 - easeIn((1 - t) * 2) / 2;
-    }
-
-    /// <summary>A ball dropped on the end value: four shrinking bounces.</summary>
-    static float Bounce(float t)
-    {
-        const float n = 7.5625f, d = 2.75f;
-        if (t < 1 / d) return n * t * t;
-        if (t < 2 / d) { t -= 1.5f / d; return n * t * t + 0.75f; }
-        if (t < 2.5f / d) { t -= 2.25f / d; return n * t * t + 0.9375f; }
-        t -= 2.625f / d;
-        return n * t * t + 0.984375f;
-    }
-
-    /// <summary>Overshoots and rings out around the end value.</summary>
-    static float Elastic(float t)
-    {
-        if (t <= 0 || t >= 1) return t;
-        return Mathf.Pow(2, -10 * t) * Mathf.Sin((t - 0.075f) * (2 * Mathf.PI) / 0.3f) + 1;
-    }
 }

@@ -35,6 +35,16 @@ public class FacebookTest : GameTest
         Assert.Contains(Panel + "FacebookLogin/LogOut: \"Log out\"", screen);
         Assert.DoesNotContain("FacebookLogin/LogIn", screen);
 
+        // The login completes the Facebook quest: with the menu closed, the quest panel offers its reward.
+        Do("click " + Panel + "Close");
+        Do("click MapCanvas/MenuBlocker");
+        Do("click QuestsButton");
+        Engine.Run(3);
+        Assert.Contains("MapCanvas/Popups/Quests/FacebookLogin/Claim", Do("screen"));
+        Do("click MapCanvas/Popups/Quests/Close");
+        Do("click MenuButton");
+        Do("click MapCanvas/Menu/Facebook");
+
         Do("click " + Panel + "FacebookLogin");
         Assert.False(FB.IsLoggedIn);
         Assert.Equal(1, logouts);

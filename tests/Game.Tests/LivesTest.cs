@@ -1,25 +1,23 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class LivesTest : GameTest
 {
     const string LivesKey = "LivesSystemCurrentPlayerLives", StampKey = "LivesSystemLastLifeAcquisition";
 
-    static LivesSystem StartLives()
+    /// <summary>A first launch, then the map reached on a later launch with the saved lives changed as given.</summary>
+    void LaunchOnTheMap(Action changeSave)
     {
-        LivesSystem lives = null;
-        Engine.Deferred(() =>
-        {
-            lives = Wiring.Add<LivesSystem>(null, "Lives");
-            LivesTimer timer = Wiring.Add<LivesTimer>(lives.transform, "Timer");
-            timer.Set("m_timerText", timer.gameObject.AddComponent<Text>());
-            lives.Set("m_timer", timer);
-        });
-        Engine.Frame();
-        return lives;
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        PlayerPrefs.SetInt("FirstRun", 1);
+        changeSave();
+        Restart();
+        Launch(6);
     }
+
+    static int Lives() { return LivesSystem.Instance.m_currentLives; }
 
     static void RunGameSeconds(float seconds)
     {
@@ -29,26 +27,30 @@ public class LivesTest : GameTest
     [Fact]
     public void LostLivesComeBackOnePerPeriodEvenAcrossARestart()
     {
-        PlayerPrefs.SetInt(LivesKey, 7);
-        PlayerPrefs.SetString(StampKey, DateTime.Now.AddSeconds(-1300).ToString());
-
-        Assert.Equal(9, StartLives().m_currentLives);
-        Assert.Equal(9, PlayerPrefs.GetInt(LivesKey));
+        LaunchOnTheMap(() =>
+        {
+            PlayerPrefs.SetInt(LivesKey, 7);
+            PlayerPrefs.SetString(StampKey, DateTime.Now.AddSeconds(-1300).ToString());
+        });
+        Assert.Equal(9, Lives());
+        Assert.Contains("LivesCount: \"9\"", Do("screen"));
 
         Restart();
-        LivesSystem lives = StartLives();
-        Assert.Equal(9, lives.m_currentLives);
-        RunGameSeconds(498);
-        Assert.Equal(9, lives.m_currentLives);
-        RunGameSeconds(3);
-        Assert.Equal(10, lives.m_currentLives);
+        Launch(6);
+        Assert.Equal(9, Lives());
+        // The next life is 500 s away, give or take the real seconds the launches took.
+        RunGameSeconds(470);
+        Assert.Equal(9, Lives());
+        RunGameSeconds(50);
+        Assert.Equal(10, Lives());
+        Assert.Contains("LivesCount: \"10\"", Do("screen"));
     }
 
     [Fact]
     public void AFullCountRewritesTheStampToNow()
     {
-        PlayerPrefs.SetString(StampKey, DateTime.Now.AddDays(-3).ToString());
-        Assert.Equal(10, StartLives().m_currentLives);
+        LaunchOnTheMap(() => PlayerPrefs.SetString(StampKey, DateTime.Now.AddDays(-3).ToString()));
+        Assert.Equal(10, Lives());
         Assert.True((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString(StampKey))).TotalSeconds < 5);
     }
 }

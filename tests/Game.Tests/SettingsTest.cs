@@ -79,14 +79,11 @@ public class SettingsTest : GameTest
         Do("click MapCanvas/Popups/Settings/Reset");
         Engine.Run(1);
 
-        Do("send PopupCanvas/ResetGame StartedHoldingButton");
-        Engine.Run(2);
-        Do("send PopupCanvas/ResetGame CancelHoldingButton");
+        Do("click PopupCanvas/ResetGame/HoldToReset 2");
         Engine.Run(2);
         Assert.Equal(0, PlayerPrefs.GetInt("player_info_IsMusicOn"));
 
-        Do("send PopupCanvas/ResetGame StartedHoldingButton");
-        Engine.Run(3.5f);
+        Do("click PopupCanvas/ResetGame/HoldToReset 3.5");
         Assert.Equal(1, PlayerPrefs.GetInt("player_info_IsMusicOn"));
         Assert.Equal(1, PlayerPrefs.GetInt("player_info_DataSaves"));
         Assert.Equal(0, PlayerPrefs.GetInt("player_info_SawMotionComix"));

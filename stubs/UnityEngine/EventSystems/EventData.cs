@@ -6,7 +6,5 @@ namespace UnityEngine.EventSystems
     /// <summary>A pointer (touch or mouse) event.</summary>
     public class PointerEventData : BaseEventData
     {
-        /// <summary>The pointer's place in screen pixels.</summary>
-        public Vector2 position { get; set; }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     /// <summary>
     /// Listeners saved with the scene (a target object and a method name, copied and pointed at the copies by
@@ -32,8 +31,6 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(new PersistentCall { target = target, methodName = methodName, argument = argument });
         }
 
-        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
-
         protected void InvokePersistent(object dynamicArgument)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
@@ -53,7 +50,6 @@ namespace UnityEngine.Events
         List<UnityAction> Calls { get { return m_calls ?? (m_calls = new List<UnityAction>()); } }
 
         public void AddListener(UnityAction call) { Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { Calls.Remove(call); }
         public void RemoveAllListeners() { Calls.Clear(); }
 
         public void Invoke()
@@ -72,7 +68,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction<T0> call) { Calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { Calls.Remove(call); }
-        public void RemoveAllListeners() { Calls.Clear(); }
 
         public void Invoke(T0 arg0)
         {

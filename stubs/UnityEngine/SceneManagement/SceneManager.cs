@@ -4,23 +4,17 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         readonly int m_handle;
         readonly string m_name;
-        readonly int m_buildIndex;
 
-        internal Scene(int handle, string name, int buildIndex) { m_handle = handle; m_name = name; m_buildIndex = buildIndex; }
+        internal Scene(int handle, string name) { m_handle = handle; m_name = name; }
 
         public string name { get { return m_name; } }
-        public int buildIndex { get { return m_buildIndex; } }
-        public int handle { get { return m_handle; } }
-        public bool isLoaded { get { return m_name != null; } }
         public bool IsValid() { return m_name != null; }
-        public GameObject[] GetRootGameObjects() { return Engine.RootObjects(m_handle); }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
 
         public static bool operator ==(Scene a, Scene b) { return a.m_handle == b.m_handle; }
         public static bool operator !=(Scene a, Scene b) { return a.m_handle != b.m_handle; }
@@ -37,15 +31,10 @@ namespace UnityEngine.SceneManagement
         /// <summary>Registers what a scene file holds (not a Unity member: the host calls it, in build order).</summary>
         public static void Register(string name, Action build) { Engine.RegisterScene(name, build); }
 
-        public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return Engine.SceneCount; } }
-
         public static Scene GetActiveScene() { return Engine.ActiveScene; }
 
         /// <summary>Replaces the scene at the end of the frame: every object not kept by DontDestroyOnLoad goes.</summary>
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, null); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) { Engine.RequestLoad(sceneName, null); }
-        public static void LoadScene(int sceneBuildIndex) { Engine.RequestLoad(Engine.SceneNameAt(sceneBuildIndex), null); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
@@ -54,7 +43,6 @@ namespace UnityEngine.SceneManagement
             Engine.RequestLoad(sceneName, op);
             return op;
         }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(Engine.SceneNameAt(sceneBuildIndex)); }
 
         internal static void RaiseUnloaded(Scene scene) { if (sceneUnloaded != null) sceneUnloaded(scene); }
 

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = Color.white;
         public bool raycastTarget { get; set; } = true;
-        public Material material { get; set; }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
     }

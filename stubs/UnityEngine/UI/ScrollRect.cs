@@ -27,18 +27,6 @@ namespace UnityEngine.UI
         public Vector2 normalizedPosition
         {
             get { return new Vector2(GetNormalized(0), GetNormalized(1)); }
-            set
-            {
-                Move(0, value.x);
-                Move(1, value.y);
-                CheckMoved();
-            }
-        }
-
-        public float horizontalNormalizedPosition
-        {
-            get { return GetNormalized(0); }
-            set { Move(0, value); CheckMoved(); }
         }
 
         public float verticalNormalizedPosition
