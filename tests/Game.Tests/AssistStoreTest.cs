@@ -7,16 +7,13 @@ public class AssistStoreTest : GameTest
     const string Store = "MapCanvas/Popups/AssistStorePanel/", Maggy = Store + "Maggy/", Ok = "MapCanvas/Popups/AssistConfirm/OK";
 
     /// <summary>A later launch on the map with the candy and Smudge's status given.</summary>
-    void LaunchOnTheMap(int candy, int smudge)
+    static void LaunchOnTheMap(int candy, int smudge)
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        PlayerPrefs.SetInt("FirstRun", 1);
-        PlayerPrefs.SetInt("player_info_Candy", candy);
-        PlayerPrefs.SetInt("player_info_Characters.Smudge", smudge);
-        Restart();
-        Launch(6);
-        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        LaunchOnTheMap(() =>
+        {
+            PlayerPrefs.SetInt("player_info_Candy", candy);
+            PlayerPrefs.SetInt("player_info_Characters.Smudge", smudge);
+        });
     }
 
     [Fact]
@@ -86,7 +83,7 @@ public class AssistStoreTest : GameTest
     [Fact]
     public void ALockedMemberInTheTeamPickerPointsToTheAssistStoreOnTheMap()
     {
-        PlayTest.StartLevel(2, () => { PlayerPrefs.SetInt("player_info_Characters.Smudge", 4); Restart(); });
+        PlayTest.StartLevel(2, () => PlayerPrefs.SetInt("player_info_Characters.Smudge", 4));
         Do("click TeamSelection/Buttons/Jeremiah/Member");
         Do("wait 1");
         Assert.Contains("PopupCanvas/BuyAssist/Explained: \"Unlock Jeremiah in the store to take him into your team.\"", Do("screen"));

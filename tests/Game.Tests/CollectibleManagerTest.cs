@@ -7,7 +7,7 @@ public class CollectibleManagerTest : GameTest
     [Fact]
     public void EachCharacterAppliesItsEffectAndIsCounted()
     {
-        PlayTest.StartLevel(1, Restart);
+        PlayTest.StartLevel(1);
         Do(PlayTest.KickOffTap);
         Do("wait 1");
         Ball ball = Ball.GetLowestHeightBall();

@@ -11,26 +11,19 @@ public class DecorationTest : GameTest
 
     static void Near(Vector2 expected, Vector3 actual) { Assert.True(Vector2.Distance(expected, actual) < 0.001f, expected + " " + actual); }
 
-    /// <summary>A later launch on the map: comic and first run done, 250 candy, level 1 completed with a score of 420.</summary>
-    void LaunchOnTheMap(bool debug = false)
+    /// <summary>The save for a later launch on the map: 250 candy, level 1 completed with a score of 420.</summary>
+    static void LevelOneDone()
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
         PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
-        PlayerPrefs.SetInt("FirstRun", 1);
         PlayerPrefs.SetInt("player_info_Candy", 250);
-        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_ID", 1);
-        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_Status", 4);
+        SaveLevels(4);
         PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_Score", 420);
-        Restart();
-        Game.Start(debug);
-        Engine.Run(6);
     }
 
     [Fact]
     public void TheMapAndALevelRunWithTheirDecorationWithoutAnErrorAndDebugShowsTheSavedValues()
     {
-        LaunchOnTheMap();
+        LaunchOnTheMap(LevelOneDone);
         Transform windmill = Find("Windmill").transform;
         float turned = windmill.localEulerAngles.z;
         Engine.Run(0.5f);
@@ -88,7 +81,7 @@ public class DecorationTest : GameTest
     [Fact]
     public void TheCloudsCloseOverTheViewWhenALevelIsLeftAndPartInTheNextScene()
     {
-        LaunchOnTheMap();
+        LaunchOnTheMap(LevelOneDone);
         Do("click Level_1");
         Engine.Run(6);
         Transform cloud = Find("CurtainCloudLeft").transform;

@@ -9,29 +9,20 @@ public class EconomyTest : GameTest
     const string LivesKey = "LivesSystemCurrentPlayerLives", StampKey = "LivesSystemLastLifeAcquisition", TvKey = "TV_DAILY_TIMER";
 
     /// <summary>
-    /// A first launch creates the profile; then the save is given the candy and lives, levels 1 and 2
-    /// completed (enough for the lives system and the TV) and the level tutorials seen (they pause the
-    /// game), and the game starts again on the map.
+    /// A later launch on the map with the candy and lives given, levels 1 and 2 completed (enough for the
+    /// lives system and the TV) and the level tutorials seen (they pause the game).
     /// </summary>
-    void LaunchOnTheMap(int candy, int lives)
+    static void LaunchOnTheMap(int candy, int lives)
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        PlayerPrefs.SetInt("FirstRun", 1);
-        foreach (string tutorial in new[] { "Kickoff", "RequiredBrick", "ExplosiveBrick" })
-            PlayerPrefs.SetInt("player_info_Completed" + tutorial + "Tutorial", 1);
-        PlayerPrefs.SetInt("player_info_Candy", candy);
-        PlayerPrefs.SetInt(LivesKey, lives);
-        PlayerPrefs.SetString(StampKey, DateTime.Now.ToString());
-        int[] status = { 4, 4, 2 };
-        for (int i = 0; i < status.Length; i++)
+        LaunchOnTheMap(() =>
         {
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_ID", i + 1);
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_Status", status[i]);
-        }
-        Restart();
-        Launch(6);
-        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+            foreach (string tutorial in new[] { "Kickoff", "RequiredBrick", "ExplosiveBrick" })
+                PlayerPrefs.SetInt("player_info_Completed" + tutorial + "Tutorial", 1);
+            PlayerPrefs.SetInt("player_info_Candy", candy);
+            PlayerPrefs.SetInt(LivesKey, lives);
+            PlayerPrefs.SetString(StampKey, DateTime.Now.ToString());
+            SaveLevels(4, 4, 2);
+        });
     }
 
     [Fact]

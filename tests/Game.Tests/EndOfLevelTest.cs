@@ -5,24 +5,17 @@ using Xunit;
 public class EndOfLevelTest : GameTest
 {
     /// <summary>
-    /// A later launch (comic and first run seen, and the saved flags set) on the map, with the levels'
-    /// saved status (1 locked, 2 open, 4 completed); then the level's pod is tapped and the level runs
-    /// until it has started.
+    /// A later launch on the map with the saved flags set and the levels' saved status (1 locked, 2 open,
+    /// 4 completed); then the level's pod is tapped and the level runs until it has started.
     /// </summary>
-    internal static void PlayFromTheMap(System.Action restart, int level, int[] status, params string[] flags)
+    internal static void PlayFromTheMap(int level, int[] status, params string[] flags)
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        PlayerPrefs.SetInt("FirstRun", 1);
-        PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
-        foreach (string flag in flags) PlayerPrefs.SetInt(flag, 1);
-        for (int i = 0; i < status.Length; i++)
+        LaunchOnTheMap(() =>
         {
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_ID", i + 1);
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_Status", status[i]);
-        }
-        restart();
-        Launch(6);
+            PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
+            foreach (string flag in flags) PlayerPrefs.SetInt(flag, 1);
+            SaveLevels(status);
+        });
         Do("click Level_" + level);
         Engine.Run(5);
         Assert.Equal("game", SceneManager.GetActiveScene().name);
@@ -59,7 +52,7 @@ public class EndOfLevelTest : GameTest
     [Fact]
     public void AWonLevelIsSavedCompletedWithStarsAndCandyAndOpensTheNext()
     {
-        PlayFromTheMap(Restart, 1, new[] { 2 });
+        PlayFromTheMap(1, new[] { 2 });
         BreakEveryBrick();
         Do("wait 9");
         string screen = Do("screen");
@@ -85,7 +78,7 @@ public class EndOfLevelTest : GameTest
     [Fact]
     public void ALostLevelAtZeroLivesEndsInTheDefeatPopup()
     {
-        PlayFromTheMap(Restart, 1, new[] { 2 });
+        PlayFromTheMap(1, new[] { 2 });
         for (int i = 0; i < 3; i++) LoseABall();
         string screen = Do("screen");
         Assert.Contains("HUD/Lives: \"0\"", screen);
@@ -109,7 +102,7 @@ public class EndOfLevelTest : GameTest
     [Fact]
     public void AVideoAtZeroLivesGivesALifeAndPlayGoesOn()
     {
-        PlayFromTheMap(Restart, 1, new[] { 2 });
+        PlayFromTheMap(1, new[] { 2 });
         for (int i = 0; i < 3; i++) LoseABall();
         Do("click WatchVideo");
         Do("wait 5");
@@ -126,7 +119,7 @@ public class EndOfLevelTest : GameTest
     [Fact]
     public void AWinAfterALostLifeCountsItAndASkippedTallyStaysAtTheSavedResult()
     {
-        PlayFromTheMap(Restart, 1, new[] { 2 });
+        PlayFromTheMap(1, new[] { 2 });
         LoseABall();
         BreakEveryBrick();
         Assert.Equal(50, UserManager.PlayerInfo.JimmySpawnChance);

@@ -16,7 +16,7 @@ public class ExplosiveTest : GameTest
     [Fact]
     public void AnArmedBallBreaksTheBricksWithinItsRadiusAndADisarmedOneOnlyTheBrickItHits()
     {
-        PlayTest.StartLevel(1, Restart);
+        PlayTest.StartLevel(1);
         Do(PlayTest.KickOffTap);
         Do("wait 0.5");
         Ball ball = Ball.GetLowestHeightBall();
@@ -36,7 +36,7 @@ public class ExplosiveTest : GameTest
     [Fact]
     public void AnExplosiveBrickBreaksItsNeighboursWhenItGoesAndSetsOffTheNextExplosive()
     {
-        PlayTest.StartLevel(3, Restart);
+        PlayTest.StartLevel(3);
         Do(PlayTest.KickOffTap);
         Do("wait 2.5");
         Assert.Equal(new[] { false, false, false, false, true },

@@ -1,20 +1,15 @@
 using Facebook.Unity;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class FacebookTest : GameTest
 {
     const string Panel = "MapCanvas/Popups/Facebook/";
 
-    /// <summary>The comic seen, the game started again on the map, and the Facebook panel opened from the side menu.</summary>
-    void LaunchToFacebook()
+    /// <summary>A later launch on the map, and the Facebook panel opened from the side menu.</summary>
+    static void LaunchToFacebook()
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        Restart();
-        Launch(6);
-        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        LaunchOnTheMap();
         Do("click MenuButton");
         Do("click MapCanvas/Menu/Facebook");
     }

@@ -3,19 +3,10 @@ using Xunit;
 
 public class FirstRunTest : GameTest
 {
-    /// <summary>The map after the first launch, with the comic marked as seen.</summary>
-    void LaunchOnTheMap()
-    {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        Restart();
-        Launch(6);
-    }
-
     [Fact]
     public void ThreeContinuesStepThePanelsTheAgeIsSavedAndTheOverlayStaysHiddenAfterARestart()
     {
-        LaunchOnTheMap();
+        LaunchOnTheMap(() => PlayerPrefs.DeleteKey("FirstRun"));
         Assert.Contains("FirstRun/Overlay/ConnectFacebook/Continue", Do("screen"));
         Do("click FirstRun/Overlay/ConnectFacebook/Continue");
         Assert.DoesNotContain("AgeVerify/Continue", Do("screen"));

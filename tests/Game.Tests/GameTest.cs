@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -25,11 +27,41 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Quits the game as the device would; the next start reads the same saved file.</summary>
-    protected void Restart()
+    protected static void Restart()
     {
         Application.Quit();
         Engine.Reset();
         ResetStatics();
+    }
+
+    /// <summary>
+    /// A later launch on the map: a first launch creates the profile, the comic is marked as seen and the
+    /// first-run overlay as done, changeSave changes the save further, and the game starts again until the
+    /// map is ready.
+    /// </summary>
+    protected static void LaunchOnTheMap(Action changeSave = null)
+    {
+        Launch(1);
+        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
+        PlayerPrefs.SetInt("FirstRun", 1);
+        if (changeSave != null) changeSave();
+        Restart();
+        Launch(6);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+    }
+
+    /// <summary>
+    /// Saves levels 1, 2... with the statuses given (1 locked, 2 open, 4 completed), each where the game
+    /// saved it last, or else in a slot of its own.
+    /// </summary>
+    protected static void SaveLevels(params int[] status)
+    {
+        for (int id = 1; id <= status.Length; id++)
+        {
+            int slot = Enumerable.Range(0, 100).FirstOrDefault(i => PlayerPrefs.GetInt(UserManager.WORLD_INFO_PREF + i + "_ID") == id, id - 1);
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + slot + "_ID", id);
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + slot + "_Status", status[id - 1]);
+        }
     }
 
     /// <summary>Starts the program as the host does and runs frames for the given seconds.</summary>

@@ -6,17 +6,6 @@ public class LivesTest : GameTest
 {
     const string LivesKey = "LivesSystemCurrentPlayerLives", StampKey = "LivesSystemLastLifeAcquisition";
 
-    /// <summary>A first launch, then the map reached on a later launch with the saved lives changed as given.</summary>
-    void LaunchOnTheMap(Action changeSave)
-    {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        PlayerPrefs.SetInt("FirstRun", 1);
-        changeSave();
-        Restart();
-        Launch(6);
-    }
-
     static int Lives() { return LivesSystem.Instance.m_currentLives; }
 
     static void RunGameSeconds(float seconds)

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -7,37 +6,15 @@ public class MapTest : GameTest
 {
     static string Scene() { return SceneManager.GetActiveScene().name; }
 
-    /// <summary>
-    /// A first launch creates the profile; then the comic is marked as seen, the saved progress
-    /// changed as given, and the game starts again on the map.
-    /// </summary>
-    void LaunchOnTheMap(Action changeSave)
-    {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        changeSave();
-        Restart();
-        Launch(6);
-        Assert.Equal("Level_Menu", Scene());
-    }
-
     /// <summary>Level 1 completed with two stars, level 2 open, level 3 locked, as LevelCompleted saves them.</summary>
-    static void LevelOneCompleted()
-    {
-        PlayerPrefs.SetInt("FirstRun", 1);
-        int[] status = { 4, 2, 1 };
-        for (int i = 0; i < status.Length; i++)
-        {
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_ID", i + 1);
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + i + "_Status", status[i]);
-        }
-        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_TotalStarsCollected", 2);
-    }
-
     [Fact]
     public void TheMapShowsTheSavedProgressAndAnOpenPodStartsItsLevelWhereALockedOneDoesNot()
     {
-        LaunchOnTheMap(LevelOneCompleted);
+        LaunchOnTheMap(() =>
+        {
+            SaveLevels(4, 2, 1);
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_TotalStarsCollected", 2);
+        });
         string screen = Do("screen");
         Assert.Contains("Content/Level_1: [pod_unlocked]", screen);
         Assert.Contains("Content/Level_1/Stars: [stars_2]", screen);

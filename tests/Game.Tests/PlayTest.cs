@@ -7,19 +7,19 @@ public class PlayTest : GameTest
     internal const string KickOffTap = "tap 360 72";
 
     /// <summary>
-    /// A later launch (the comic and the tutorials seen) on the map; there onMap may change the
-    /// player's state, then the level starts as a map pod starts it (chosen, reset, the switch to
-    /// "game"). Runs until the level has started.
+    /// A later launch on the map with the tutorials seen and the save changed as given; there onMap may
+    /// change the player's state, then the level starts as a map pod starts it (chosen, reset, the switch
+    /// to "game"). Runs until the level has started.
     /// </summary>
-    internal static void StartLevel(int id, System.Action restart, System.Action onMap = null)
+    internal static void StartLevel(int id, System.Action changeSave = null, System.Action onMap = null)
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
-        PlayerPrefs.SetInt("player_info_CompletedRequiredBrickTutorial", 1);
-        PlayerPrefs.SetInt("player_info_CompletedExplosiveBrickTutorial", 1);
-        restart();
-        Launch(6);
+        LaunchOnTheMap(() =>
+        {
+            PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
+            PlayerPrefs.SetInt("player_info_CompletedRequiredBrickTutorial", 1);
+            PlayerPrefs.SetInt("player_info_CompletedExplosiveBrickTutorial", 1);
+            if (changeSave != null) changeSave();
+        });
         if (onMap != null) onMap();
         LevelManager.Instance.SetCurrentLevel(id);
         LevelManager.Instance.ResetGame();
@@ -35,7 +35,7 @@ public class PlayTest : GameTest
     [Fact]
     public void ALevelIsPlayedByTapAndKeysUntilBricksBreakAndTheScoreRises()
     {
-        StartLevel(1, Restart);
+        StartLevel(1);
         string screen = Do("screen");
         Assert.Contains("HUD/Score: \"0\"", screen);
         Assert.Contains("HUD/Lives: \"3\"", screen);
@@ -55,7 +55,7 @@ public class PlayTest : GameTest
     [Fact]
     public void BricksHitInOneFlightScoreByTheCombo()
     {
-        StartLevel(1, Restart);
+        StartLevel(1);
         Do("send " + Brick("Layer_1a", 1) + " OnHit 1");
         Do("wait 0.1");
         Do("send " + Brick("Layer_1a", 2) + " OnHit 1");
@@ -69,7 +69,7 @@ public class PlayTest : GameTest
     [Fact]
     public void AWeakenedLayerShakesFallsAndTheLayerAboveBecomesHittable()
     {
-        StartLevel(1, Restart);
+        StartLevel(1);
         BrickLayer top = GameObject.Find("Layer_1c(Clone)").GetComponent<BrickLayer>();
         Assert.True(top.Invulnerable);
 

@@ -19,7 +19,7 @@ public class PowerUpTest : GameTest
     [Fact]
     public void SmudgeDroppedByAnExplosiveBrickIsClickedAndSavesTheLastBall()
     {
-        PlayTest.StartLevel(2, Restart);
+        PlayTest.StartLevel(2);
         Do(PlayTest.KickOffTap);
         Do("wait 2");
         string screen = Do("screen");
@@ -50,7 +50,7 @@ public class PowerUpTest : GameTest
     [Fact]
     public void NickNopeCaughtByThePlayerReversesTheControlsForAWhileWithStars()
     {
-        PlayTest.StartLevel(1, Restart);
+        PlayTest.StartLevel(1);
         Drop(Collectible.TYPE.NICKNOPE, 1.5f, 1.5f);
         Do("wait 1.5");
         Assert.Null(Commands.Find("Collectible_nicknope(Clone)"));
@@ -70,7 +70,7 @@ public class PowerUpTest : GameTest
     [Fact]
     public void FluffyGuardsFromTheNextKickUntilHisTimeRunsOut()
     {
-        PlayTest.StartLevel(1, Restart);
+        PlayTest.StartLevel(1);
         Do("click " + Drop(Collectible.TYPE.FLUFFY, 2, 2).name);
         Do("wait 0.1");
         Do(PlayTest.KickOffTap);
@@ -91,7 +91,7 @@ public class PowerUpTest : GameTest
     [Fact]
     public void AFirstPickupOfABoughtCharacterShowsItsTutorialAndUnlocksIt()
     {
-        PlayTest.StartLevel(1, Restart, () => UserManager.PlayerInfo.Characters.Maggy = (int)t_CharacterStatus.TUTORIAL_ON);
+        PlayTest.StartLevel(1, onMap: () => UserManager.PlayerInfo.Characters.Maggy = (int)t_CharacterStatus.TUTORIAL_ON);
         Do("click " + Drop(Collectible.TYPE.MAGGY, 2, 2).name);
         Assert.Contains("Tutorials/Maggy: [tutorial_maggy]", Do("screen"));
         Assert.Equal((int)t_CharacterStatus.UNLOCKED, PlayerPrefs.GetInt("player_info_Characters.Maggy"));
@@ -100,7 +100,7 @@ public class PowerUpTest : GameTest
     [Fact]
     public void TheTeamDrivesTheTeamRewardAndTheJimmyRollGivesABrick()
     {
-        PlayTest.StartLevel(2, Restart, () =>
+        PlayTest.StartLevel(2, onMap: () =>
         {
             UserManager.PlayerInfo.CompletedStages = 10;
             UserManager.PlayerInfo.JimmySpawnChance = 1000;

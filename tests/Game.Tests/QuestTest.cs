@@ -6,16 +6,6 @@ public class QuestTest : GameTest
 {
     const string Panel = "MapCanvas/Popups/Quests/";
 
-    /// <summary>A first launch creates the profile; then the comic is marked as seen, the save changed as given, and the game starts again on the map.</summary>
-    void LaunchOnTheMap(Action changeSave)
-    {
-        Launch(1);
-        Restart();
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        changeSave();
-        Launch(6);
-    }
-
     static string OpenQuests()
     {
         Do("click QuestsButton");
@@ -79,10 +69,8 @@ public class QuestTest : GameTest
     {
         LaunchOnTheMap(() =>
         {
-            PlayerPrefs.SetInt("FirstRun", 1);
             PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_ID", 1);
-            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_Status", 2);
+            SaveLevels(2);
             PlayerPrefs.SetString("player_info_Score_QUEST", "IN_PROGRESS");
             PlayerPrefs.SetString("player_info_player_info_Score_QUEST_DAY", DateTime.Now.ToString());
             PlayerPrefs.SetInt("player_info_Score_QUEST_DELTA", 0);

@@ -5,19 +5,15 @@ using Xunit;
 
 public class SettingsTest : GameTest
 {
-    /// <summary>A first launch, the comic marked as seen, then the game started again on the map with the settings open.</summary>
-    void LaunchToSettings()
+    /// <summary>A later launch on the map with the settings open.</summary>
+    static void LaunchToSettings()
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        Restart();
+        LaunchOnTheMap();
         OpenSettings();
     }
 
     static void OpenSettings()
     {
-        Launch(6);
-        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
         Do("click MenuButton");
         Do("click MapCanvas/Menu/Settings");
     }
@@ -42,6 +38,8 @@ public class SettingsTest : GameTest
         Assert.True(click.mute);
 
         Restart();
+        Launch(6);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
         OpenSettings();
         theme = Source("mus_level_menu_theme");
         Assert.True(theme.isPlaying && theme.mute);
@@ -94,13 +92,11 @@ public class SettingsTest : GameTest
     [Fact]
     public void TheMenuThemePlaysOnTheMapAndStopsInTheGameWhereTheSavedSettingMutesItsSounds()
     {
-        Launch(1);
-        PlayerPrefs.SetInt("player_info_SawMotionComix", 1);
-        PlayerPrefs.SetInt("player_info_IsSFXOn", 0);
-        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_ID", 1);
-        PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_Status", 2);
-        Restart();
-        Launch(6);
+        LaunchOnTheMap(() =>
+        {
+            PlayerPrefs.SetInt("player_info_IsSFXOn", 0);
+            SaveLevels(2);
+        });
         AudioSource theme = Source("mus_level_menu_theme");
         Assert.True(theme.isPlaying);
 

@@ -5,14 +5,13 @@ using Xunit;
 public class TeamTest : GameTest
 {
     /// <summary>Level 2 (its bricks drop characters, so the picker shows) with Smudge and Maggy unlocked and the given candy.</summary>
-    void StartLevelTwo(int candy)
+    static void StartLevelTwo(int candy)
     {
         PlayTest.StartLevel(2, () =>
         {
             PlayerPrefs.SetInt("player_info_Candy", candy);
             PlayerPrefs.SetInt("player_info_Characters.Smudge", 4);
             PlayerPrefs.SetInt("player_info_Characters.Maggy", 4);
-            Restart();
         });
     }
 
