@@ -51,11 +51,7 @@ public static partial class GameScene
         }
         ButtonNextLevel next = Ui.Button(t, "Next", null, null, null, 180, -300).gameObject.AddComponent<ButtonNextLevel>();
         next.GetComponent<Button>().onClick.AddPersistentListener(next, "NextLevel");
-        ButtonRestart restart = Ui.Button(t, "Restart", null, null, null, 0, -300).gameObject.AddComponent<ButtonRestart>();
-        restart.GetComponent<Button>().onClick.AddPersistentListener(restart, "Restart");
-        ButtonBack back = Ui.Button(t, "Back", null, null, null, -180, -300).gameObject.AddComponent<ButtonBack>();
-        back.previousScene = "Level_Menu";
-        back.GetComponent<Button>().onClick.AddPersistentListener(back, "Back");
+        RestartAndBack(t, 0, -180);
 
         victory.Set("stars", new List<Star>(stars))
             .Set("m_starsSounds", new List<AudioSource>(starSounds))
@@ -78,11 +74,7 @@ public static partial class GameScene
         DefeatGamePopUp defeat = EndPopup(canvas, "Defeat", "popup_defeat", out panel).AddComponent<DefeatGamePopUp>();
         Transform t = panel.transform;
         Ui.Text(t, "Title", "Out of lives!", 0, 300);
-        ButtonRestart restart = Ui.Button(t, "Restart", null, null, null, 100, -300).gameObject.AddComponent<ButtonRestart>();
-        restart.GetComponent<Button>().onClick.AddPersistentListener(restart, "Restart");
-        ButtonBack back = Ui.Button(t, "Back", null, null, null, -100, -300).gameObject.AddComponent<ButtonBack>();
-        back.previousScene = "Level_Menu";
-        back.GetComponent<Button>().onClick.AddPersistentListener(back, "Back");
+        RestartAndBack(t, 100, -100);
         defeat.Set("m_animator", defeat.GetComponent<Animator>()).Set("m_adControl", AdBox(t));
         defeat.DefeatJingle = Art.Sound(defeat.transform, "mus_defeat_jingle", 3);
         return defeat;
@@ -102,6 +94,16 @@ public static partial class GameScene
         animator.AddRule("Show", true, "show", 0, "OnActivateObject");
         animator.AddRule("Show", true, null, 0.5f, "OnShowCompleted");
         return popup;
+    }
+
+    /// <summary>The Restart button (play the level again) and the Back button (to the map) of an end popup.</summary>
+    static void RestartAndBack(Transform panel, float restartX, float backX)
+    {
+        ButtonRestart restart = Ui.Button(panel, "Restart", null, null, null, restartX, -300).gameObject.AddComponent<ButtonRestart>();
+        restart.GetComponent<Button>().onClick.AddPersistentListener(restart, "Restart");
+        ButtonBack back = Ui.Button(panel, "Back", null, null, null, backX, -300).gameObject.AddComponent<ButtonBack>();
+        back.previousScene = "Level_Menu";
+        back.GetComponent<Button>().onClick.AddPersistentListener(back, "Back");
     }
 
     /// <summary>The medium banner a popup shows once it is in.</summary>
