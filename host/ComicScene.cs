@@ -28,6 +28,7 @@ public static partial class ComicScene
         skip.AddComponent<SkipScene>().Set("m_abController", controller);
         skip.AddComponent<SkipIntro>();
         ComicStrip(camera.transform);
+        Skip(camera.transform);
         AddDecoration();
     }
 
@@ -98,6 +99,21 @@ public static partial class ComicScene
         e.Value03 = value3;
         e.ActionEase = EaseType.QUADRATIC;
         return e;
+    }
+
+    /// <summary>
+    /// The skip button in the view's other corner: it switches to the map, and is locked (its own
+    /// sprite, no collider) while Smudge is, so a new player watches the comic through.
+    /// </summary>
+    static void Skip(Transform camera)
+    {
+        SpriteRenderer skip = Wiring.Add<SpriteRenderer>(camera, "SkipButton");
+        skip.transform.localPosition = new Vector3(2.2f, -4.3f, 10);
+        skip.sprite = Art.Sprite("comic_skip", 0.8f, 0.8f);
+        skip.gameObject.AddComponent<CircleCollider2D>().radius = 0.4f;
+        skip.gameObject.AddComponent<ButtonChangeScene>().Set("SceneName", "Level_Menu")
+            .Set("buttonNormal", skip.sprite).Set("buttonType", InteractionType.MOUSE_UP);
+        skip.gameObject.AddComponent<ButtonProgressBlocker>().Set("m_disabledSprite", Art.Sprite("comic_skip_locked", 0.8f, 0.8f));
     }
 
     /// <summary>The comic-strip button in the view's corner; a click must end, so it answers on release.</summary>

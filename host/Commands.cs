@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// The typed commands: wait, click, tap, key, send, screen, prefs, quit. Each returns what it prints.
+/// The typed commands: wait, click, tap, touches, key, send, screen, prefs, quit. Each returns what it prints.
 /// </summary>
 public static class Commands
 {
@@ -23,6 +23,7 @@ public static class Commands
                 case "wait": Engine.Run(Number(words[1])); return null;
                 case "click": return Click(words[1], words.Length > 2 ? Number(words[2]) : 0);
                 case "tap": Tap(new Vector2(Number(words[1]), Number(words[2]))); return null;
+                case "touches": Touches((int)Number(words[1]), words.Length > 2 ? Number(words[2]) : 0); return null;
                 case "key": return Key(words[1], words.Length > 2 ? Number(words[2]) : 0);
                 case "send": return Send(words[1], words[2], words.Length > 3 ? Value(words[3]) : null);
                 case "screen": return Screen();
@@ -123,6 +124,15 @@ public static class Commands
         Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended, tapCount = 1 });
         Engine.Frame();
         Input.SetTouches();
+    }
+
+    /// <summary>Several fingers on the screen at once, for one frame or held for the given seconds, then lifted.</summary>
+    static void Touches(int count, float seconds)
+    {
+        Input.SetTouches(new Touch[count]);
+        Hold(seconds);
+        Input.SetTouches();
+        Engine.Frame();
     }
 
     static string Key(string name, float seconds)

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The assist store the pulley panel's assist store button opens (locked, with its own sprite, while
-/// Smudge is): the candy balance, the assist power (levels bought of all there are), and a card per
+/// The assist store the pulley panel's assist store button opens (the way to unlock Smudge, so never
+/// locked): the candy balance, the assist power (levels bought of all there are), and a card per
 /// assist with its portrait, texts, three stars and the button that unlocks or upgrades it for
 /// candy after the shared confirm panel's OK.
 /// </summary>
@@ -28,7 +28,6 @@ public static partial class MapScene
         panel.gameObject.SetActive(false);
 
         AssistStoreButton.onClick.AddPersistentListener(panel.gameObject, "SetActive", true);
-        AssistStoreButton.gameObject.AddComponent<ButtonProgressBlocker>().Set("m_disabledSprite", Art.Sprite("assiststore_locked"));
     }
 
     /// <summary>The panel asking to confirm the purchase the button clicked last prepared: OK buys, Cancel drops it.</summary>

@@ -66,6 +66,9 @@ public static partial class MapScene
         Ui.Text(endGame.transform, "Explained", "You finished every stage!", 0, 100);
         Button close = Ui.Button(endGame.transform, "Close", endGame, "SetActive", false, 0, -160);
         close.onClick.AddPersistentListener(Map, "HideEndGamePanel");
+        // The story again, from the comic scene.
+        Button story = Ui.Button(endGame.transform, "Story", null, null, null, 0, -60);
+        story.onClick.AddPersistentListener(story.gameObject.AddComponent<SwitchToScene>().Set("m_nextScene", "Motion_Comix"), "NewUIClick");
         endGame.SetActive(false);
 
         Map.Set("m_mapRectTransform", view).Set("m_levelsParent", Content).Set("m_endGamelPanel", endGame);

@@ -93,7 +93,8 @@ public class Collectible : MonoBehaviour
 
     void OnMouseDown()
     {
-        if (!TimeManager.Instance.IsPaused)
+        // A touch also presses the mouse; Update has taken it already.
+        if (!TimeManager.Instance.IsPaused && Input.touchCount == 0)
         {
             Collected();
         }

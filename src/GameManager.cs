@@ -16,6 +16,12 @@ public class GameManager : MonoBehaviour
 
     private void Awake()
     {
+        // The first manager is kept; a copy from the first scene loaded again destroys itself.
+        if (Instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
         m_sessionStart = Time.realtimeSinceStartup;
     }

@@ -43,7 +43,6 @@ public class GoToStoreButton : MonoBehaviour
     public void GoToStore()
     {
         s_storeType = m_type;
-        s_shouldOpenStore = true;
 
         PopupCanvasManager.Instance.HideCanvas();
         if (SceneManager.GetActiveScene().name.Equals("Level_Menu"))
@@ -54,6 +53,7 @@ public class GoToStoreButton : MonoBehaviour
         }
         else
         {
+            s_shouldOpenStore = true;
             LoadingManager.Instance.SwitchToScene("Level_Menu", true);
         }
     }

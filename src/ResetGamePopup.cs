@@ -19,6 +19,9 @@ public class ResetGamePopup : MonoBehaviour
                 PlayerPrefs.DeleteAll();
                 FB.LogOut();
                 UserManager.CreateNewPlayerProfile();
+                // The store's balance and the language shown follow the fresh profile.
+                Unibiller.DebitBalance("Candy", Unibiller.GetCurrencyBalance("Candy"));
+                I2.Loc.LocalizationManager.CurrentLanguage = UserManager.PlayerInfo.Language;
                 PopupCanvasManager.Instance.HideCanvas();
                 SceneManager.LoadScene(SceneManager.GetActiveScene().name);
                 // Cleared so the reset runs only once, even if this object lives on through the

@@ -14,11 +14,13 @@ public class ComicTest : GameTest
         for (int i = 0; i < 60 * 20 && LoadingManager.CurrentLoadState == SceneLoadState.RUNNING_SCENE; i++) Engine.Frame();
     }
 
-    static void Touches(int count)
+    static void OpenComicsFromSettings()
     {
-        Input.SetTouches(new Touch[count]);
-        Engine.Frame();
-        Input.SetTouches();
+        Do("click MenuButton");
+        Do("click MapCanvas/Menu/Settings");
+        Do("click MapCanvas/Popups/Settings/Comics");
+        Engine.Run(4);
+        Assert.Equal("Motion_Comix", Scene());
     }
 
     [Fact]
@@ -27,6 +29,9 @@ public class ComicTest : GameTest
         Launch(6);
         Assert.Equal("Motion_Comix", Scene());
         Assert.Null(Do("click ComicStrip"));
+        // A new player's skip button is locked: the tap does nothing.
+        Assert.Contains("Main Camera/SkipButton: [comic_skip_locked]", Do("screen"));
+        Do("click SkipButton");
         RunToTheEnd();
 
         Assert.Empty(Object.FindObjectsOfType<ABEvent>());
@@ -53,7 +58,7 @@ public class ComicTest : GameTest
     public void FiveTouchesGoToTheMapWithoutSavingAndSixEndTheComicEarly()
     {
         Launch(6);
-        Touches(5);
+        Do("touches 5");
         Engine.Run(4);
         Assert.Equal("Level_Menu", Scene());
         Assert.Equal(0, SawComic());
@@ -61,28 +66,31 @@ public class ComicTest : GameTest
         Restart();
         Launch(6);
         Assert.Equal("Motion_Comix", Scene());
-        Touches(6);
+        Do("touches 6");
         Assert.Equal(1, SawComic());
         Engine.Run(4);
         Assert.Equal("Level_Menu", Scene());
     }
 
     [Fact]
-    public void AReplayFromSettingsReturnsToTheMapAndLeavesSawMotionComixAsItWas()
+    public void AReplayFromSettingsReturnsToTheMapAndOnceSmudgeIsUnlockedItsSkipButtonSkipsIt()
     {
         Launch(6);
-        Touches(6);
+        Do("touches 6");
         Engine.Run(4);
         Assert.Equal("Level_Menu", Scene());
 
-        SettingsManager.PLAYING_COMICS = true;
-        LoadingManager.Instance.SwitchToScene("Motion_Comix", false);
-        Engine.Run(4);
-        Assert.Equal("Motion_Comix", Scene());
+        OpenComicsFromSettings();
         RunToTheEnd();
         Engine.Run(4);
         Assert.Equal("Level_Menu", Scene());
         Assert.False(SettingsManager.PLAYING_COMICS);
         Assert.Equal(1, SawComic());
+
+        UnlockInTheAssistStore(500, "Smudge");
+        OpenComicsFromSettings();
+        Do("click SkipButton");
+        Engine.Run(4);
+        Assert.Equal("Level_Menu", Scene());
     }
 }

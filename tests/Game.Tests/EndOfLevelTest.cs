@@ -4,23 +4,6 @@ using Xunit;
 
 public class EndOfLevelTest : GameTest
 {
-    /// <summary>
-    /// A later launch on the map with the saved flags set and the levels' saved status (1 locked, 2 open,
-    /// 4 completed); then the level's pod is tapped and the level runs until it has started.
-    /// </summary>
-    internal static void PlayFromTheMap(int level, int[] status, params string[] flags)
-    {
-        LaunchOnTheMap(() =>
-        {
-            PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
-            foreach (string flag in flags) PlayerPrefs.SetInt(flag, 1);
-            SaveLevels(status);
-        });
-        Do("click Level_" + level);
-        Engine.Run(5);
-        Assert.Equal("game", SceneManager.GetActiveScene().name);
-    }
-
     /// <summary>The ball is kicked off and missed, as when it falls past the player.</summary>
     internal static void LoseABall()
     {

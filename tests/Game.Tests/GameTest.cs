@@ -51,6 +51,42 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>
+    /// A later launch on the map with the saved flags set and the levels' saved status (1 locked, 2 open,
+    /// 4 completed); then the level's pod is tapped.
+    /// </summary>
+    protected static void PlayFromTheMap(int level, int[] status, params string[] flags)
+    {
+        LaunchOnTheMap(() =>
+        {
+            PlayerPrefs.SetInt("player_info_CompletedTutorial", 1);
+            foreach (string flag in flags) PlayerPrefs.SetInt(flag, 1);
+            SaveLevels(status);
+        });
+        Play(level);
+    }
+
+    /// <summary>On the map: the level's pod is tapped and the level runs until it has started.</summary>
+    protected static void Play(int level)
+    {
+        Do("click Level_" + level);
+        Engine.Run(5);
+        Assert.Equal("game", SceneManager.GetActiveScene().name);
+    }
+
+    /// <summary>On the map: candy is credited as a reward is, and the assists named are unlocked in the assist store.</summary>
+    protected static void UnlockInTheAssistStore(int candy, params string[] assists)
+    {
+        CandyManager.Instance.AddCandyFree(candy, true);
+        Do("click AssistStore");
+        foreach (string assist in assists)
+        {
+            Do("click MapCanvas/Popups/AssistStorePanel/" + assist + "/Buy");
+            Do("click MapCanvas/Popups/AssistConfirm/OK");
+        }
+        Do("click MapCanvas/Popups/AssistStorePanel/Close");
+    }
+
+    /// <summary>
     /// Saves levels 1, 2... with the statuses given (1 locked, 2 open, 4 completed), each where the game
     /// saved it last, or else in a slot of its own.
     /// </summary>

@@ -19,23 +19,39 @@ public class LoadingManagerTest : GameTest
     }
 
     [Fact]
-    public void ASwitchRaisesTheEventsInOrderEvenWhilePausedAndIgnoresRepeats()
+    public void EscapeGoesBackToTheLastSceneAndAButtonSwitchesWithTheEventsInOrderWhilePaused()
     {
-        Launch(1.5f);
-        Listen();
-        Time.timeScale = 0;
-        LoadingManager.Instance.SwitchToScene("Level_Menu");
-        LoadingManager.Instance.SwitchToScene("game");
-        Engine.Run(5);
-
-        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        LaunchOnTheMap();
         Assert.Equal("Logo", LoadingManager.lastScene);
+        Do("key Escape");
+        Engine.Run(3.5f);
+        Assert.Equal("Logo", SceneManager.GetActiveScene().name);
+        // The managers the logo makes again destroy themselves: the kept ones go on.
+        Assert.Single(Object.FindObjectsOfType<GameManager>());
+        Engine.Run(6);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+
+        // The side menu pauses the map; Settings' Comics button switches.
+        Listen();
+        Do("click MenuButton");
+        Do("click MapCanvas/Menu/Settings");
+        Do("click MapCanvas/Popups/Settings/Comics");
+        Engine.Run(5);
+        Assert.Equal("Motion_Comix", SceneManager.GetActiveScene().name);
+        Assert.Equal("Level_Menu", LoadingManager.lastScene);
         Assert.Equal(new[]
         {
             "BeforeExiting PRE_EXITING_SCENE", "Exiting EXITING_SCENE", "AfterExiting POST_EXITING_SCENE",
-            "BeforeEntering PRE_ENTERING_SCENE in Level_Menu", "Entering ENTERING_SCENE",
+            "BeforeEntering PRE_ENTERING_SCENE in Motion_Comix", "Entering ENTERING_SCENE",
             "AfterEntering POST_ENTERING_SCENE", "Ready RUNNING_SCENE",
         }, m_events);
+
+        // Five fingers held ask SkipIntro for the map on every frame: one switch is made.
+        m_events.Clear();
+        Do("touches 5 1");
+        Engine.Run(5);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal(7, m_events.Count);
     }
 
     [Fact]

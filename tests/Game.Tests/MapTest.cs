@@ -43,4 +43,20 @@ public class MapTest : GameTest
         RectTransform pod = (RectTransform)Commands.Find("Level_2").transform;
         Assert.Equal(640, pod.TransformPoint(Vector3.zero).y, 0);
     }
+
+    [Fact]
+    public void WithEveryStageCompletedTheEndPanelShowsOnceAndItsStoryButtonSwitchesToTheComic()
+    {
+        LaunchOnTheMap(() =>
+        {
+            SaveLevels(4, 4, 4);
+            PlayerPrefs.SetInt(UserManager.WORLD_INFO_PREF + "0_TotalStarsCollected", 1);
+        });
+        Assert.Contains("Popups/EndGamePanel/Explained", Do("screen"));
+        Assert.Equal(1, PlayerPrefs.GetInt("player_info_EndGamePanelWasShown"));
+
+        Do("click MapCanvas/Popups/EndGamePanel/Story");
+        Engine.Run(4);
+        Assert.Equal("Motion_Comix", Scene());
+    }
 }

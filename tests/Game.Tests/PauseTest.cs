@@ -7,7 +7,7 @@ public class PauseTest : GameTest
     [Fact]
     public void PauseFreezesAndContinueResumesAfterTheCountdown()
     {
-        EndOfLevelTest.PlayFromTheMap(1, new[] { 2 });
+        PlayFromTheMap(1, new[] { 2 });
         Do(PlayTest.KickOffTap);
         Do("wait 0.5");
         Do("click Pause");
@@ -40,7 +40,7 @@ public class PauseTest : GameTest
     [Fact]
     public void QuittingRefundsTheRemainingLivesAndReturnsToTheMap()
     {
-        EndOfLevelTest.PlayFromTheMap(1, new[] { 4, 4, 2 });
+        PlayFromTheMap(1, new[] { 4, 4, 2 });
         Assert.Equal(7, PlayerPrefs.GetInt("LivesSystemCurrentPlayerLives"));
         EndOfLevelTest.LoseABall();
         Do("click Pause");

@@ -7,11 +7,11 @@ public class PlayTest : GameTest
     internal const string KickOffTap = "tap 360 72";
 
     /// <summary>
-    /// A later launch on the map with the tutorials seen and the save changed as given; there onMap may
-    /// change the player's state, then the level starts as a map pod starts it (chosen, reset, the switch
-    /// to "game"). Runs until the level has started.
+    /// For the rule tests: a later launch on the map with the tutorials seen and the save changed as given;
+    /// the level's pod loads it (without the wiggle and the lives check), then chosen may change the state
+    /// before the level loads. Runs until the level has started.
     /// </summary>
-    internal static void StartLevel(int id, System.Action changeSave = null, System.Action onMap = null)
+    internal static void StartLevel(int id, System.Action changeSave = null, System.Action chosen = null)
     {
         LaunchOnTheMap(() =>
         {
@@ -20,10 +20,8 @@ public class PlayTest : GameTest
             PlayerPrefs.SetInt("player_info_CompletedExplosiveBrickTutorial", 1);
             if (changeSave != null) changeSave();
         });
-        if (onMap != null) onMap();
-        LevelManager.Instance.SetCurrentLevel(id);
-        LevelManager.Instance.ResetGame();
-        LoadingManager.Instance.SwitchToScene("game");
+        Commands.Find("Level_" + id).GetComponent<MapLevelElementUI>().LoadLevel();
+        if (chosen != null) chosen();
         Engine.Run(4);
     }
 
@@ -35,7 +33,7 @@ public class PlayTest : GameTest
     [Fact]
     public void ALevelIsPlayedByTapAndKeysUntilBricksBreakAndTheScoreRises()
     {
-        StartLevel(1);
+        PlayFromTheMap(1, new[] { 2 });
         string screen = Do("screen");
         Assert.Contains("HUD/Score: \"0\"", screen);
         Assert.Contains("HUD/Lives: \"3\"", screen);
@@ -46,7 +44,7 @@ public class PlayTest : GameTest
         screen = Do("screen");
         Assert.DoesNotContain(Brick("Layer_1a", 3) + ":", screen);
         Assert.Contains("HUD/Score: \"20\"", screen);
-        Assert.Contains("HUD/Time: \"2\"", screen);
+        Assert.Contains("HUD/Time: \"3\"", screen);
 
         Do("key A 0.4");
         Assert.InRange(Player.Instance.transform.position.x, 0.3f, 1.2f);

@@ -35,7 +35,9 @@ public class PowerUpTest : GameTest
         foreach (int brick in new[] { 2, 3, 4 }) Assert.DoesNotContain(PlayTest.Brick("Layer_2a", brick) + ":", screen);
         foreach (int brick in new[] { 1, 5 }) Assert.Contains(PlayTest.Brick("Layer_2a", brick) + ":", screen);
         int score = LevelManager.Instance.Score;
-        Do("click Collectible_smudge(Clone)");
+        // A tap is a touch and a mouse press at once: it collects once.
+        Vector3 smudge = Camera.main.WorldToScreenPoint(Commands.Find("Collectible_smudge(Clone)").transform.position);
+        Do(System.FormattableString.Invariant($"tap {smudge.x} {smudge.y}"));
         Assert.Equal(score + 10, LevelManager.Instance.Score);
         Assert.Equal(1, CollectibleManager.Savior);
         Assert.True(Playing("sfx_got_smudge"));
@@ -91,7 +93,7 @@ public class PowerUpTest : GameTest
     [Fact]
     public void AFirstPickupOfABoughtCharacterShowsItsTutorialAndUnlocksIt()
     {
-        PlayTest.StartLevel(1, onMap: () => UserManager.PlayerInfo.Characters.Maggy = (int)t_CharacterStatus.TUTORIAL_ON);
+        PlayTest.StartLevel(1, chosen: () => UserManager.PlayerInfo.Characters.Maggy = (int)t_CharacterStatus.TUTORIAL_ON);
         Do("click " + Drop(Collectible.TYPE.MAGGY, 2, 2).name);
         Assert.Contains("Tutorials/Maggy: [tutorial_maggy]", Do("screen"));
         Assert.Equal((int)t_CharacterStatus.UNLOCKED, PlayerPrefs.GetInt("player_info_Characters.Maggy"));
@@ -100,12 +102,11 @@ public class PowerUpTest : GameTest
     [Fact]
     public void TheTeamDrivesTheTeamRewardAndTheJimmyRollGivesABrick()
     {
-        PlayTest.StartLevel(2, onMap: () =>
+        PlayTest.StartLevel(2, () =>
         {
-            UserManager.PlayerInfo.CompletedStages = 10;
-            UserManager.PlayerInfo.JimmySpawnChance = 1000;
-            LevelManager.Instance.Team = new List<Collectible.TYPE> { Collectible.TYPE.FLUFFY, Collectible.TYPE.FLUFFY, Collectible.TYPE.FLUFFY, Collectible.TYPE.FLUFFY };
-        });
+            SaveLevels(4, 4, 2);
+            PlayerPrefs.SetInt("player_info_JimmySpawnChance", 1000);
+        }, () => LevelManager.Instance.Team = new List<Collectible.TYPE> { Collectible.TYPE.FLUFFY, Collectible.TYPE.FLUFFY, Collectible.TYPE.FLUFFY, Collectible.TYPE.FLUFFY });
         Assert.Equal(Collectible.TYPE.FLUFFY, Commands.Find(PlayTest.Brick("Layer_2c", 4)).GetComponent<Brick>().rewardType);
         Brick[] bricks = Object.FindObjectsOfType<Brick>();
         Assert.Single(System.Array.FindAll(bricks, b => b.rewardType == Collectible.TYPE.JIMMY));

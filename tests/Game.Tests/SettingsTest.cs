@@ -73,6 +73,8 @@ public class SettingsTest : GameTest
     public void HoldingResetThreeSecondsWipesProgressAndStartsAFreshProfile()
     {
         LaunchToSettings();
+        CandyManager.Instance.AddCandyFree(79, true);
+        Do("click MapCanvas/Popups/Settings/Language");
         Do("click MapCanvas/Popups/Settings/Music");
         Do("click MapCanvas/Popups/Settings/Reset");
         Engine.Run(1);
@@ -85,6 +87,8 @@ public class SettingsTest : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("player_info_IsMusicOn"));
         Assert.Equal(1, PlayerPrefs.GetInt("player_info_DataSaves"));
         Assert.Equal(0, PlayerPrefs.GetInt("player_info_SawMotionComix"));
+        Assert.Equal(0, (int)Unibiller.GetCurrencyBalance("Candy"));
+        Assert.Equal("English", I2.Loc.LocalizationManager.CurrentLanguage);
         Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
         Assert.DoesNotContain("ResetGame", Do("screen"));
     }

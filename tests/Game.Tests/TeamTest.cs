@@ -4,15 +4,20 @@ using Xunit;
 
 public class TeamTest : GameTest
 {
-    /// <summary>Level 2 (its bricks drop characters, so the picker shows) with Smudge and Maggy unlocked and the given candy.</summary>
+    /// <summary>
+    /// Level 2 (its bricks drop characters, so the picker shows) with its brick tutorials seen, after Smudge and
+    /// Maggy were unlocked in the assist store, with the candy given left.
+    /// </summary>
     static void StartLevelTwo(int candy)
     {
-        PlayTest.StartLevel(2, () =>
+        LaunchOnTheMap(() =>
         {
-            PlayerPrefs.SetInt("player_info_Candy", candy);
-            PlayerPrefs.SetInt("player_info_Characters.Smudge", 4);
-            PlayerPrefs.SetInt("player_info_Characters.Maggy", 4);
+            PlayerPrefs.SetInt("player_info_CompletedRequiredBrickTutorial", 1);
+            PlayerPrefs.SetInt("player_info_CompletedExplosiveBrickTutorial", 1);
+            SaveLevels(4, 2);
         });
+        UnlockInTheAssistStore(candy + 1000, "Smudge", "Maggy");
+        Play(2);
     }
 
     [Fact]

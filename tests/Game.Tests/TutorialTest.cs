@@ -9,7 +9,7 @@ public class TutorialTest : GameTest
     [Fact]
     public void ARequiredBrickTutorialShowsOncePausesUntilOkAndIsSaved()
     {
-        EndOfLevelTest.PlayFromTheMap(2, new[] { 4, 2 }, "player_info_CompletedExplosiveBrickTutorial");
+        PlayFromTheMap(2, new[] { 4, 2 }, "player_info_CompletedExplosiveBrickTutorial");
         float time = LevelManager.Instance.TimeElapsed;
         Do("wait 3");
         string screen = Do("screen");
@@ -37,7 +37,7 @@ public class TutorialTest : GameTest
     [Fact]
     public void TheKickOffHintShowsByTheKneeUntilThePlayerIsTapped()
     {
-        EndOfLevelTest.PlayFromTheMap(1, new[] { 2 });
+        PlayFromTheMap(1, new[] { 2 });
         Do("wait 3");
         Assert.Contains("Player/KickHint: [hand_kick]", Do("screen"));
         Do(PlayTest.KickOffTap);
@@ -51,7 +51,7 @@ public class TutorialTest : GameTest
     [Fact]
     public void AChainedTutorialKeepsThePauseUntilTheOkOfItsLastPage()
     {
-        EndOfLevelTest.PlayFromTheMap(1, new[] { 2 });
+        PlayFromTheMap(1, new[] { 2 });
         TutorialManagerUI.Instance.ShowTutorial(TutorialManagerUI.Type.HOLD);
         Do("wait 3");
         Do("click Tutorials/OK");
