@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The comic's decoration: each panel scaled to fit the screen until it is left (its Anchor goes
@@ -17,10 +16,6 @@ public static partial class ComicScene
             anchor.preferedScaleMethod = Anchor.scaleAnchorPreference.SMALLEST_SCALE;
         }
         GameScene.CloudCurtain(Resources.FindObjectsOfTypeAll<ABCamera>()[0].transform);
-        if (Game.Debug)
-        {
-            Text fps = Ui.Text(Ui.Canvas(null, "Debug").transform, "FPS", "", 280, 620);
-            fps.gameObject.AddComponent<FPS>().Set("m_text", fps);
-        }
+        if (Game.Debug) Scenes.FrameRate(Ui.Canvas(null, "Debug").transform);
     }
 }

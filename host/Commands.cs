@@ -118,10 +118,10 @@ public static class Commands
     {
         Input.mousePosition = point;
         Input.SetMouseButton(0, true);
-        Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began, tapCount = 1 });
+        Input.SetTouches(new Touch { position = point, phase = TouchPhase.Began });
         Engine.Frame();
         Input.SetMouseButton(0, false);
-        Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended, tapCount = 1 });
+        Input.SetTouches(new Touch { position = point, phase = TouchPhase.Ended });
         Engine.Frame();
         Input.SetTouches();
     }

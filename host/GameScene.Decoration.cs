@@ -24,8 +24,7 @@ public static partial class GameScene
         TakeABreak();
         if (Game.Debug)
         {
-            Text fps = Ui.Text(Hud, "FPS", "", 280, 620);
-            fps.gameObject.AddComponent<FPS>().Set("m_text", fps);
+            Scenes.FrameRate(Hud);
             Wiring.Child(null, "GodMode").AddComponent<GodMode>();
             Wiring.Child(null, "StressTest").AddComponent<StressTest>();
         }

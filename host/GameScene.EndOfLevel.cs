@@ -123,10 +123,7 @@ public static partial class GameScene
     static void LifeGiver(Transform canvas)
     {
         Image offer = Ui.Image(canvas, "LifeGiver", "popup_life", 0, 0, 600, 600);
-        UIWiggler wiggler = offer.gameObject.AddComponent<UIWiggler>();
-        wiggler.Set("m_curve", AnimationCurve.Linear(0, 0, 0.3f, 1)).Set("m_sizeFrom", Vector3.zero).Set("m_sizeTo", Vector3.one)
-            .Set("m_audioIn", new AudioSourceTemplate { Clip = Art.Clip("sfx_popup_in", 0.3f) })
-            .Set("m_audioOut", new AudioSourceTemplate { Clip = Art.Clip("sfx_popup_out", 0.3f) });
+        UIWiggler wiggler = Ui.Wiggler(offer.gameObject, "sfx_popup_in", "sfx_popup_out");
         LifeGiverUI giver = offer.gameObject.AddComponent<LifeGiverUI>();
         Ui.Text(offer.transform, "Explained", "Out of lives! Keep playing?", 0, 200);
         Button buy = Ui.Button(offer.transform, "BuyLife", giver, "BuyNewLife", null, 0, 60);

@@ -49,7 +49,8 @@ public static partial class GameScene
     static partial void AddTeamSelection();
     static partial void AddDecoration();
 
-    static SpriteRenderer Sprite(GameObject go, string sprite, float width = 1, float height = 1)
+    /// <summary>A sprite renderer on the object, drawing a blank placeholder of the size given in world units.</summary>
+    internal static SpriteRenderer Sprite(GameObject go, string sprite, float width = 1, float height = 1)
     {
         SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
         renderer.sprite = Art.Sprite(sprite, width, height);

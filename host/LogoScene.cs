@@ -30,12 +30,11 @@ public static partial class LogoScene
         LevelManager();
         AddPopups();
         AddCollectibles();
-        AddSettingsManagers();
+        Kept<UnityAnalyticsIntegration>("UnityAnalyticsIntegration");
     }
 
     static partial void AddPopups();
     static partial void AddCollectibles();
-    static partial void AddSettingsManagers();
 
     /// <summary>A manager on its own root object, kept across scene loads.</summary>
     public static T Kept<T>(string name) where T : Component

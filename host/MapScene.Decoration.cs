@@ -89,8 +89,7 @@ public static partial class MapScene
     static void DebugPanel()
     {
         RectTransform panel = Ui.Rect(Canvas, "DebugPanel", 0, 0, 720, 1280);
-        Text fps = Ui.Text(panel, "FPS", "", 280, 620);
-        fps.gameObject.AddComponent<FPS>().Set("m_text", fps);
+        Scenes.FrameRate(panel);
 
         PlayerInfoDisplay.PlayerInfoField[] fields =
         {

@@ -60,8 +60,7 @@ public static partial class MapScene
         GameObject blocker = Ui.Image(Popups, "LivesOfferBlocker", "blocker", 0, 0, 720, 1280).gameObject;
         blocker.SetActive(false);
         Transform panel = Ui.Image(Popups, "LivesOffer", "lives_offer_panel", 0, 0, 600, 600).transform;
-        UIWiggler wiggler = panel.gameObject.AddComponent<UIWiggler>().Set("m_curve", AnimationCurve.Linear(0, 0, 0.3f, 1))
-            .Set("m_sizeFrom", Vector3.zero).Set("m_sizeTo", Vector3.one);
+        UIWiggler wiggler = Ui.Wiggler(panel.gameObject, null, null);
         Ui.Text(panel, "Explained", "Out of lives!", 0, 220);
         Button candy = Ui.Button(panel, "BuyWithCandy", null, null, null, 0, 80);
         Text price = Ui.Text(candy.transform, "Price", "", 0, 0);

@@ -12,16 +12,16 @@ public static partial class MapScene
     static partial void AddQuests()
     {
         Image panel = Ui.Image(Popups, "Quests", "quests_panel", 0, -40, 640, 900);
-        QuestWiggler(panel.gameObject, "sfx_quests_in", "sfx_quests_out");
+        Ui.Wiggler(panel.gameObject, "sfx_quests_in", "sfx_quests_out");
         QuestManager quests = panel.gameObject.AddComponent<QuestManager>();
         Ui.Text(panel.transform, "Title", "Quests", 0, 400);
         GameObject noQuests = Ui.Text(panel.transform, "NoQuests", "No quests for now. Come back tomorrow!", 0, 0).gameObject;
         noQuests.SetActive(false);
 
         AddQuestLine<QuestLine>(panel.transform, "Kickoff", "Kick off your first ball", 260, "CompletedKickoffTutorial", PrefsKeyType.INT, "1", 20, false);
+        // The stages count matches once all three of the world's stages are done, and stays matched.
         QuestProgress(AddQuestLine<QuestProgressLine>(panel.transform, "Stages", "Complete 3 stages", 90, "CompletedStages", PrefsKeyType.INT, "3", 50, false), 3);
-        // The saved score never equals an empty result: only the points won in levels complete it. The stages count
-        // matches once all three of the world's stages are done, and stays matched.
+        // The saved score never equals an empty result: only the points won in levels complete it.
         QuestProgress(AddQuestLine<PointsQuest>(panel.transform, "Points", "Score 500 points today", -80, "Score", PrefsKeyType.INT, "", 30, true), 500);
         QuestProgress(AddQuestLine<FacebookLoginQuest>(panel.transform, "FacebookLogin", "Log in with Facebook", -250, "LoggedIntoFB", PrefsKeyType.INT, "1", 100, false), 1);
 
@@ -51,7 +51,7 @@ public static partial class MapScene
         Image row = Ui.Image(panel, name, "quest_line", 0, y, 600, 150);
         // The clip outlasts the 0.5 s flight of the line's candy to the counter.
         row.gameObject.AddComponent<Animator>().AddRule("explode", null, "explode", 0.6f, "OnExplodeEnd");
-        QuestWiggler(row.gameObject, null, null);
+        Ui.Wiggler(row.gameObject, null, null);
         T line = row.gameObject.AddComponent<T>();
         Ui.Text(row.transform, "Description", description, -120, 35);
         Image candy = Ui.Image(row.transform, "Candy", "candy_icon", 170, 35, 50, 50);
@@ -74,13 +74,4 @@ public static partial class MapScene
             .Set("m_progressText", Ui.Text(bar.transform, "Progress", ""));
     }
 
-    /// <summary>The grow-in of a panel or line (0.3 s, in real time), shrunk back by ReverseAndDeactivate.</summary>
-    static void QuestWiggler(GameObject go, string soundIn, string soundOut)
-    {
-        go.AddComponent<UIWiggler>()
-            .Set("m_curve", AnimationCurve.Linear(0, 0, 0.3f, 1))
-            .Set("m_sizeFrom", Vector3.zero).Set("m_sizeTo", Vector3.one)
-            .Set("m_audioIn", soundIn == null ? null : new AudioSourceTemplate { Clip = Art.Clip(soundIn, 0.3f) })
-            .Set("m_audioOut", soundOut == null ? null : new AudioSourceTemplate { Clip = Art.Clip(soundOut, 0.3f) });
-    }
 }

@@ -46,20 +46,13 @@ public static class Prefabs
         return Engine.MakeAsset(new GameObject(name));
     }
 
-    static SpriteRenderer Sprite(GameObject go, string sprite, float width = 1, float height = 1)
-    {
-        SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
-        renderer.sprite = Art.Sprite(sprite, width, height);
-        return renderer;
-    }
-
     /// <summary>The combo pop-up: a sprite that swells, flies up and shrinks; pooled.</summary>
     static ScoreExplosion ScorePopUp(string sprite)
     {
         GameObject go = Asset(sprite);
         go.AddComponent<Rigidbody2D>().gravityScale = 0;
         ScoreExplosion popUp = go.AddComponent<ScoreExplosion>();
-        popUp.sprite = Sprite(go, sprite, 0.5f, 0.3f);
+        popUp.sprite = GameScene.Sprite(go, sprite, 0.5f, 0.3f);
         popUp.scaleFrom = 0.2f;
         popUp.speed = 1;
         popUp.explosionDuration = 0.5f;
@@ -82,7 +75,7 @@ public static class Prefabs
         explosion.verticalSmokeDispersion = 0.1f;
 
         GameObject bit = Asset(name + "_bit");
-        Sprite(bit, "explosion_bit", 0.1f, 0.1f);
+        GameScene.Sprite(bit, "explosion_bit", 0.1f, 0.1f);
         bit.AddComponent<Rigidbody2D>();
         ParticleExplosion particle = bit.AddComponent<ParticleExplosion>();
         particle.scaleFrom = 0.5f;
@@ -91,18 +84,18 @@ public static class Prefabs
         particle.fadeDuration = 0.3f;
 
         GameObject smoke = Asset(name + "_smoke");
-        Sprite(smoke, "explosion_smoke", 0.3f, 0.3f);
+        GameScene.Sprite(smoke, "explosion_smoke", 0.3f, 0.3f);
         smoke.AddComponent<SmokeExplosion>().SmokeDuration = 0.5f;
 
         GameObject box = Asset(name + "_box");
-        Sprite(box, "explosion_box");
+        GameScene.Sprite(box, "explosion_box");
         BoxExplosion flash = box.AddComponent<BoxExplosion>();
         flash.scaleTo = 0.5f;
         flash.explosionDuration = 0.2f;
         flash.fadeDuration = 0.3f;
 
         GameObject pof = Asset(name + "_pof");
-        Sprite(pof, "explosion_pof", 0.5f, 0.3f);
+        GameScene.Sprite(pof, "explosion_pof", 0.5f, 0.3f);
         pof.AddComponent<BoxExplosion>().explosionDuration = 0.3f;
         pof.AddComponent<PofEffect>();
 
@@ -123,16 +116,16 @@ public static class Prefabs
         GameObject go = Asset("Ball");
         go.tag = "Ball";
         go.layer = LayerMask.NameToLayer("Ball");
-        Sprite(go, "ball", 0.24f, 0.24f);
+        GameScene.Sprite(go, "ball", 0.24f, 0.24f);
         go.AddComponent<CircleCollider2D>().radius = 0.12f;
         go.AddComponent<Rigidbody2D>().gravityScale = 0.08f;
         Ball ball = go.AddComponent<Ball>();
 
         GameObject shadow = Wiring.Child(go.transform, "Shadow");
-        Sprite(shadow, "ball_shadow", 0.3f, 0.08f);
+        GameScene.Sprite(shadow, "ball_shadow", 0.3f, 0.08f);
         ball.shadow = shadow.AddComponent<ShadowBall>().Set("ball", go).Set("height", 0.2f);
 
-        Sprite(Wiring.Child(go.transform, "Trail"), "ball_trail", 0.3f, 0.3f).gameObject.AddComponent<BallTrailRenderer>();
+        GameScene.Sprite(Wiring.Child(go.transform, "Trail"), "ball_trail", 0.3f, 0.3f).gameObject.AddComponent<BallTrailRenderer>();
         Explosive explosive = Wiring.Add<Explosive>(go.transform, "Explosive");
         explosive.explosionRadius = 0.6f;
         explosive.enabled = false;
@@ -154,7 +147,7 @@ public static class Prefabs
         string name = type.ToString().ToLowerInvariant();
         GameObject go = Asset("Collectible_" + name);
         go.layer = LayerMask.NameToLayer("Collectible");
-        Sprite(go, "collectible_" + name, 0.5f, 0.5f);
+        GameScene.Sprite(go, "collectible_" + name, 0.5f, 0.5f);
         go.AddComponent<CircleCollider2D>().isTrigger = true;
         ((CircleCollider2D)go.GetComponent<Collider2D>()).radius = 0.25f;
         go.AddComponent<Rigidbody2D>().gravityScale = 0.05f;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>What every scene holds.</summary>
 public static class Scenes
@@ -12,5 +13,12 @@ public static class Scenes
         Camera camera = go.AddComponent<Camera>();
         camera.orthographicSize = 5;
         return camera;
+    }
+
+    /// <summary>With --debug: the frame rate, in the top right corner of a canvas.</summary>
+    public static void FrameRate(Transform canvas)
+    {
+        Text fps = Ui.Text(canvas, "FPS", "", 280, 620);
+        fps.gameObject.AddComponent<FPS>().Set("m_text", fps);
     }
 }

@@ -38,6 +38,16 @@ public static class Ui
         return image;
     }
 
+    /// <summary>The grow-in of a panel (0.3 s, in real time), with its sounds where named; ReverseAndDeactivate shrinks it away.</summary>
+    public static UIWiggler Wiggler(GameObject go, string soundIn, string soundOut)
+    {
+        return go.AddComponent<UIWiggler>()
+            .Set("m_curve", AnimationCurve.Linear(0, 0, 0.3f, 1))
+            .Set("m_sizeFrom", Vector3.zero).Set("m_sizeTo", Vector3.one)
+            .Set("m_audioIn", soundIn == null ? null : new AudioSourceTemplate { Clip = Art.Clip(soundIn, 0.3f) })
+            .Set("m_audioOut", soundOut == null ? null : new AudioSourceTemplate { Clip = Art.Clip(soundOut, 0.3f) });
+    }
+
     /// <summary>A button whose click calls method on target, as a listener saved in the Inspector.</summary>
     public static Button Button(Transform parent, string name, Object target, string method, object argument = null, float x = 0, float y = 0)
     {

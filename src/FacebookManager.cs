@@ -40,26 +40,12 @@ public class FacebookManager : MonoBehaviour
 		Instance = this;
 
 		FacebookInviteButton.OnInvitedFriends += GiveInviteReward;
-		FB.Init(OnInitComplete);
+		FB.Init();
 	}
 
 	void OnDestroy()
 	{
 		FacebookInviteButton.OnInvitedFriends -= GiveInviteReward;
-	}
-
-	/// <summary>
-	/// A session the SDK restored at start counts as a login.
-	/// </summary>
-	void OnInitComplete()
-	{
-		if (FB.IsLoggedIn)
-		{
-			if (OnLogin != null)
-			{
-				OnLogin();
-			}
-		}
 	}
 
 	public void LogIn()

@@ -155,27 +155,15 @@ public class LoadingManager : MonoBehaviour
   }
 
   /// <summary>
-  /// Sets the state, then calls each listener on its own, so one that fails (its object gone)
-  /// does not keep the others from the event.
+  /// Sets the state, then raises the event.
   /// </summary>
   private static void Raise(SceneLoadState state, Delegate loadEvent)
   {
     CurrentLoadState = state;
     Debug.Log("LoadingManager: " + state);
-    if (loadEvent == null)
+    if (loadEvent != null)
     {
-      return;
-    }
-    foreach (Delegate listener in loadEvent.GetInvocationList())
-    {
-      try
-      {
-        listener.DynamicInvoke();
-      }
-      catch (Exception e)
-      {
-        Debug.LogException(e.InnerException ?? e);
-      }
+      loadEvent.DynamicInvoke();
     }
   }
   #endregion [SCENE_MNGMNT]

@@ -1,15 +1,13 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): a sign-in service with no network. Init succeeds; login
 // succeeds as a stand-in user and logout ends it; calls that need the SDK fail before Init as the real one does; an
 // app request calls back with the recipients the stand-in's friend picker holds (filled by a test or the host); a feed
-// share calls back with a new post id.
+// share calls back as posted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Facebook.Unity
 {
-    public delegate void InitDelegate();
-
     public delegate void FacebookDelegate<in T>(T result) where T : IResult;
 
     /// <summary>The SDK's calls.</summary>
@@ -18,7 +16,6 @@ namespace Facebook.Unity
         const string StandInUserId = "100000000000001";
 
         static bool s_initialized;
-        static int s_tokens, s_requests, s_posts;
 
         /// <summary>
         /// Not a Facebook member: the friend ids the stand-in's friend picker offers; an app request sends to all of them
@@ -29,24 +26,18 @@ namespace Facebook.Unity
 
         public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
 
-        /// <summary>Loads the SDK and calls back at once.</summary>
-        public static void Init(InitDelegate onInitComplete = null)
+        /// <summary>Loads the SDK.</summary>
+        public static void Init()
         {
             s_initialized = true;
-            if (onInitComplete != null) onInitComplete();
         }
 
-        /// <summary>Logs the stand-in user in and calls back with the new access token.</summary>
+        /// <summary>Logs the stand-in user in and calls back.</summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
             RequireInit();
-            AccessToken.CurrentAccessToken = new AccessToken(StandInUserId, "standin-token-" + (++s_tokens));
-            Dictionary<string, object> result = new Dictionary<string, object>
-            {
-                { "user_id", StandInUserId },
-                { "access_token", AccessToken.CurrentAccessToken.TokenString }
-            };
-            if (callback != null) callback(new StandInResult(result));
+            AccessToken.CurrentAccessToken = new AccessToken(StandInUserId);
+            if (callback != null) callback(new StandInResult(new Dictionary<string, object>()));
         }
 
         public static void LogOut()
@@ -67,19 +58,12 @@ namespace Facebook.Unity
                 IEnumerable<string> picked = to != null ? to : StandInFriendPicker.Except(excludeIds ?? new string[0]);
                 List<string> recipients = picked.Take(maxRecipients ?? int.MaxValue).ToList();
                 if (recipients.Count == 0) result = StandInResult.Closed();
-                else
-                {
-                    string id = "standin-request-" + (++s_requests);
-                    result = new StandInResult(new Dictionary<string, object> { { "request", id }, { "to", string.Join(",", recipients) } })
-                    {
-                        To = recipients
-                    };
-                }
+                else result = new StandInResult(new Dictionary<string, object>()) { To = recipients };
             }
             if (callback != null) callback(result);
         }
 
-        /// <summary>Posts a link to the logged-in user's feed and calls back with the post id.</summary>
+        /// <summary>Posts a link to the logged-in user's feed and calls back.</summary>
         public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture,
             string mediaSource, string actionName, string actionLink, string reference, Dictionary<string, string[]> properties,
             FacebookDelegate<IShareResult> callback)
@@ -87,11 +71,7 @@ namespace Facebook.Unity
             RequireInit();
             StandInResult result;
             if (!IsLoggedIn) result = StandInResult.Failed("The user is not logged in.");
-            else
-            {
-                string id = AccessToken.CurrentAccessToken.UserId + "_" + (++s_posts);
-                result = new StandInResult(new Dictionary<string, object> { { "id", id } });
-            }
+            else result = new StandInResult(new Dictionary<string, object>());
             if (callback != null) callback(result);
         }
 
@@ -104,7 +84,6 @@ namespace Facebook.Unity
         internal static void Reset()
         {
             s_initialized = false;
-            s_tokens = s_requests = s_posts = 0;
             AccessToken.CurrentAccessToken = null;
             StandInFriendPicker.Clear();
         }
@@ -113,17 +92,15 @@ namespace Facebook.Unity
     /// <summary>The logged-in user's session.</summary>
     public class AccessToken
     {
-        internal AccessToken(string userId, string tokenString)
+        internal AccessToken(string userId)
         {
             UserId = userId;
-            TokenString = tokenString;
         }
 
         /// <summary>The session of the logged-in user; null when logged out.</summary>
         public static AccessToken CurrentAccessToken { get; internal set; }
 
         public string UserId { get; private set; }
-        public string TokenString { get; private set; }
     }
 
     public interface IResult

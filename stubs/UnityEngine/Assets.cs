@@ -35,16 +35,11 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object
-    {
-    }
-
     public class Material : Object
     {
         public Color color = Color.white;
-        public Shader shader;
 
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { color = source.color; shader = source.shader; name = source.name; }
+        public Material() { }
+        public Material(Material source) { color = source.color; name = source.name; }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     /// <summary>What draws a UI graphic; here only a marker component.</summary>

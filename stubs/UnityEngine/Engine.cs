@@ -136,9 +136,6 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Sends OnApplicationPause to every script, as the device does when the app goes to the background.</summary>
-        public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused); }
-
         internal static void Quit()
         {
             if (QuitRequested) return;
@@ -705,7 +702,6 @@ namespace UnityEngine
             foreach (GameObject go in s_objects.ToArray())
                 if (!go.m_destroyed && go.Transform.m_parent == null && !go.m_isAsset && go.m_sceneHandle != DontDestroyOnLoadHandle)
                     DestroyNow(go);
-            if (old.IsValid()) SceneManager.RaiseUnloaded(old);
 
             SceneInfo info = s_scenes[name];
             info.handle = ++s_nextHandle;

@@ -420,7 +420,7 @@ namespace UnityEngine
             return !Physics2D.GetIgnoreLayerCollision(a.collider.m_gameObject.m_layer, b.collider.m_gameObject.m_layer);
         }
 
-        static bool IsDynamic(Rigidbody2D body) { return body != null && body.Dynamic; }
+        static bool IsDynamic(Rigidbody2D body) { return body != null; }
 
         static long Key(Collider2D a, Collider2D b)
         {

@@ -57,7 +57,7 @@ namespace UnityEngine
             {
                 if (!m_ownMaterial)
                 {
-                    m_sharedMaterial = m_sharedMaterial != null ? new Material(m_sharedMaterial) : new Material((Shader)null);
+                    m_sharedMaterial = m_sharedMaterial != null ? new Material(m_sharedMaterial) : new Material();
                     m_ownMaterial = true;
                 }
                 return m_sharedMaterial;

@@ -45,14 +45,15 @@ public class TutorialTest : GameTest
     }
 
     /// <summary>
-    /// Holding the ball is followed by the kick-off page under the same pause; OK works only after the
-    /// page's minimum time, and the last one marks the kick-off as seen.
+    /// Level 1 before its tutorial is done: holding the ball is followed by the kick-off page under the same
+    /// pause; OK works only after the page's minimum time, and the last one marks the kick-off as seen.
     /// </summary>
     [Fact]
     public void AChainedTutorialKeepsThePauseUntilTheOkOfItsLastPage()
     {
-        PlayFromTheMap(1, new[] { 2 });
-        TutorialManagerUI.Instance.ShowTutorial(TutorialManagerUI.Type.HOLD);
+        LaunchOnTheMap(() => SaveLevels(2));
+        Play(1);
+        Assert.Contains("Tutorials/Hold: [tutorial_hold]", Do("screen"));
         Do("wait 3");
         Do("click Tutorials/OK");
         string screen = Do("screen");

@@ -14,7 +14,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int handle, string name) { m_handle = handle; m_name = name; }
 
         public string name { get { return m_name; } }
-        public bool IsValid() { return m_name != null; }
 
         public static bool operator ==(Scene a, Scene b) { return a.m_handle == b.m_handle; }
         public static bool operator !=(Scene a, Scene b) { return a.m_handle != b.m_handle; }
@@ -25,7 +24,6 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         /// <summary>Registers what a scene file holds (not a Unity member: the host calls it, in build order).</summary>
@@ -36,15 +34,12 @@ namespace UnityEngine.SceneManagement
         /// <summary>Replaces the scene at the end of the frame: every object not kept by DontDestroyOnLoad goes.</summary>
         public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName, null); }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             AsyncOperation op = new AsyncOperation();
             Engine.RequestLoad(sceneName, op);
             return op;
         }
-
-        internal static void RaiseUnloaded(Scene scene) { if (sceneUnloaded != null) sceneUnloaded(scene); }
 
         internal static void RaiseLoaded(Scene old, Scene loaded)
         {
@@ -52,6 +47,6 @@ namespace UnityEngine.SceneManagement
             if (sceneLoaded != null) sceneLoaded(loaded, LoadSceneMode.Single);
         }
 
-        internal static void ClearEvents() { sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
+        internal static void ClearEvents() { sceneLoaded = null; activeSceneChanged = null; }
     }
 }

@@ -8,22 +8,14 @@ namespace UnityEngine.UI
     {
         public bool interactable { get; set; } = true;
 
-        /// <summary>Interactable, and no enabled CanvasGroup above (up to one that ignores its parents) forbids it.</summary>
+        /// <summary>Interactable, and no enabled CanvasGroup above forbids it.</summary>
         public virtual bool IsInteractable() { return interactable && GroupsAllowInteraction(); }
 
         bool GroupsAllowInteraction()
         {
             for (Transform t = transform; t != null; t = t.parent)
-            {
-                bool stop = false;
                 foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
-                {
-                    if (!group.enabled) continue;
-                    if (!group.interactable) return false;
-                    if (group.ignoreParentGroups) stop = true;
-                }
-                if (stop) return true;
-            }
+                    if (group.enabled && !group.interactable) return false;
             return true;
         }
     }
