@@ -57,11 +57,14 @@ public static partial class LogoScene
             .Set("m_buttonTemplates", templates);
     }
 
-    /// <summary>The loading banner: it slides in when a switch starts and out when the next scene is ready.</summary>
+    /// <summary>
+    /// The loading banner: it slides in when a switch starts and out when the next scene is ready. Its canvas is drawn
+    /// over every other, so while its group blocks raycasts no tap reaches the scene.
+    /// </summary>
     static void LoadingUI()
     {
         LoadingUI loading = Kept<LoadingUI>("LoadingUI");
-        loading.gameObject.AddComponent<Canvas>();
+        loading.gameObject.AddComponent<Canvas>().sortingOrder = 100;
         CanvasGroup group = loading.gameObject.AddComponent<CanvasGroup>();
         group.blocksRaycasts = false;
         Animator animator = loading.gameObject.AddComponent<Animator>();

@@ -1,11 +1,13 @@
 // Stand-in for the Unity engine (UnityEngine): the UI canvas components. Nothing is drawn; they store their values,
-// and CanvasGroup's interactable is honoured by Selectable.IsInteractable.
+// CanvasGroup's interactable is honoured by Selectable.IsInteractable, and its blocksRaycasts by UIPointer.
 namespace UnityEngine
 {
     /// <summary>The root of a UI (an overlay: its RectTransforms are in screen pixels).</summary>
     [RequireComponent(typeof(RectTransform))]
     public sealed class Canvas : Behaviour
     {
+        /// <summary>Canvases with a higher order are drawn over the others.</summary>
+        public int sortingOrder { get; set; }
     }
 
     /// <summary>Settings for a UI object and everything below it.</summary>

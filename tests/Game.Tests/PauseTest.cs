@@ -45,6 +45,8 @@ public class PauseTest : GameTest
         EndOfLevelTest.LoseABall();
         Do("click Pause");
         Do("click Quit");
+        // The loading banner takes a second tap while the scene unloads.
+        Assert.Equal("nothing to click on Quit", Do("click Quit"));
         Do("wait 4");
         Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
         Assert.Equal(9, PlayerPrefs.GetInt("LivesSystemCurrentPlayerLives"));

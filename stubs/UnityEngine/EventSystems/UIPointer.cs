@@ -10,7 +10,7 @@ namespace UnityEngine.EventSystems
         /// <summary>The pointer goes down on target (and stays down until Release).</summary>
         public static bool Press(GameObject target)
         {
-            if (target == null || !target.activeInHierarchy) return false;
+            if (target == null || !target.activeInHierarchy || Blocked(target)) return false;
             PointerEventData data = new PointerEventData();
             return Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
         }
@@ -18,11 +18,27 @@ namespace UnityEngine.EventSystems
         /// <summary>The pointer comes up on target: pointer up, then click.</summary>
         public static bool Release(GameObject target)
         {
-            if (target == null || !target.activeInHierarchy) return false;
+            if (target == null || !target.activeInHierarchy || Blocked(target)) return false;
             PointerEventData data = new PointerEventData();
             bool handled = Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
             handled |= Send<IPointerClickHandler>(target, h => h.OnPointerClick(data));
             return handled;
+        }
+
+        /// <summary>
+        /// The raycast stops first on a canvas drawn over the target's (an overlay covers the whole screen) whose
+        /// CanvasGroup blocks raycasts.
+        /// </summary>
+        static bool Blocked(GameObject target)
+        {
+            Canvas own = target.GetComponentInParent<Canvas>();
+            int order = own != null ? own.sortingOrder : 0;
+            foreach (CanvasGroup group in Object.FindObjectsOfType<CanvasGroup>())
+            {
+                Canvas canvas = group.GetComponentInParent<Canvas>();
+                if (group.enabled && group.blocksRaycasts && canvas != null && canvas != own && canvas.sortingOrder > order) return true;
+            }
+            return false;
         }
 
         static bool Send<T>(GameObject target, Action<T> call) where T : IEventSystemHandler
