@@ -159,7 +159,7 @@ public static class Commands
 
     #region Output
 
-    /// <summary>The active scene, then each active object that shows something.</summary>
+    /// <summary>The active scene, then each active object that shows something, and each of its sound sources that has a clip.</summary>
     static string Screen()
     {
         StringBuilder sb = new StringBuilder("scene " + SceneManager.GetActiveScene().name);
@@ -168,6 +168,10 @@ public static class Commands
             {
                 string shown = Shown(t.gameObject);
                 if (shown.Length > 0) sb.Append('\n').Append(PathOf(t)).Append(':').Append(shown);
+                foreach (AudioSource source in t.GetComponents<AudioSource>())
+                    if (source.clip != null)
+                        sb.Append('\n').Append(PathOf(t)).Append(": ").Append(source.clip.name)
+                            .Append(source.isPlaying ? " (playing" : " (stopped").Append(source.mute ? ", muted)" : ")");
             }
         return sb.ToString();
     }

@@ -101,13 +101,13 @@ public class SettingsTest : GameTest
             PlayerPrefs.SetInt("player_info_IsSFXOn", 0);
             SaveLevels(2);
         });
-        AudioSource theme = Source("mus_level_menu_theme");
-        Assert.True(theme.isPlaying);
+        Assert.Contains("AudioManager: mus_level_menu_theme (playing)", Do("screen"));
 
         Do("click Level_1");
         Engine.Run(4);
         Assert.Equal("game", SceneManager.GetActiveScene().name);
-        Assert.False(theme.isPlaying);
-        Assert.True(Source("sfx_kick").mute);
+        string screen = Do("screen");
+        Assert.Contains("AudioManager: mus_level_menu_theme (stopped)", screen);
+        Assert.Contains(": sfx_kick (stopped, muted)", screen);
     }
 }
