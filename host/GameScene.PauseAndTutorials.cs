@@ -99,8 +99,9 @@ public static partial class GameScene
         HandTutorial hands = Wiring.Add<HandTutorial>(Tutorials.transform, "Hands");
         GameObject left = Ui.Image(hands.transform, "HandLeft", "hand_left", -250, -450, 120, 120).gameObject;
         GameObject right = Ui.Image(hands.transform, "HandRight", "hand_right", 250, -450, 120, 120).gameObject;
-        left.AddComponent<Animation>();
-        right.AddComponent<Animation>();
+        // The hands' clip slides them away: at its end they are hidden.
+        left.AddComponent<Animation>().SetClip(0.5f, false);
+        right.AddComponent<Animation>().SetClip(0.5f, false);
         hands.Set("m_handLeft", left).Set("m_handRight", right);
 
         GameObject kick = Wiring.Child(Player.transform, "KickHint", 0.25f, 0.3f);

@@ -34,14 +34,22 @@ public class TutorialTest : GameTest
         Assert.False(TimeManager.Instance.IsPaused);
     }
 
+    /// <summary>The hands hinting at moving slide away after more than five taps and moves.</summary>
     [Fact]
-    public void TheKickOffHintShowsByTheKneeUntilThePlayerIsTapped()
+    public void TheKickOffHintShowsByTheKneeUntilThePlayerIsTappedAndTheHandsUntilHeMoves()
     {
         PlayFromTheMap(1, new[] { 2 });
         Do("wait 3");
-        Assert.Contains("Player/KickHint: [hand_kick]", Do("screen"));
+        string screen = Do("screen");
+        Assert.Contains("Player/KickHint: [hand_kick]", screen);
+        Assert.Contains("Tutorials/Hands/HandLeft: [hand_left]", screen);
         Do(PlayTest.KickOffTap);
         Assert.DoesNotContain("Player/KickHint", Do("screen"));
+
+        for (int i = 0; i < 5; i++) Do("key D");
+        Assert.Contains("Tutorials/Hands/HandRight: [hand_right]", Do("screen"));
+        Do("wait 0.5");
+        Assert.DoesNotContain("Tutorials/Hands/Hand", Do("screen"));
     }
 
     /// <summary>
