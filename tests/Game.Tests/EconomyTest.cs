@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -106,9 +105,9 @@ public class EconomyTest : GameTest
         LaunchOnTheMap(50, 10);
         Assert.Contains("Content/TV: (button)", Do("screen"));
 
-        Advertisement.SetNextResultForTest(ShowResult.Skipped);
         Do("click TV");
         Do("click Watch");
+        Assert.Null(Do("send UnityAdsVideo Skip"));
         Engine.Run(2);
         Assert.Contains("GenericError/Explained: \"Watch the whole video to get the reward.\"", Do("screen"));
         Assert.Equal(50, UserManager.PlayerInfo.Candy);

@@ -1,6 +1,7 @@
 // Stand-in for Unity Ads (UnityEngine.Advertisements, the engine's built-in ads service): a rewarded video is always
 // ready; shown, it "plays" for StandInVideoSeconds of real time (driven by frames, isShowing meanwhile) and then hands
-// Finished to the result callback. A test may make the next video end Skipped or Failed.
+// Finished to the result callback; closed early (its object UnityAdsVideo takes the message Skip) it hands Skipped. A
+// video asked for while one plays fails.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,7 +20,6 @@ namespace UnityEngine.Advertisements
         public const float StandInVideoSeconds = 1f;
 
         static VideoPlayback s_playing;
-        static ShowResult s_nextResult = ShowResult.Finished;
 
         public static bool isSupported { get { return true; } }
 
@@ -33,9 +33,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string placementId = null, ShowOptions showOptions = null)
         {
             Action<ShowResult> callback = showOptions != null ? showOptions.resultCallback : null;
-            ShowResult result = s_nextResult;
-            s_nextResult = ShowResult.Finished;
-            if (isShowing || result == ShowResult.Failed)
+            if (isShowing)
             {
                 if (callback != null) callback(ShowResult.Failed);
                 return;
@@ -43,34 +41,36 @@ namespace UnityEngine.Advertisements
             GameObject go = new GameObject("UnityAdsVideo");
             Object.DontDestroyOnLoad(go);
             s_playing = go.AddComponent<VideoPlayback>();
-            s_playing.m_result = result;
             s_playing.m_callback = callback;
         }
 
-        /// <summary>Not a Unity member, for tests only: the next video shown ends with this result (Skipped or Failed).</summary>
-        public static void SetNextResultForTest(ShowResult result) { s_nextResult = result; }
-
-        /// <summary>No video playing and the next one finishes (the engine reset calls it).</summary>
+        /// <summary>No video playing (the engine reset calls it).</summary>
         internal static void Reset()
         {
             s_playing = null;
-            s_nextResult = ShowResult.Finished;
         }
 
-        /// <summary>The playing video: ends after StandInVideoSeconds of real time.</summary>
+        /// <summary>The playing video: it finishes after StandInVideoSeconds of real time, unless the player closes it first.</summary>
         internal sealed class VideoPlayback : MonoBehaviour
         {
-            [NonSerialized] internal ShowResult m_result;
             [NonSerialized] internal Action<ShowResult> m_callback;
             [NonSerialized] float m_elapsed;
 
             void Update()
             {
                 m_elapsed += Time.unscaledDeltaTime;
-                if (m_elapsed < StandInVideoSeconds) return;
+                if (m_elapsed >= StandInVideoSeconds) End(ShowResult.Finished);
+            }
+
+            /// <summary>Not a Unity member: the player closes the video before its end (the host's "send UnityAdsVideo Skip").</summary>
+            void Skip() { End(ShowResult.Skipped); }
+
+            void End(ShowResult result)
+            {
+                enabled = false;
                 Destroy(gameObject);
                 s_playing = null;
-                if (m_callback != null) m_callback(m_result);
+                if (m_callback != null) m_callback(result);
             }
         }
     }
