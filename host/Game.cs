@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// What the device and the project settings give the game before its first scene: the screen,
-/// the layers, the scenes in build order and the Resources folder.
+/// the layers, the scenes in build order, the Resources folder, and the stand-in Facebook user's friends.
 /// </summary>
 public static class Game
 {
@@ -33,6 +33,7 @@ public static class Game
         SortingLayer.SetLayers("Default", "Background", "Bricks", "Ball", "Player", "Foreground", "UI");
 
         Resources.Add("unibillInventory.json", new TextAsset(EmbeddedText.Read("unibillInventory.json")));
+        Facebook.Unity.FB.StandInFriendPicker.AddRange(new[] { "friend_1", "friend_2", "friend_3" });
         Prefabs.Register();
 
         SceneManager.Register("Logo", LogoScene.Build);

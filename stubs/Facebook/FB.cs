@@ -19,8 +19,8 @@ namespace Facebook.Unity
 
         /// <summary>
         /// Not a Facebook member: the friend ids the stand-in's friend picker offers; an app request sends to all of them
-        /// (minus excluded ids, up to the maximum). Empty unless a test or the host fills it; empty means the player
-        /// closed the picker.
+        /// (minus excluded ids, up to the maximum). The host gives the stand-in user a few friends at start; empty means
+        /// the player closed the picker.
         /// </summary>
         public static readonly List<string> StandInFriendPicker = new List<string>();
 

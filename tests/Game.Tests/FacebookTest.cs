@@ -50,7 +50,6 @@ public class FacebookTest : GameTest
     public void AnInviteThatReachesFriendsRewardsOnceADayAndAnInviteLoggedOutShowsTheError()
     {
         LaunchToFacebook();
-        FB.StandInFriendPicker.AddRange(new[] { "friend_1", "friend_2" });
         Do("click " + Panel + "Invite");
         Engine.Run(1);
         Assert.Contains("GenericError/Explained: \"Facebook could not complete the request. Please try again.\"", Do("screen"));
@@ -59,9 +58,9 @@ public class FacebookTest : GameTest
 
         Do("click " + Panel + "FacebookLogin");
         Do("click " + Panel + "Invite");
-        Assert.Equal(20, PlayerPrefs.GetInt("player_info_Candy"));
-        Assert.Equal(20, PlayerPrefs.GetInt("player_info_CandyRewardFromFriendInvite"));
+        Assert.Equal(30, PlayerPrefs.GetInt("player_info_Candy"));
+        Assert.Equal(30, PlayerPrefs.GetInt("player_info_CandyRewardFromFriendInvite"));
         Do("click " + Panel + "Invite");
-        Assert.Equal(20, UserManager.PlayerInfo.Candy);
+        Assert.Equal(30, UserManager.PlayerInfo.Candy);
     }
 }
