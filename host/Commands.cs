@@ -189,6 +189,7 @@ public static class Commands
         if (sprite != null && sprite.enabled && sprite.sprite != null) sb.Append(" [").Append(sprite.sprite.name).Append(']');
         Button button = go.GetComponent<Button>();
         if (button != null) sb.Append(button.IsInteractable() ? " (button)" : " (button, not interactable)");
+        sb.Append(GUILayout.LaidOut(go));
         return sb.ToString();
     }
 

@@ -64,7 +64,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         [NonSerialized] internal bool m_started;
-        [NonSerialized] internal Action m_update, m_lateUpdate, m_fixedUpdate;
+        [NonSerialized] internal Action m_update, m_lateUpdate, m_fixedUpdate, m_onGUI;
 
         public static void print(object message) { Debug.Log(message); }
 

@@ -94,6 +94,7 @@ namespace UnityEngine
                 StepAnimators();
                 foreach (MonoBehaviour mb in s_behaviours.ToArray())
                     if (mb.m_lateUpdate != null && mb.m_live && mb.m_started) Safe(mb.m_lateUpdate);
+                RunGUI();
                 CheckVisibility();
                 ResumeCoroutines(Phase.EndOfFrame);
                 ProcessDestroys();
@@ -181,6 +182,7 @@ namespace UnityEngine
             if (mb == null) return;
             mb.m_update = CreateAction(mb, "Update");
             mb.m_lateUpdate = CreateAction(mb, "LateUpdate");
+            mb.m_onGUI = CreateAction(mb, "OnGUI");
             mb.m_fixedUpdate = CreateAction(mb, "FixedUpdate");
             s_behaviours.Add(mb);
         }
@@ -718,6 +720,7 @@ namespace UnityEngine
         static partial void DispatchMouse();
         static partial void StepAnimators();
         static partial void CheckVisibility();
+        static partial void RunGUI();
         static partial void ResetPhysics();
         static partial void ResetRendering();
         static partial void ResetUI();

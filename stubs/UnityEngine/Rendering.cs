@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): rendering. Nothing is drawn: renderers, meshes, text meshes and
 // particle systems store their values; Renderer.isVisible and OnBecameVisible/OnBecameInvisible follow the main
-// camera's view; sorting layers come from a name table the host sets.
+// camera's view; sorting layers come from a name table the host sets; OnGUI runs each frame and its layout is kept.
 using System;
 using System.Collections.Generic;
 
@@ -150,11 +150,32 @@ namespace UnityEngine
         internal override void EngineDisable() { m_playing = false; }
     }
 
-    /// <summary>Immediate-mode GUI layout; draws nothing and no button is ever pressed.</summary>
+    /// <summary>
+    /// Immediate-mode GUI layout: what each object's OnGUI lays out in a frame is kept until the next frame's pass;
+    /// nothing is drawn and no button is ever pressed.
+    /// </summary>
     public static class GUILayout
     {
-        public static void Label(string text) { }
-        public static bool Button(string text) { return false; }
+        static readonly Dictionary<GameObject, string> s_laidOut = new Dictionary<GameObject, string>();
+        internal static GameObject s_owner;
+
+        /// <summary>Not Unity API: the labels and buttons OnGUI laid out on the object in the last frame, as the host's screen shows them.</summary>
+        public static string LaidOut(GameObject go)
+        {
+            string items;
+            return s_laidOut.TryGetValue(go, out items) ? items : "";
+        }
+
+        internal static void Clear() { s_laidOut.Clear(); }
+
+        static void Add(string item) { if (s_owner != null) s_laidOut[s_owner] = LaidOut(s_owner) + item; }
+
+        public static void Label(string text) { Add(" \"" + text + "\""); }
+        public static bool Button(string text)
+        {
+            Add(" \"" + text + "\" (button)");
+            return false;
+        }
         public static void BeginHorizontal() { }
         public static void EndHorizontal() { }
     }
@@ -191,8 +212,22 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Calls OnGUI on each live script that has it, once a frame after LateUpdate.</summary>
+        static partial void RunGUI()
+        {
+            GUILayout.Clear();
+            foreach (MonoBehaviour mb in s_behaviours.ToArray())
+            {
+                if (mb.m_onGUI == null || !mb.m_live) continue;
+                GUILayout.s_owner = mb.m_gameObject;
+                Safe(mb.m_onGUI);
+            }
+            GUILayout.s_owner = null;
+        }
+
         static partial void ResetRendering()
         {
+            GUILayout.Clear();
             s_visibleRenderers.Clear();
             SortingLayer.Reset();
             AudioListener.pause = false;

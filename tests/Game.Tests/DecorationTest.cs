@@ -61,6 +61,7 @@ public class DecorationTest : GameTest
             string screen = Do("screen");
             Assert.Contains("DebugPanel/PlayerInfo_CASH: \"Cash: 250\"", screen);
             Assert.Contains("ID(1) gSt(---) gC(N) Sc(00420)", screen);
+            Assert.Contains("\"http://itween.pixelplacement.com\" (button)", screen);
             Assert.InRange(float.Parse(Find("MapCanvas/DebugPanel/FPS").GetComponent<Text>().text, System.Globalization.CultureInfo.InvariantCulture), 59, 61);
             Do("click DumpLevelData");
             Assert.Contains("Sc(00420)", File.ReadAllText(Assert.Single(Directory.GetFiles("LevelData"))));
