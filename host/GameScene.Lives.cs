@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The map's lives in the game: the lives system the level takes its lives from when it starts and
 /// refunds the rest to when it ends, with the refill countdown under the HUD's lives (the HUD's Lifes

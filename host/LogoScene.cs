@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The first scene: the splash logo, whose clip ends with the LoadNextScene event, and the managers

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): coroutines and the instructions they yield.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -39,8 +38,7 @@ namespace UnityEngine
     {
         internal bool m_done;
         public bool isDone { get { return m_done; } }
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { m_done = true; if (completed != null) completed(this); }
+        internal void Complete() { m_done = true; }
     }
 
     /// <summary>A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.</summary>
