@@ -4,17 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction { }
-
     /// <summary>Waits the given seconds of game (scaled) time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
+    public sealed class WaitForFixedUpdate { }
 
     /// <summary>A yield that waits while keepWaiting is true, checked once a frame.</summary>
     public abstract class CustomYieldInstruction : IEnumerator
@@ -34,7 +32,7 @@ namespace UnityEngine
     }
 
     /// <summary>A scene load in progress; done once the scene has loaded.</summary>
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         internal bool m_done;
         public bool isDone { get { return m_done; } }
@@ -42,7 +40,7 @@ namespace UnityEngine
     }
 
     /// <summary>A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what it waits for.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal readonly MonoBehaviour m_owner;
         internal readonly string m_methodName;
