@@ -73,5 +73,4 @@ public static partial class MapScene
             .Set("m_progressTextOutline", Ui.Text(bar.transform, "ProgressOutline", ""))
             .Set("m_progressText", Ui.Text(bar.transform, "Progress", ""));
     }
-
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): animation. No clip is drawn: the Animator keeps its parameters and
 // follows a small rule table the host gives it in place of the controller asset (state tags and animation events
-// after a delay); the legacy Animation plays the clip the host gives it (its length, its end event and whether it
-// leaves the object active); AnimationCurve evaluates its keys.
+// after a delay); the legacy Animation plays the clip the host gives it (its length and whether it leaves the object
+// active); AnimationCurve evaluates its keys.
 using System;
 using System.Collections.Generic;
 
@@ -185,8 +185,7 @@ namespace UnityEngine
 
     /// <summary>
     /// The legacy animation component. Its clip is host data (SetClip): Play runs it for its length in game time while
-    /// enabled; at its end the clip's event is sent to this GameObject and the object is left active or not as the
-    /// clip leaves it. Without a clip Play plays nothing.
+    /// enabled; at its end the object is left active or not as the clip leaves it. Without a clip Play plays nothing.
     /// </summary>
     public sealed class Animation : Behaviour
     {
@@ -195,7 +194,6 @@ namespace UnityEngine
         {
             public float length;
             public bool activeAtEnd;
-            public string message;
         }
 
         Clip m_clip;
@@ -203,9 +201,9 @@ namespace UnityEngine
         [NonSerialized] float m_time;
 
         /// <summary>Not Unity API: the clip Play runs, as the asset would hold it.</summary>
-        public void SetClip(float length, bool activeAtEnd, string message = null)
+        public void SetClip(float length, bool activeAtEnd)
         {
-            m_clip = new Clip { length = length, activeAtEnd = activeAtEnd, message = message };
+            m_clip = new Clip { length = length, activeAtEnd = activeAtEnd };
         }
 
         public bool Play()
@@ -222,7 +220,6 @@ namespace UnityEngine
             m_time += Time.deltaTime;
             if (m_time < m_clip.length) return;
             m_playing = false;
-            if (m_clip.message != null) Engine.SendMessage(m_gameObject, m_clip.message, null);
             if (!m_clip.activeAtEnd) m_gameObject.SetActive(false);
         }
     }

@@ -14,15 +14,6 @@ public class ComicTest : GameTest
         for (int i = 0; i < 60 * 20 && LoadingManager.CurrentLoadState == SceneLoadState.RUNNING_SCENE; i++) Engine.Frame();
     }
 
-    static void OpenComicsFromSettings()
-    {
-        Do("click MenuButton");
-        Do("click MapCanvas/Menu/Settings");
-        Do("click MapCanvas/Popups/Settings/Comics");
-        Engine.Run(4);
-        Assert.Equal("Motion_Comix", Scene());
-    }
-
     [Fact]
     public void AFirstLaunchPlaysEveryFrameToTheEndSavesThatItWasSeenAndTheNextLaunchGoesToTheMap()
     {

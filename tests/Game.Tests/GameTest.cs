@@ -73,6 +73,16 @@ public abstract class GameTest : IDisposable
         Assert.Equal("game", SceneManager.GetActiveScene().name);
     }
 
+    /// <summary>On the map: the side menu's Settings, then Comics, and the comic scene is running.</summary>
+    protected static void OpenComicsFromSettings()
+    {
+        Do("click MenuButton");
+        Do("click MapCanvas/Menu/Settings");
+        Do("click MapCanvas/Popups/Settings/Comics");
+        Engine.Run(4);
+        Assert.Equal("Motion_Comix", SceneManager.GetActiveScene().name);
+    }
+
     /// <summary>On the map: candy is credited as a reward is, and the assists named are unlocked in the assist store.</summary>
     protected static void UnlockInTheAssistStore(int candy, params string[] assists)
     {

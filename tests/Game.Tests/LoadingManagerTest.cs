@@ -33,11 +33,7 @@ public class LoadingManagerTest : GameTest
 
         // The side menu pauses the map; Settings' Comics button switches.
         Listen();
-        Do("click MenuButton");
-        Do("click MapCanvas/Menu/Settings");
-        Do("click MapCanvas/Popups/Settings/Comics");
-        Engine.Run(5);
-        Assert.Equal("Motion_Comix", SceneManager.GetActiveScene().name);
+        OpenComicsFromSettings();
         Assert.Equal("Level_Menu", LoadingManager.lastScene);
         Assert.Equal(new[]
         {
