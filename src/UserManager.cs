@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEditor;
 #endif
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Keeps a static instance of itself and static containers for all of our player and game world data,
@@ -252,7 +253,11 @@ public class UserManager : MonoBehaviour {
 		temp_player.IsSFXOn = PlayerPrefs.GetInt(PLAYER_INFO_PREF + "IsSFXOn", 0) == 1 ? true : false;
 		temp_player.IsMusicOn = PlayerPrefs.GetInt(PLAYER_INFO_PREF + "IsMusicOn", 0) == 1 ? true : false;
 		temp_player.Language = PlayerPrefs.GetString(PLAYER_INFO_PREF + "Language");
-		temp_player.LastInviteFriendRewardConsumed = DateTime.Parse(PlayerPrefs.GetString(PLAYER_INFO_PREF + "LastInviteFriendRewardConsumed", DateTime.MinValue.ToString()));
+		// Saved in the device's culture: text saved under another one is tried in the invariant culture,
+		// and text that neither reads leaves the date unset, as when none was saved.
+		string lastInviteReward = PlayerPrefs.GetString(PLAYER_INFO_PREF + "LastInviteFriendRewardConsumed", DateTime.MinValue.ToString());
+		if (!DateTime.TryParse(lastInviteReward, out temp_player.LastInviteFriendRewardConsumed))
+			DateTime.TryParse(lastInviteReward, CultureInfo.InvariantCulture, DateTimeStyles.None, out temp_player.LastInviteFriendRewardConsumed);
         temp_player.CandyRewardFromFriendInvite = PlayerPrefs.GetInt(PLAYER_INFO_PREF + "CandyRewardFromFriendInvite");
 
         PlayerInfo = temp_player;
