@@ -217,14 +217,15 @@ public class AdManager : MonoBehaviour
 			_builder.SetGender(type);
 
 			// A zero day and month are replaced with 01/01 on the saved profile itself, so
-			// DateTime.Parse gets a valid date.
+			// the parse below gets a valid date.
 			if( UserManager.PlayerInfo.Birthday.StartsWith("00/00") )
 				UserManager.PlayerInfo.Birthday = UserManager.PlayerInfo.Birthday.Replace("00/00", "01/01");
 
-			// Parses with the current culture, and it throws on any birthday string it cannot
-			// read.
-			DateTime time = DateTime.Parse(UserManager.PlayerInfo.Birthday);
-			_builder.SetBirthday(time);
+			// The birthday is kept month first (MM/DD/YYYY) whatever the device's culture; one
+			// that is empty or in another form is not sent.
+			DateTime time;
+			if( DateTime.TryParseExact(UserManager.PlayerInfo.Birthday, "M/d/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out time) )
+				_builder.SetBirthday(time);
 		}
 	
 		return _builder.Build();
