@@ -160,7 +160,7 @@ public class SmartPrefs : MonoBehaviour {
 
         }
         else if (type == typeof(bool)) { PlayerPrefs.SetInt(fieldKey, (((bool)value) ? 1 : 0)); }
-        else if (type == typeof(string)) { PlayerPrefs.SetString(fieldKey, value.ToString()); }
+        else if (type == typeof(string)) { PlayerPrefs.SetString(fieldKey, (string)value); }
         else if (type == typeof(float)) { PlayerPrefs.SetFloat(fieldKey,  (float)value); }
         else if (type == typeof(bool[])) { SetBoolArray(fieldKey, (bool[])value); }
         else if (type == typeof(byte[])) { if (value != null)SetIntArray(fieldKey, (byte[])value); }
@@ -215,7 +215,7 @@ public class SmartPrefs : MonoBehaviour {
 
         // we could use a map to relay down the calls but invokes are cheap as log as the callstack is small
         if (type == typeof(int)) { returnValue = PlayerPrefs.GetInt(fieldKey, -1); }
-        else if (type == typeof(long)) { returnValue = long.Parse("0" + PlayerPrefs.GetString(fieldKey)); } // we use string for 64 bit numbers
+        else if (type == typeof(long)) { returnValue = long.Parse(PlayerPrefs.GetString(fieldKey, "0")); } // we use string for 64 bit numbers
         else if (type == typeof(bool)) { returnValue = PlayerPrefs.GetInt(fieldKey) == 0 ? false : true; }
         else if (type == typeof(string)) { returnValue = PlayerPrefs.GetString(fieldKey); }
         else if (type == typeof(float)) { returnValue = PlayerPrefs.GetFloat(fieldKey); }
@@ -423,8 +423,8 @@ public class SmartPrefs : MonoBehaviour {
     }
     static T[] GetBoolArray<T>(string fieldKey)
     {
-        // Any nonzero stored value reads back as true.
-        var earr = from i in GetIntArray<int>(fieldKey) select (i != 0);
+        // Reads the Boolean keys SetBoolArray writes; any nonzero stored value reads back as true.
+        var earr = GetIntArray<bool>(fieldKey);
         Type type = typeof(T);
         var returnValue = (from b in earr select (T)Convert.ChangeType(b, type)).ToArray();
 

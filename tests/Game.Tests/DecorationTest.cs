@@ -98,4 +98,20 @@ public class DecorationTest : GameTest
         Engine.Run(2.5f);
         Assert.True(cloud == null);
     }
+
+    /// <summary>What a developer might keep through SmartPrefs: a negative long, a string left unset, a bool array.</summary>
+    struct Record { public long Id; public string Name; public bool[] Flags; }
+
+    [Fact]
+    public void SmartPrefsReadsBackARecordWithANegativeLongAnUnsetStringAndABoolArray()
+    {
+        SmartPrefs.SetStruct("record", new Record { Id = -42, Name = null, Flags = new[] { true, false, true } });
+        Record read = SmartPrefs.GetStruct<Record>("record");
+        Assert.Equal(-42, read.Id);
+        Assert.Equal("", read.Name);
+        Assert.Equal(new[] { true, false, true }, read.Flags);
+
+        SmartPrefs.SetArray("flags", new[] { false, true });
+        Assert.Equal(new[] { false, true }, SmartPrefs.GetArray<bool>("flags"));
+    }
 }
