@@ -68,7 +68,7 @@ public class SmartPrefs : MonoBehaviour {
 
     static int setStructRecursionCount = 0;
 
-    // writes what GetStruct<T> reads: arrays through SetArray<T>, else every field under key + "_" + field name
+    // writes what GetStruct<T> reads: arrays through SetArray<T>, else every public instance field under key + "_" + field name
     public static void SetStruct<T>(string key, T data) {
         Type typeofT = typeof(T);
 
@@ -77,7 +77,7 @@ public class SmartPrefs : MonoBehaviour {
             setArrayMethod.MakeGenericMethod(typeofT.GetElementType()).Invoke(null, new object[] { key, data });
             return;
         }
-        foreach (FieldInfo field in typeofT.GetFields()) {
+        foreach (FieldInfo field in typeofT.GetFields(BindingFlags.Public | BindingFlags.Instance)) {
             object value = field.GetValue(data);
             Type type = field.FieldType;
 
@@ -122,7 +122,7 @@ public class SmartPrefs : MonoBehaviour {
             instanceOfT = Activator.CreateInstance(typeofT);
 
             // do a getting operation for every field in custom class
-            foreach (FieldInfo field in typeofT.GetFields ()) {
+            foreach (FieldInfo field in typeofT.GetFields (BindingFlags.Public | BindingFlags.Instance)) {
 
                 // Nested keys chain field names, e.g. key "settings" and field "automaticLock"
                 // give "settings_automaticLock", and a field inside that adds another "_name".
