@@ -311,7 +311,7 @@ public class UserManager : MonoBehaviour {
 		for (int i = 0; i < currentWorldIndex; i++)
 		{
 			bool exists = false;
-			int deadIndex = 0;
+			int deadIndex = -1;
 			for (int j = 0; j < WorldInfo.Levels.Length; j++)
 			{
 				if (WorldInfo.Levels[j].ID == temp_world.Levels[i].ID)
@@ -345,7 +345,7 @@ public class UserManager : MonoBehaviour {
 
 			if (!exists) //Insert a new element...
 			{
-				if (deadIndex != 0)
+				if (deadIndex != -1)
 				{
 					WorldInfo.Levels[deadIndex].CollectibleID = temp_world.Levels[i].CollectibleID;
 					WorldInfo.Levels[deadIndex].GotCollectible = temp_world.Levels[i].GotCollectible;
