@@ -70,7 +70,7 @@ public class AdManager : MonoBehaviour
 		SceneManager.activeSceneChanged += SceneChanged;
 		
 		// The computed size is compared in inches against 8 and 6, and it picks adsize.
-		float _ppi = UnityEngine.Screen.dpi * 160;
+		float _ppi = UnityEngine.Screen.dpi;
 		float _xInch = Mathf.Pow(UnityEngine.Screen.width / _ppi, 2);
 		float _yInch = Mathf.Pow(UnityEngine.Screen.height / _ppi, 2);
 
