@@ -33,10 +33,11 @@ public class ABController : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
     {
-        // A duplicate destroys its own object, yet it still replaces Instance below.
+        // The first controller is kept; a duplicate destroys its own object.
         if (Instance != null)
         {
             Destroy(gameObject);
+            return;
         }
         Instance = this;
         if (EventList == null)
@@ -156,9 +157,8 @@ public class ABController : MonoBehaviour {
         if(EventIsSettingUp)
             return;
 
-        // When no events remain, the frame advances. This happens even while earlier events are
-        // still running, because only timelineLocks gates advancing.
-        if(EventList.Count == 0)
+        // When no events remain and no locking event is still running, the frame advances.
+        if(EventList.Count == 0 && timelineLocks == 0)
         {
             CurrentFrame.CallNextFrame();
             return;

@@ -45,6 +45,22 @@ public class ComicTest : GameTest
         Assert.Equal("Level_Menu", Scene());
     }
 
+    /// <summary>The kid's walk (the street frame's last, locking event) ends before the next frame comes.</summary>
+    [Fact]
+    public void ASecondControllerLeavesTheFirstInChargeAndTheNextFrameWaitsForTheLastLockingEvent()
+    {
+        Launch(5);
+        ABController controller = ABController.Instance;
+        new GameObject("Duplicate").AddComponent<ABController>();
+        Engine.Frame();
+        Assert.Same(controller, ABController.Instance);
+
+        Transform kid = Commands.Find("Frame1/Kid").transform;
+        for (int i = 0; i < 60 * 10 && controller.CurrentFrame.name == "Frame1"; i++) Engine.Frame();
+        Assert.Equal("Frame2", controller.CurrentFrame.name);
+        Assert.Equal(0, kid.localPosition.x, 3);
+    }
+
     [Fact]
     public void FiveTouchesGoToTheMapWithoutSavingAndSixEndTheComicEarly()
     {
