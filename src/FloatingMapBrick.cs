@@ -29,9 +29,9 @@ public class FloatingMapBrick : MonoBehaviour
 		}
 		else if(completedStages > m_startFadeAt)
 		{
-			// Fraction of the way from start to finish, e.g. start 2, finish 6, 4 completed gives
-			// 0.5.
-			float alpha = completedStages - m_startFadeAt;
+			// Fraction of the way from start to finish still left, so the bricks fade out as stages
+			// are completed, e.g. start 2, finish 6, 5 completed gives 0.25.
+			float alpha = m_finishFadeAt - completedStages;
             alpha /= m_finishFadeAt - m_startFadeAt;
 
 			for(int i = 0; i < m_bricks.Length; ++i)

@@ -47,8 +47,11 @@ public class Star : MonoBehaviour {
 	}
 	
 	public void SetOn(bool on){
-		// Does not check isVisible, so calling this on a hidden star shows it again.
+		// A hidden star only stores the state; SetVisible(true) applies it.
 		isOn = on;
+		if (!isVisible) {
+			return;
+		}
 		if (on) {
 			starOn.SetActive(true);
 			starOff.SetActive(false);

@@ -79,6 +79,27 @@ public class DecorationTest : GameTest
         }
     }
 
+    /// <summary>The floating bricks start fading at 0 stages and are gone at all 3.</summary>
+    [Fact]
+    public void TheMapsFloatingBricksFadeOutAsStagesAreCompleted()
+    {
+        LaunchOnTheMap(() => SaveLevels(4, 2, 1));
+        Assert.Equal(2 / 3f, Find("MapCanvas/Map/Content/FloatingBricks/Brick_1").GetComponent<Image>().color.a, 3);
+    }
+
+    [Fact]
+    public void AStarSetHiddenStaysHiddenWhenItStartsAndIsTurnedOn()
+    {
+        Star star = new GameObject("Star").AddComponent<Star>();
+        GameObject on = new GameObject("On"), off = new GameObject("Off");
+        star.Set("starOn", on).Set("starOff", off).Set("isVisible", false);
+        Engine.Frame();
+        star.SetOn(true);
+        Assert.False(on.activeSelf || off.activeSelf);
+        star.SetVisible(true);
+        Assert.True(on.activeSelf && !off.activeSelf);
+    }
+
     [Fact]
     public void TheCloudsCloseOverTheViewWhenALevelIsLeftAndPartInTheNextScene()
     {
