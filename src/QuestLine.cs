@@ -98,7 +98,7 @@ public class QuestLine : MonoBehaviour
 			case State.COMPLETED: // no break
 			case State.INVALID:
 				gameObject.SetActive(false);
-				break;
+				return;
 		}
 
 		m_wiggler.FinishedGrowing += OnShowComplete;

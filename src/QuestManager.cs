@@ -118,7 +118,11 @@ public class QuestManager : MonoBehaviour
 
 		m_noQuestsText.SetActive(false);
 
-        GetComponent<UIWiggler>().ReverseAndDeactivate();
+        // With lines hiding, CloseQuestsRoutine closes the panel after them.
+        if(m_amountQuestsClosing == 0)
+        {
+            GetComponent<UIWiggler>().ReverseAndDeactivate();
+        }
     }
 
     IEnumerator CloseQuestsRoutine()
@@ -172,6 +176,11 @@ public class QuestManager : MonoBehaviour
             yield return new WaitForSeconds(0.3f);
 
             m_currentQuests[i].gameObject.SetActive(true);
+            // A line with nothing to show (a claimed quest) hides itself again and is no current quest.
+            if (!m_currentQuests[i].gameObject.activeSelf)
+            {
+                m_currentQuests[i] = null;
+            }
         }
 
         if (activeQuests == 0)

@@ -71,7 +71,7 @@ public class QuestProgressLine : QuestLine
 
     protected override void PrepareToClaimReward()
     {
-        UpdateProgressValue(m_maxProgress);
+        UpdateProgressValue(m_maxProgress - m_progress);
         base.PrepareToClaimReward();
     }
 

@@ -63,6 +63,21 @@ public class QuestTest : GameTest
         Assert.Equal("IN_PROGRESS", PlayerPrefs.GetString("player_info_Score_QUEST"));
     }
 
+    [Fact]
+    public void ClaimingTheLastOpenQuestWhenTheOthersWereClaimedBeforeShowsThatNoneAreLeft()
+    {
+        LaunchOnTheMap(() =>
+        {
+            AllClaimed(DateTime.Now)();
+            PlayerPrefs.DeleteKey("player_info_CompletedKickoffTutorial_QUEST");
+            PlayerPrefs.SetInt("player_info_CompletedKickoffTutorial", 1);
+        });
+        Assert.DoesNotContain(Panel + "NoQuests", OpenQuests());
+        Do("click " + Panel + "Kickoff/Claim");
+        Engine.Run(1);
+        Assert.Contains(Panel + "NoQuests", Do("screen"));
+    }
+
     /// <summary>The points quest was seen before (in progress from a score of 0); level 1 is open.</summary>
     [Fact]
     public void APointsQuestAdvancesByTheScoreWonInALevel()
