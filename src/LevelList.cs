@@ -84,12 +84,12 @@ public class LevelList : MonoBehaviour
         this.LevelPositionInMap.Clear();
 
         // Unlike Start, this scan leaves out inactive children, and an id of 0 is treated as
-        // unset.
+        // unset; children without a level asset are skipped as in Start.
         this.levels = base.GetComponentsInChildren<MapLevel>();
         for (int i = 0; i < this.levels.Length; i++)
 		{
             MapLevel curMapLevel = this.levels[i];
-			if (curMapLevel != null && curMapLevel.Level.id != 0)
+			if (curMapLevel != null && curMapLevel.Level != null && curMapLevel.Level.id != 0)
 			{
 				if (!this.LevelPositionInMap.ContainsKey(curMapLevel.Level.id))
 				{

@@ -44,6 +44,20 @@ public class MapTest : GameTest
         Assert.Equal(640, pod.TransformPoint(Vector3.zero).y, 0);
     }
 
+    /// <summary>The old map list (obsolete, so built by name) rescans while a child has no marker, and skips a marker with no level.</summary>
+    [Fact]
+    public void TheOldLevelListSkipsAMapLevelWithoutALevelEveryFrame()
+    {
+        GameObject list = new GameObject("List"), level = new GameObject("Level");
+        list.AddComponent(typeof(LevelManager).Assembly.GetType("LevelList"));
+        level.AddComponent<SpriteRenderer>();
+        level.AddComponent(typeof(LevelManager).Assembly.GetType("MapLevel"));
+        level.transform.SetParent(list.transform);
+        new GameObject("Decoration").transform.SetParent(list.transform);
+        Engine.Run(0.1f);
+        Assert.DoesNotContain(Debug.History, line => line.Key == LogType.Exception);
+    }
+
     [Fact]
     public void WithEveryStageCompletedTheEndPanelShowsOnceAndItsStoryButtonSwitchesToTheComic()
     {
