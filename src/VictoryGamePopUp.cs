@@ -180,13 +180,15 @@ public class VictoryGamePopUp : MonoBehaviour {
                 GameMusic.DeactivateAudio();
             }
             VictoryJingle.Play();
-            
-            m_showingVictoryPanel = true;
-            m_showTimePoints = true;
         }
 
-        // m_adControl is used here without a null check, unlike in Hide.
-        m_adControl.SetActive(true);
+        m_showingVictoryPanel = true;
+        m_showTimePoints = true;
+
+        if(m_adControl != null)
+        {
+            m_adControl.SetActive(true);
+        }
     }
 
     public void Show()

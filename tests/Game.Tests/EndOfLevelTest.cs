@@ -59,6 +59,18 @@ public class EndOfLevelTest : GameTest
     }
 
     [Fact]
+    public void WithoutAVictoryJingleTheTallyStillRuns()
+    {
+        PlayFromTheMap(1, new[] { 2 });
+        Object.FindObjectOfType<VictoryGamePopUp>().VictoryJingle = null;
+        BreakEveryBrick();
+        Do("wait 9");
+        string screen = Do("screen");
+        Assert.Contains("Victory/Panel/Candy: \"" + PlayerPrefs.GetInt("player_info_Candy") + "\"", screen);
+        Assert.Contains("Victory/Panel/Star3/On: [star]", screen);
+    }
+
+    [Fact]
     public void ALostLevelAtZeroLivesEndsInTheDefeatPopup()
     {
         PlayFromTheMap(1, new[] { 2 });
