@@ -9,10 +9,10 @@ public class SpecialDefinitionsManager : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // If an instance exists, the older component is destroyed and Instance is left unchanged.
+        // If an instance exists, this newer component is destroyed and Instance is left unchanged.
         if (Instance != null)
         {
-            Destroy(Instance);
+            Destroy(this);
             return;
         }
         Instance = this;

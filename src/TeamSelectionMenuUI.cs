@@ -60,10 +60,12 @@ public class TeamSelectionMenuUI : MonoBehaviour
 
 	private void Awake()
 	{
-		// A second instance removes only this component, and the next line still makes it the
-		// Instance.
+		// A second instance removes only this component and leaves the first as the Instance.
 		if (Instance != null)
+		{
 			Destroy(this);
+			return;
+		}
 		
 		Instance = this;
 		
