@@ -72,7 +72,7 @@ public class FacebookInviteButton : MonoBehaviour
             excludeIds,
             maxRecipients,
             FriendSelectorData,
-            ScriptLocalization.Get("FacebookFriendSelectorTitle"),
+            ScriptLocalization.Get(FriendSelectorTitle),
             Callback
         );
     }

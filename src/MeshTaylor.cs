@@ -90,6 +90,7 @@ using System.Linq;
             playbackPosition = Mathf.InverseLerp( animationInit, animationInit+animationDuration, Time.realtimeSinceStartup );
             yield return new WaitForEndOfFrame();
         }   
+        playbackPosition = 1f;
     }
 
     /// <summary>

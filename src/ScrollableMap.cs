@@ -108,9 +108,9 @@ public class ScrollableMap : MonoBehaviour
 
     private void ScrollMap(Vector3 distance)
     {
-        // The screen delta is converted as if it were a point, so the result includes the camera's
-        // world offset.
-        Vector3 worldDistance = Camera.main.ScreenToWorldPoint(distance);
+        // The screen delta is converted as the difference of two points, so the camera's world
+        // offset cancels out.
+        Vector3 worldDistance = Camera.main.ScreenToWorldPoint(distance) - Camera.main.ScreenToWorldPoint(Vector3.zero);
 
         Vector3 mapPositionBeforeScroll = transform.position;//Map position before applying the scroll
 

@@ -20,8 +20,8 @@ public class StringUitls
                 // filled.
                 break;
             }
-            // Every copy is removed but the value goes only at the first one's place.
-            originalText = originalText.Replace(placeHolderStr, string.Empty).Insert(placeHolderIndex, elements[i]);
+            // Every copy takes the value.
+            originalText = originalText.Replace(placeHolderStr, elements[i]);
         }
     }
 }
