@@ -64,6 +64,17 @@ public class LoadableCloud : MonoBehaviour {
 		originalObjectPosition = transform.localPosition;
 		sprite.color = new Color (sprite.color.r, sprite.color.g, sprite.color.b, fadeFromAlpha);
 	}
+
+	/// <summary>
+	/// A cloud destroyed before it has left (inactive when a scene is entered, or unloaded with a
+	/// scene that was not exited) drops the handlers it may still hold on the static events.
+	/// </summary>
+	void OnDestroy ()
+	{
+		LoadingManager.BeforeEnteringScene -= CreateClouds;
+		LoadingManager.BeforeExitingScene -= PrepareClouds;
+		LoadingManager.BeforeEnteringScene -= RemoveClouds;
+	}
 	#endregion
 
 	#region Methods

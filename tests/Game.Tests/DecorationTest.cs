@@ -135,4 +135,16 @@ public class DecorationTest : GameTest
         SmartPrefs.SetArray("flags", new[] { false, true });
         Assert.Equal(new[] { false, true }, SmartPrefs.GetArray<bool>("flags"));
     }
+
+    /// <summary>A curtain cloud switched off before the level is entered is destroyed there, not animated.</summary>
+    [Fact]
+    public void ACloudInactiveWhenTheLevelIsEnteredDoesNotStopTheNextSwitch()
+    {
+        LaunchOnTheMap(LevelOneDone);
+        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == "game") Find("CurtainCloudLeft").SetActive(false); };
+        Play(1);
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        Engine.Run(5);
+        Assert.Equal("Level_Menu", SceneManager.GetActiveScene().name);
+    }
 }
