@@ -18,10 +18,11 @@ public class CloudController : MonoBehaviour
     void Update () {
 	    for (int i = 0; i < cloudList.Count; i++)
         {
-            // Clouds outside x -5..5 are dropped from the list; RemoveAt without stepping back
-            // skips the next element this frame.
+            // Clouds outside x -5..5 are destroyed and dropped from the list; RemoveAt without
+            // stepping back skips the next element this frame.
             if (cloudList[i].transform.position.x > 5.0f || cloudList[i].transform.position.x < -5.0f)
             {
+                Destroy(cloudList[i]);
                 cloudList.RemoveAt(i);
             }
         }

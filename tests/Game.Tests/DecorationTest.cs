@@ -47,6 +47,10 @@ public class DecorationTest : GameTest
         Engine.Run(0.5f);
         Assert.NotEqual(sun, Find("Sun").GetComponent<Renderer>().material.color);
         Assert.Equal(3, Find("Sky").GetComponentsInChildren<Cloud>().Length);
+        // A cloud drifted past the edge is replaced, not kept off screen.
+        Find("Sky").GetComponentInChildren<Cloud>(false).transform.position = new Vector3(5.5f, 4, 0);
+        Engine.Run(0.1f);
+        Assert.Equal(3, Find("Sky").GetComponentsInChildren<Cloud>().Length);
         Assert.DoesNotContain(Debug.History, line => line.Key == LogType.Error || line.Key == LogType.Exception);
 
         // With --debug, from a folder of its own, as the dump writes into LevelData there.
