@@ -65,7 +65,7 @@ public class TutorialManagerUI : MonoBehaviour {
 
     void Awake () {
         if (Instance != null) {
-            Destroy(Instance);
+            Destroy(gameObject);
             return;
         } else {
             Instance = this;

@@ -79,4 +79,16 @@ public class TutorialTest : GameTest
         Assert.False(TimeManager.Instance.IsPaused);
         Assert.True(UserManager.PlayerInfo.CompletedKickoffTutorial);
     }
+
+    /// <summary>A second tutorial canvas waking beside the level's own is the one removed.</summary>
+    [Fact]
+    public void ASecondTutorialCanvasGoesAndTheLevelsOwnStays()
+    {
+        PlayFromTheMap(1, new[] { 2 });
+        TutorialManagerUI first = TutorialManagerUI.Instance;
+        Object.Instantiate(first.gameObject);
+        Engine.Run(0.1f);
+        Assert.True(first != null);
+        Assert.Single(Object.FindObjectsOfType<TutorialManagerUI>());
+    }
 }
