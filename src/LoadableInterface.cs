@@ -150,9 +150,8 @@ public class LoadableInterface : LoadableObject {
 					}
 					else
 					{
-						// The fade always goes from clear to white and ignores FadeFromAlpha,
-						// FadeToAlpha and the saved colour.
-						Color newObjColor = Color.Lerp(Color.clear, Color.white, timer / FadeTime);
+						// The fade goes from FadeFromAlpha to FadeToAlpha; the saved colour is not used.
+						Color newObjColor = Color.Lerp(Color.clear, Color.white, Mathf.Lerp(FadeFromAlpha, FadeToAlpha, timer / FadeTime));
 						SetObjectColor(newObjColor);
 					}
 				}
@@ -160,7 +159,7 @@ public class LoadableInterface : LoadableObject {
 				timer += Time.unscaledDeltaTime;
 				yield return null;
 			}
-			SetObjectColor (Color.white);
+			SetObjectColor (FadeIn ? Color.Lerp(Color.clear, Color.white, FadeToAlpha) : Color.white);
 			transform.localPosition = VisiblePosition;
 		}
 
@@ -189,17 +188,17 @@ public class LoadableInterface : LoadableObject {
 			}
 		}
 		
-		if (shiftIn || FadeIn)
+		if (shiftOut || FadeOut)
 		{
 			bool shiftComplete = false;
 			bool fadeComplete = false;
 			timer = 0f;
 			while (!shiftComplete || !fadeComplete)
 			{
-				if(!shiftIn)
+				if(!shiftOut)
 					shiftComplete = true;
 				
-				if(!FadeIn)
+				if(!FadeOut)
 					fadeComplete = true;
 				
 				if(!shiftComplete)
@@ -210,8 +209,6 @@ public class LoadableInterface : LoadableObject {
 					}
 					else
 					{
-						// The reverse path uses the same shiftIn and FadeIn flags, not shiftOut or
-						// FadeOut.
 						float xVal = (float)AuthenticMotion.Ease (timer, VisiblePosition.x, InvisiblePosition.x - VisiblePosition.x, ShiftTime, MovementEase);
 						float yVal = (float)AuthenticMotion.Ease (timer, VisiblePosition.y, InvisiblePosition.y - VisiblePosition.y, ShiftTime, MovementEase);
 						float zVal = (float)AuthenticMotion.Ease (timer, VisiblePosition.z, InvisiblePosition.z - VisiblePosition.z, ShiftTime, MovementEase);
@@ -227,7 +224,7 @@ public class LoadableInterface : LoadableObject {
 					}
 					else
 					{
-						Color newObjColor = Color.Lerp(Color.white, Color.clear, timer / FadeTime);
+						Color newObjColor = Color.Lerp(Color.clear, Color.white, Mathf.Lerp(FadeToAlpha, FadeFromAlpha, timer / FadeTime));
 						SetObjectColor(newObjColor);
 					}
 				}
@@ -235,9 +232,8 @@ public class LoadableInterface : LoadableObject {
 				timer += Time.unscaledDeltaTime;
 				yield return null;
 			}
-			// After fading to clear the colour is reset to white. The panel is hidden only because
-			// it is moved to InvisiblePosition.
-			SetObjectColor (Color.white);
+			// A faded panel stays faded out; one that only shifts is hidden at InvisiblePosition.
+			SetObjectColor (FadeOut ? Color.Lerp(Color.clear, Color.white, FadeFromAlpha) : Color.white);
 			transform.localPosition = InvisiblePosition;
 		}
 		
