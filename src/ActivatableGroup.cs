@@ -8,9 +8,14 @@ public class ActivatableGroup : ActivatableObject
     private GameObject[] activatableObjects;
 
     /// <summary>
-    /// The empty override skips the base Awake, so listeners are set only on the first switch.
+    /// Chooses the first listener from the object's state, as ActivatableSound does: an active group
+    /// waits to deactivate, an inactive one to activate, and ignoreInitialState listens for both.
     /// </summary>
-    protected override void Awake() { }
+    protected override void Awake()
+    {
+        SwitchActivateListener(ignoreInitialState || !gameObject.activeSelf);
+        SwitchDeActivateListener(ignoreInitialState || gameObject.activeSelf);
+    }
 
     protected override void OnDeactivateObject()
     {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class LoadingManagerTest : GameTest
@@ -62,5 +63,42 @@ public class LoadingManagerTest : GameTest
             "BeforeEntering PRE_ENTERING_SCENE in Level_Menu", "Entering ENTERING_SCENE",
             "AfterEntering POST_ENTERING_SCENE", "Ready RUNNING_SCENE",
         }, m_events);
+    }
+
+    /// <summary>
+    /// A group on the map goes off with its objects as the map is left. Of two panels kept across the
+    /// switch, the one that only fades ends faded out after the next scene is entered, and the one that
+    /// does not fade out keeps its colour while it slides away.
+    /// </summary>
+    [Fact]
+    public void GroupsAndKeptPanelsFollowTheSceneEventsAsTheyAreSet()
+    {
+        LaunchOnTheMap();
+        GameObject shown = Wiring.Child(null, "Shown");
+        ActivatableGroup group = Wiring.Add<ActivatableGroup>(null, "Group").Set("activatableObjects", new[] { shown });
+        LoadableInterface fading = KeptPanel("Fading");
+        fading.shiftIn = fading.shiftOut = false;
+        LoadableInterface sliding = KeptPanel("Sliding");
+        sliding.FadeOut = false;
+        sliding.InvisiblePosition = new Vector3(0, 1280, 0);
+        Engine.Run(0);
+
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        Engine.Run(0.1f);
+        Assert.False(group.gameObject.activeSelf);
+        Assert.False(shown.activeSelf);
+        while (LoadingManager.CurrentLoadState != SceneLoadState.RUNNING_SCENE) Engine.Run(0);
+        Engine.Run(0.5f);
+        Assert.Equal(1, sliding.image.color.a);
+        Assert.InRange(sliding.transform.localPosition.y, 100, 1200);
+        Engine.Run(1);
+        Assert.Equal(0, fading.image.color.a);
+    }
+
+    static LoadableInterface KeptPanel(string name)
+    {
+        LoadableInterface panel = Wiring.Add<Image>(null, name).gameObject.AddComponent<LoadableInterface>();
+        Object.DontDestroyOnLoad(panel.gameObject);
+        return panel;
     }
 }
