@@ -183,12 +183,13 @@ public class PopupCanvasManager : MonoBehaviour
 
             m_isHiding = false;
             
-            // Cleared after running, so a callback fires at most once; it may itself call Show,
-            // since the active popup is already cleared.
+            // Cleared before running, so a callback fires at most once; it may itself call Show,
+            // since the active popup is already cleared, and the hide callback Show stores stays.
             if (m_hideCallback != null)
             {
-                m_hideCallback();
+                UnityAction hideCallback = m_hideCallback;
                 m_hideCallback = null;
+                hideCallback();
             }
         }
     }

@@ -128,4 +128,19 @@ public class EconomyTest : GameTest
         Assert.True(PlayerPrefs.HasKey(TvKey));
         Assert.Contains("Content/TV: (button, not interactable)", Do("screen"));
     }
+
+    /// <summary>A popup that a hiding popup's callback opens keeps the hide callback it is given.</summary>
+    [Fact]
+    public void APopupOpenedAsAnotherHidesRunsItsOwnHideCallback()
+    {
+        LaunchOnTheMap(0, 10);
+        bool closed = false;
+        PopupCanvasManager.Instance.ShowBuyCandyPopup();
+        Engine.Run(1);
+        PopupCanvasManager.Instance.HideCanvas(() => PopupCanvasManager.Instance.ShowCandyGiver("VideoAdWatchFull", 10, () => closed = true));
+        Engine.Run(1);
+        Do("click PopupCanvas/CandyGiver/OK");
+        Engine.Run(1);
+        Assert.True(closed);
+    }
 }
