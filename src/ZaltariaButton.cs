@@ -51,7 +51,8 @@ public abstract class ZaltariaButton : MonoBehaviour {
 
     public void NewUIClick() 
     {
-        ButtonActivated();
+        if (IsActive)
+            ButtonActivated();
     }
 
 	protected virtual void OnMouseDown () {
@@ -72,6 +73,10 @@ public abstract class ZaltariaButton : MonoBehaviour {
 		
 		TreatButtonPress(InteractionType.MOUSE_UP);
 	}
+
+	protected virtual void OnMouseUpAsButton () {
+		TreatButtonPress(InteractionType.MOUSE_UP_AS_BUTTON);
+	}
 	
 	protected virtual void OnMouseExit(){
 		if(buttonSprite != null && buttonNormal != null)
@@ -84,9 +89,12 @@ public abstract class ZaltariaButton : MonoBehaviour {
 
 	/// <summary>
 	/// A MOUSE_UP button fires only if the press started on it: down arms nextClickIsOk, and exit
-	/// or a later up disarms it, so dragging off cancels.
+	/// or a later up disarms it, so dragging off cancels. A MOUSE_UP_AS_BUTTON button fires on a
+	/// release over the button it was pressed on. Presses are ignored until the button is active.
 	/// </summary>
 	private void TreatButtonPress(InteractionType incomingInteraction) {
+		if (!IsActive)
+			return;
 
 		switch (incomingInteraction) {
 		case InteractionType.MOUSE_DOWN:
@@ -104,6 +112,8 @@ public abstract class ZaltariaButton : MonoBehaviour {
 			}
 			break;
 		case InteractionType.MOUSE_UP_AS_BUTTON:
+			if (buttonType == InteractionType.MOUSE_UP_AS_BUTTON)
+				ButtonActivated();
 			nextClickIsOk = false;
 			break;
 		case InteractionType.MOUSE_EXIT:

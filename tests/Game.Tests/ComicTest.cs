@@ -61,6 +61,16 @@ public class ComicTest : GameTest
         Assert.Equal(0, kid.localPosition.x, 3);
     }
 
+    /// <summary>The comic strip's press answers only once the comic has entered.</summary>
+    [Fact]
+    public void TheComicStripDoesNotAnswerWhileTheComicIsEntering()
+    {
+        Launch();
+        for (int i = 0; i < 60 * 10 && (Scene() != "Motion_Comix" || LoadingManager.CurrentLoadState != SceneLoadState.ENTERING_SCENE); i++) Engine.Frame();
+        Do("click ComicStrip");
+        Assert.Contains("Main Camera/ComicStrip: [comic_strip]\n", Do("screen"));
+    }
+
     [Fact]
     public void FiveTouchesGoToTheMapWithoutSavingAndSixEndTheComicEarly()
     {
