@@ -814,7 +814,7 @@ public class LoadableObject : MonoBehaviour
     float timer = 0.0f;
     timer += Time.unscaledDeltaTime;
 
-    // Image components are not faded by FadeIn or FadeOut, only sprites and text meshes.
+    // Sprites, text meshes and UI images are faded.
     Color objectColor = Color.white;
 
     if (sprite != null)
@@ -824,6 +824,10 @@ public class LoadableObject : MonoBehaviour
     else if (textMesh != null)
     {
       objectColor = textMesh.color;
+    }
+    else if (image != null)
+    {
+      objectColor = image.color;
     }
     while (timer < LoadTime)
     {
@@ -838,6 +842,10 @@ public class LoadableObject : MonoBehaviour
       {
         textMesh.color = newColor;
       }
+      if (image)
+      {
+        image.color = newColor;
+      }
 
       timer += Time.unscaledDeltaTime;
       yield return null;
@@ -850,6 +858,10 @@ public class LoadableObject : MonoBehaviour
     if (textMesh)
     {
       textMesh.color = objectColor;
+    }
+    if (image)
+    {
+      image.color = objectColor;
     }
 
     if (pulse)
@@ -892,6 +904,10 @@ public class LoadableObject : MonoBehaviour
     {
       objectColor = textMesh.color;
     }
+    else if (image != null)
+    {
+      objectColor = image.color;
+    }
 
     while (timer < LoadTime)
     {
@@ -904,6 +920,10 @@ public class LoadableObject : MonoBehaviour
       if (textMesh)
       {
         textMesh.color = newColor;
+      }
+      if (image)
+      {
+        image.color = newColor;
       }
 
       timer += Time.unscaledDeltaTime;
@@ -918,6 +938,10 @@ public class LoadableObject : MonoBehaviour
     if (textMesh)
     {
       textMesh.color = Color.clear;
+    }
+    if (image)
+    {
+      image.color = Color.clear;
     }
 
     if (pulse)

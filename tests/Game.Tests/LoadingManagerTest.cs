@@ -87,12 +87,45 @@ public class LoadingManagerTest : GameTest
         Engine.Run(0.1f);
         Assert.False(group.gameObject.activeSelf);
         Assert.False(shown.activeSelf);
-        while (LoadingManager.CurrentLoadState != SceneLoadState.RUNNING_SCENE) Engine.Run(0);
+        RunUntil(SceneLoadState.RUNNING_SCENE);
         Engine.Run(0.5f);
         Assert.Equal(1, sliding.image.color.a);
         Assert.InRange(sliding.transform.localPosition.y, 100, 1200);
         Engine.Run(1);
         Assert.Equal(0, fading.image.color.a);
+    }
+
+    /// <summary>A UI image loaded with its scene fades in as the scene is entered and out as it is left.</summary>
+    [Fact]
+    public void AnImageThatLoadsWithItsSceneFadesInAndOut()
+    {
+        LaunchOnTheMap();
+        Image image = null;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (image != null) return;
+            GameObject fader = new GameObject("Fader");
+            fader.SetActive(false);
+            image = fader.AddComponent<Image>();
+            fader.AddComponent<LoadableObject>().LoadMode = LoadMode.FADE_FROM;
+            fader.SetActive(true);
+        };
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        RunUntil(SceneLoadState.ENTERING_SCENE);
+        Engine.Run(0.5f);
+        Assert.InRange(image.color.a, 0.3f, 0.7f);
+
+        RunUntil(SceneLoadState.RUNNING_SCENE);
+        Assert.Equal(1, image.color.a);
+        LoadingManager.Instance.SwitchToScene("Level_Menu");
+        RunUntil(SceneLoadState.EXITING_SCENE);
+        Engine.Run(0.5f);
+        Assert.InRange(image.color.a, 0.3f, 0.7f);
+    }
+
+    static void RunUntil(SceneLoadState state)
+    {
+        while (LoadingManager.CurrentLoadState != state) Engine.Run(0);
     }
 
     static LoadableInterface KeptPanel(string name)
