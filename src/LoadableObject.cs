@@ -626,10 +626,9 @@ public class LoadableObject : MonoBehaviour
 
     while (timer < LoadTime)
     {
-      // Uses CIRCULAR regardless of MovementEase.
-      float xVal = (float)AuthenticMotion.Ease(timer, startX, originalObjectPosition.x - startX, LoadTime, EaseType.CIRCULAR);
-      float yVal = (float)AuthenticMotion.Ease(timer, startY, originalObjectPosition.y - startY, LoadTime, EaseType.CIRCULAR);
-      float zVal = (float)AuthenticMotion.Ease(timer, startZ, originalObjectPosition.z - startZ, LoadTime, EaseType.CIRCULAR);
+      float xVal = (float)AuthenticMotion.Ease(timer, startX, originalObjectPosition.x - startX, LoadTime, MovementEase);
+      float yVal = (float)AuthenticMotion.Ease(timer, startY, originalObjectPosition.y - startY, LoadTime, MovementEase);
+      float zVal = (float)AuthenticMotion.Ease(timer, startZ, originalObjectPosition.z - startZ, LoadTime, MovementEase);
 
       transform.localPosition = new Vector3(xVal, yVal, zVal);
 
@@ -675,9 +674,9 @@ public class LoadableObject : MonoBehaviour
     while (timer < LoadTime)
     {
       // Moves from the resting position toward the start values, the reverse of MoveIn.
-      float xVal = (float)AuthenticMotion.Ease(timer, originalObjectPosition.x, startX - originalObjectPosition.x, LoadTime, EaseType.CIRCULAR);
-      float yVal = (float)AuthenticMotion.Ease(timer, originalObjectPosition.y, startY - originalObjectPosition.y, LoadTime, EaseType.CIRCULAR);
-      float zVal = (float)AuthenticMotion.Ease(timer, originalObjectPosition.z, startZ - originalObjectPosition.z, LoadTime, EaseType.CIRCULAR);
+      float xVal = (float)AuthenticMotion.Ease(timer, originalObjectPosition.x, startX - originalObjectPosition.x, LoadTime, MovementEase);
+      float yVal = (float)AuthenticMotion.Ease(timer, originalObjectPosition.y, startY - originalObjectPosition.y, LoadTime, MovementEase);
+      float zVal = (float)AuthenticMotion.Ease(timer, originalObjectPosition.z, startZ - originalObjectPosition.z, LoadTime, MovementEase);
 
       transform.localPosition = new Vector3(xVal, yVal, zVal);
 
@@ -717,17 +716,17 @@ public class LoadableObject : MonoBehaviour
     float timer = 0.0f;
     timer += Time.unscaledDeltaTime;
 
-    // Grows linearly from zero to the current scale; with LoadTime 1s, at 0.25s the scale is a
-    // quarter of the original.
+    // Grows linearly from the start values to the current scale; with start values of zero and
+    // LoadTime 1s, at 0.25s the scale is a quarter of the original.
     Vector3 originalScale = transform.localScale;
 
-    transform.localScale = new Vector3(0, 0, 0);
+    transform.localScale = new Vector3(startX, startY, startZ);
 
     while (timer < LoadTime)
     {
-      float xVal = originalScale.x * (timer / LoadTime);
-      float yVal = originalScale.y * (timer / LoadTime);
-      float zVal = originalScale.z * (timer / LoadTime);
+      float xVal = startX + (originalScale.x - startX) * (timer / LoadTime);
+      float yVal = startY + (originalScale.y - startY) * (timer / LoadTime);
+      float zVal = startZ + (originalScale.z - startZ) * (timer / LoadTime);
 
       transform.localScale = new Vector3(xVal, yVal, zVal);
 
@@ -735,7 +734,9 @@ public class LoadableObject : MonoBehaviour
       yield return null;
     }
 
-    // No final snap, so the last frame leaves the scale slightly below the original.
+    // Snaps to the exact original because the loop stops before timer reaches LoadTime.
+    transform.localScale = originalScale;
+
     if (pulse)
     {
       pulse.pulseIsLocked = false;
