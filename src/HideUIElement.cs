@@ -18,10 +18,14 @@ public class HideUIElement : MonoBehaviour
 
 	private State m_currentState = State.SHOWING;
 
+	// Kept from Start: a lookup from an inactive object may not find it again at destroy.
+	private ScrollRect m_parentScrollRect;
+
 	#region Unity Methods
 	void Start()
 	{
 		ScrollRect parent = GetComponentInParent<ScrollRect>();
+		m_parentScrollRect = parent;
 		if (parent != null)
 		{
 			parent.onValueChanged.AddListener(ParentScrollRectChanged);
@@ -38,7 +42,7 @@ public class HideUIElement : MonoBehaviour
 
 	void OnDestroy()
 	{
-		ScrollRect parent = GetComponentInParent<ScrollRect>();
+		ScrollRect parent = m_parentScrollRect;
 		if (parent != null)
 		{
 			parent.onValueChanged.RemoveListener(ParentScrollRectChanged);
