@@ -34,7 +34,11 @@ public class LoadingUI : MonoBehaviour
   /// </summary>
   private void OnDestroy()
   {
-    Instance = null;
+    // A duplicate removed in Awake leaves the kept instance registered.
+    if (Instance == this)
+    {
+      Instance = null;
+    }
 
     LoadingManager.SceneIsReady -= SceneIsReady;
     LoadingManager.BeforeExitingScene -= BeforeExitingScene;

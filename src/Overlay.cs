@@ -44,8 +44,8 @@ public class Overlay : ActivatableObject
             instance = null;
             // Only the owning instance clears the shared statics.
             sprite = null;
+            isVisible = false;
         }
-        isVisible = false;
         SwitchDeActivateListener(false);
     }
 
