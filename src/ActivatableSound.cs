@@ -35,6 +35,8 @@ public class ActivatableSound : ActivatableObject {
 	#region Event: Methods
 	protected override void OnActivateObject ()
 	{
+		// With ignoreInitialState the deactivate listener is already on; the base adds it again.
+		SwitchDeActivateListener (false);
 		base.OnActivateObject ();
 		if(smoothFade)
 			StartCoroutine (AuthenticMotion.FadeAudio (activatableAudio, Fade.In, EaseType.QUADRATIC));
