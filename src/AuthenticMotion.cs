@@ -72,7 +72,7 @@ public class AuthenticMotion : MonoBehaviour
         float fadeFrom = 0;
         float fadeTo = 0;
 
-        if (fadeType == Fade.In)
+        if (fadeType == Fade.In && audioSource != null)
         {
             // The volume is read after Play and before being zeroed below, so the configured
             // volume becomes the fade target.
