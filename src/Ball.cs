@@ -357,8 +357,9 @@ public class Ball : UnityEngine.MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reuses the first pooled ball whose trail is hidden, else instantiates the prefab. SetActive
-	/// triggers OnEnable, which moves an inactive ball out of ballPool.
+	/// Reuses the first pooled ball whose trail is hidden, else instantiates the prefab. A pooled
+	/// ball may still be active (FixedUpdate has not deactivated it yet), so SetActive would not
+	/// run OnEnable; the ball is taken out of ballPool here.
 	/// </summary>
 	public static GameObject GetFromPool()
 	{
@@ -375,6 +376,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 		if(ball == null){
 			ball = CreateNewBall();
 		}
+		ballPool.Remove(ball);
 		balls.Add(ball);
 		((Collider2D) ball.GetComponent<Collider2D>()).enabled = true;
 		ball.gameObject.SetActive(true);

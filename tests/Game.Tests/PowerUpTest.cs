@@ -69,6 +69,33 @@ public class PowerUpTest : GameTest
         Assert.True(Player.Instance.transform.position.x > 1);
     }
 
+    /// <summary>
+    /// Jeremiah's ball may be a fallen one whose trail has just left the view: it is in play again,
+    /// so when it is the last ball and falls, a life goes and the player gets a new ball.
+    /// </summary>
+    [Fact]
+    public void JeremiahsBallTakenFromThePoolIsInPlayUntilItFalls()
+    {
+        PlayTest.StartLevel(1);
+        Do(PlayTest.KickOffTap);
+        Do("wait 0.5");
+        Ball first = Ball.GetLowestHeightBall();
+        Do("click " + Drop(Collectible.TYPE.JEREMIAH, 2, 2).name);
+        Ball second = System.Array.Find(Object.FindObjectsOfType<Ball>(), b => b != first);
+        second.Fall();
+        second.transform.position = new Vector3(1.5f, -5, 0);
+        Do("wait 0.02");
+
+        // Collected between two frames, before the fallen ball's next physics step.
+        CollectibleManager.JeremiahCollected();
+        first.Fall();
+        second.transform.position = new Vector3(0.5f, 0.1f, 0);
+        second.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -1);
+        Do("wait 0.5");
+        Assert.Equal(2, LevelManager.Instance.Lives);
+        Assert.NotNull(Player.Instance.HeldBall);
+    }
+
     [Fact]
     public void FluffyGuardsFromTheNextKickUntilHisTimeRunsOut()
     {
