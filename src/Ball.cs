@@ -239,8 +239,8 @@ public class Ball : UnityEngine.MonoBehaviour {
 	#endregion
 	#region COLISSION
 	/// <summary>
-	/// Each axis below its minimum is pushed by the shortfall times damping: |vx| 4 against 10
-	/// gives a force of 6.
+	/// Each axis below its minimum is pushed along its motion by the shortfall times damping: |vx|
+	/// 4 against 10 gives a force of 6, or -6 when the ball moves left.
 	/// </summary>
 	private void OnHit(){
 		beingHit = true;
@@ -252,13 +252,13 @@ public class Ball : UnityEngine.MonoBehaviour {
 		Vector2 force = Vector2.zero;
 		if(absHSpeed < minHSpeed){
 			force.x = minHSpeed - absHSpeed;
-			if(force.x < 0){
+			if(speed.x < 0){
 				force.x *= -1;
 			}
 		}
 		if(absVSpeed < minVSpeed){
 			force.y = minVSpeed - absVSpeed;
-			if(force.y < 0f){
+			if(speed.y < 0f){
 				force.y *= -1;
 			}
 		}
