@@ -415,7 +415,7 @@ public class Brick : LoadableObject
         collisionStay = 0;
         hp -= damage;
      
-        if (hp <= 0)
+        if (hp <= 0 && !indestructible)
         {
             // The explosion effect is allowed only on odd combo values.
             DestroyBrick(new DestroyBrickArgs(true, combo%2 == 1, 0, true, true, false));
