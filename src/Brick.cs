@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Runs in edit mode too, so every Application.isPlaying check below keeps play-only work (crack
-/// sprites, sprite lookup) out of the editor.
+/// sprites, sprite lookup, the reward) out of the editor.
 /// </summary>
 [ExecuteInEditMode]
 public class Brick : LoadableObject
@@ -163,15 +163,15 @@ public class Brick : LoadableObject
             }
         }
 
-        // The reward is resolved once, in Start, so UpdateColor and DestroyBrick only ever see a
-        // concrete type (or NONE).
-        if(rewardType == Collectible.TYPE.RANDOM_TEAM)
+        // The reward is resolved once, in Start of play (the editor keeps the serialized one), so
+        // UpdateColor and DestroyBrick only ever see a concrete type (or NONE).
+        if(Application.isPlaying && rewardType == Collectible.TYPE.RANDOM_TEAM)
         {
             //Means this one is just a teammate under a brick. Resolve it
             Collectible.TYPE t = LevelManager.Instance.GetRandomTeamMember();
             rewardType = t;
         }
-        else if(rewardType == Collectible.TYPE.JIMMY)
+        else if(Application.isPlaying && rewardType == Collectible.TYPE.JIMMY)
         {
             // This reward is dropped once the player has completed enough stages.
             if(UserManager.PlayerInfo.CompletedStages >= LivesSystem.Instance.CompletedStagesUntilActivation)
@@ -179,7 +179,7 @@ public class Brick : LoadableObject
                 rewardType = Collectible.TYPE.NONE;
             }
         }
-        else if(rewardType == Collectible.TYPE.NONE)
+        else if(Application.isPlaying && rewardType == Collectible.TYPE.NONE)
         {
             // A brick with no reward may still be given one here.
             rewardType = LevelManager.Instance.CollectJimmyReward();
