@@ -399,12 +399,12 @@ public class Brick : LoadableObject
             if (layer.layerManager.BrickSoundsIndestructible != null && layer.layerManager.BrickSoundsIndestructible.Length > 0)
             {
                 // Random.Range with int bounds excludes the upper bound.
-                layer.layerManager.BrickSoundsIndestructible[UnityEngine.Random.Range(0, layer.layerManager.BrickSoundsIndestructible.Length - 1)].Play();
+                layer.layerManager.BrickSoundsIndestructible[UnityEngine.Random.Range(0, layer.layerManager.BrickSoundsIndestructible.Length)].Play();
             }
         }
         else if (layer.layerManager.BrickSounds != null && layer.layerManager.BrickSounds.Length > 0)
         {
-            layer.layerManager.BrickSounds[UnityEngine.Random.Range(0, layer.layerManager.BrickSounds.Length - 1)].Play();
+            layer.layerManager.BrickSounds[UnityEngine.Random.Range(0, layer.layerManager.BrickSounds.Length)].Play();
         }
         // Indestructible bricks read the combo without raising it.
         int combo = LevelManager.Instance.Combo;
@@ -423,11 +423,11 @@ public class Brick : LoadableObject
         }
         else if (!indestructible)
         {
-            // Shows exactly one crack, index hpMax - hp: after one hit on a 3 hp brick, crack
-            // index 1 shows and all others are hidden.
+            // Shows exactly one crack, index hpMax - hp - 1: after one hit on a 3 hp brick, crack
+            // index 0 shows and all others are hidden.
             for (int i = 0; i < hpMax; ++i)
             {
-                if (i == hpMax - hp)
+                if (i == hpMax - hp - 1)
                 {
                     if (brickCracks[i] != null)
                     {
