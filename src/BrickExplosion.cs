@@ -98,10 +98,14 @@ public class BrickExplosion : MonoBehaviour
 	/// </summary>
     public void Explode()
 	{
-        // Activating an inactive object runs OnEnable, so with autoplay on, the explosion is
-        // started twice.
+        // Activating an inactive object runs OnEnable, which with autoplay on has started the
+        // explosion already.
         if (!gameObject.activeSelf)
+        {
             gameObject.SetActive(true);
+            if (autoplayExplision)
+                return;
+        }
 
         StartCoroutine(WaitToExplode());
 	}

@@ -43,4 +43,16 @@ public class ExplosiveTest : GameTest
             new[] { Standing("Layer_3a", 1), Standing("Layer_3a", 2), Standing("Layer_3a", 3), Standing("Layer_3a", 4), Standing("Layer_3a", 5) });
         for (int brick = 1; brick <= 5; brick++) Assert.True(Standing("Layer_3b", brick));
     }
+
+    /// <summary>A puff that goes off when enabled, set off by a call while inactive, goes off once.</summary>
+    [Fact]
+    public void AnInactiveExplosionSetOffGoesOffOnce()
+    {
+        PlayTest.StartLevel(1);
+        Prefabs.BrickExplosion.gameObject.SetActive(false);
+        BrickExplosion puff = Object.Instantiate(Prefabs.BrickExplosion);
+        puff.Explode();
+        Do("wait 0.1");
+        Assert.Equal(2, puff.GetComponentsInChildren<BoxExplosion>().Length);
+    }
 }
