@@ -81,15 +81,12 @@ public class BrickExplosion : MonoBehaviour
 	}
 
     /// <summary>
-    /// Call before the explosion starts; a radius of zero or less leaves any earlier scaling on.
+    /// Call before the explosion starts; a radius of zero or less turns any earlier scaling off.
     /// </summary>
     public void EnforceRadius(float radius)
     {
         explosionRadius = radius;
-        if (explosionRadius > 0)
-        {
-            radiusScaling = true;
-        }
+        radiusScaling = explosionRadius > 0;
     }
 
 
@@ -136,10 +133,10 @@ public class BrickExplosion : MonoBehaviour
                 // Spawned as children, so the effects move and get disabled with this object.
                 GameObject particle = particleObjects[UnityEngine.Random.Range(0, particleObjects.Length)].Spawn(transform, Vector3.zero, Quaternion.identity);
 
-				if(particleVaryWithRadius)
+				if(particleVaryWithRadius && radiusScaling)
 				{
-					// Speed follows the radius, e.g. radius 2 gives speed 3; when radius was never
-					// set, it is -1.5.
+					// Speed follows the radius, e.g. radius 2 gives speed 3; without a radius the
+					// prefab speed stays.
 					particle.GetComponent<ParticleExplosion>().speed = explosionRadius * 1.5f;
 				}
 
