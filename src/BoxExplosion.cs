@@ -63,7 +63,10 @@ public class BoxExplosion : MonoBehaviour
     {
         // Pooled objects are re-enabled on every spawn, so the wait and the tween restart here.
         if (waitFrames <= 0)
+        {
+            CurrentState = explosionSTAGE.EXPLODING;
             Explode();
+        }
         else
         {
             currentWaitFrames = waitFrames;
@@ -76,7 +79,8 @@ public class BoxExplosion : MonoBehaviour
     /// </summary>
     private void Explode()
     {
-        // Explode refuses to run while still in WAIT, so Update must leave WAIT before calling it.
+        // Explode refuses to run while still in WAIT, so OnEnable and Update leave WAIT before
+        // calling it.
         if (CurrentState == explosionSTAGE.WAIT)
             return;
 
