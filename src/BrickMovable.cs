@@ -201,12 +201,12 @@ public class BrickMovable : MonoBehaviour
                 case BrickMovementType.ELEVATOR_LOOP:
                     {
                         // Elevator runs back and forth: 0,1,2,1,0,…; on overshoot it reverses and
-                        // steps back. With one movement it stays at index 0.
+                        // steps back past the end it just ran. With one movement it stays at index 0.
                         m_moveCounter = m_moveCounter + elevatorDirection;
                         if (m_moveCounter < 0 || m_moveCounter > (m_brickMovements.Count - 1))
                         {
                             elevatorDirection = elevatorDirection * -1;
-                            m_moveCounter = m_moveCounter + elevatorDirection;
+                            m_moveCounter = Mathf.Clamp(m_moveCounter + 2 * elevatorDirection, 0, m_brickMovements.Count - 1);
                         }
                         break;
                     }
