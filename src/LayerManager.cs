@@ -223,7 +223,8 @@ public class LayerManager : MonoBehaviour {
             toBeActivated.gameObject.SetActive(true);
         }
 
-        if (currentLevel.mode == LevelManager.MODE.INFINITE)
+        // No level means LoadLayers fell back to infinite mode.
+        if (currentLevel == null || currentLevel.mode == LevelManager.MODE.INFINITE)
         {
             // Integer division: with 10 layers the refill runs once 4 or fewer remain, and then
             // adds 10.
@@ -258,7 +259,7 @@ public class LayerManager : MonoBehaviour {
 
         // Completion is checked only in LEVEL and TUTORIAL. Destroying and returning skips the
         // unlock loop.
-        if (currentLevel.mode == LevelManager.MODE.LEVEL || currentLevel.mode == LevelManager.MODE.TUTORIAL)
+        if (currentLevel != null && (currentLevel.mode == LevelManager.MODE.LEVEL || currentLevel.mode == LevelManager.MODE.TUTORIAL))
         {
             // IsGameFinished keeps completion from firing after the game has already ended.
             if(brickLayerList.Count <= 0 && !LevelManager.Instance.IsGameFinished)
