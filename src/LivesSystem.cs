@@ -159,12 +159,6 @@ public class LivesSystem : MonoBehaviour
             lives = m_currentLives;
         }
 
-        if (lives > 0) {
-            // Once any life is taken the counter text is detached, so later changes no longer
-            // update it.
-            m_textCounter = null;
-        }
-
         m_currentLives -= lives;
         return lives;
     }

@@ -42,4 +42,14 @@ public class LivesTest : GameTest
         Assert.Equal(10, Lives());
         Assert.True((DateTime.Now - DateTime.Parse(PlayerPrefs.GetString(StampKey))).TotalSeconds < 5);
     }
+
+    [Fact]
+    public void TheCounterFollowsLivesTakenAndGiven()
+    {
+        LaunchOnTheMap();
+        Assert.Equal(3, LivesSystem.Instance.RemoveLives(3));
+        Assert.Contains("LivesCount: \"7\"", Do("screen"));
+        LivesSystem.Instance.AddLives(1);
+        Assert.Contains("LivesCount: \"8\"", Do("screen"));
+    }
 }
