@@ -342,10 +342,11 @@ public class Player : MonoBehaviour
                 }
                 break;
             case ControlMode.TILT:
-                if (Input.gyro.gravity.x > 1f) {
+                // Gravity is in g, so x stays within -1..1; a tilt past 0.1 g runs that way.
+                if (Input.gyro.gravity.x > 0.1f) {
                     currentDirection  = tmpDirection = 1;
                 }
-                else if (Input.gyro.gravity.x < -1f) {
+                else if (Input.gyro.gravity.x < -0.1f) {
                     currentDirection = tmpDirection = -1;
                 }
                 break;

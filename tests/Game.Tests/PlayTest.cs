@@ -125,4 +125,14 @@ public class PlayTest : GameTest
         layers.removeLayer(built[0]);
         Assert.False(built[2].Invulnerable);
     }
+
+    [Fact]
+    public void InTiltModeTiltingTheDeviceRunsThePlayer()
+    {
+        StartLevel(1);
+        Player.Instance.controlMode = ControlMode.TILT;
+        Input.gyro.gravity = new Vector3(0.5f, -0.87f, 0);
+        Do("wait 0.4");
+        Assert.True(Player.Instance.transform.position.x > 1.7f);
+    }
 }
