@@ -19,8 +19,12 @@ public class PreventIntersection : MonoBehaviour
             // Only the horizontal part of the normal is used, so there is no vertical push.
             newForce.x = -contact.normal.x * forceMultiplier;
 
+            // A static collider (ground, wall) has no body to push.
             Rigidbody2D rigidb = contact.collider.GetComponent<Rigidbody2D>();
-            rigidb.AddForceAtPosition(newForce, contact.point);
+            if (rigidb != null)
+            {
+                rigidb.AddForceAtPosition(newForce, contact.point);
+            }
         }
     }
 }

@@ -135,4 +135,17 @@ public class PlayTest : GameTest
         Do("wait 0.4");
         Assert.True(Player.Instance.transform.position.x > 1.7f);
     }
+
+    [Fact]
+    public void ABodyKeptApartRestsOnStaticGroundWithoutAnError()
+    {
+        new GameObject("Ground").AddComponent<BoxCollider2D>().size = new Vector2(4, 1);
+        GameObject body = new GameObject("Body");
+        body.transform.position = new Vector3(0, 0.8f, 0);
+        body.AddComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
+        body.AddComponent<Rigidbody2D>();
+        body.AddComponent<PreventIntersection>();
+        Engine.Run(1);
+        Assert.DoesNotContain(Debug.History, line => line.Key == LogType.Exception);
+    }
 }
