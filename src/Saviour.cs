@@ -33,7 +33,11 @@ public class Saviour : MonoBehaviour
 
     void OnDestroy()
     {
-        Instance = null;
+        // The copy Awake destroyed must not clear the new Instance.
+        if (Instance == this)
+        {
+            Instance = null;
+        }
     }
 
     void Start()

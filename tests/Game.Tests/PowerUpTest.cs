@@ -138,4 +138,13 @@ public class PowerUpTest : GameTest
         Brick[] bricks = Object.FindObjectsOfType<Brick>();
         Assert.Single(System.Array.FindAll(bricks, b => b.rewardType == Collectible.TYPE.JIMMY));
     }
+
+    [Fact]
+    public void ASecondSaviourTakesOverFromTheFirst()
+    {
+        PlayTest.StartLevel(1);
+        Saviour second = new GameObject("Saviour2").AddComponent<Saviour>();
+        Do("wait 0.1");
+        Assert.Same(second, Saviour.Instance);
+    }
 }
