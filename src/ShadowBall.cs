@@ -45,7 +45,7 @@ public class ShadowBall : MonoBehaviour {
             }
             return;
         }
-        else if (!sprite.enabled) {
+        else if (!sprite.enabled && PlayerPrefs.GetInt("HideBallShadow") != 1) {
             sprite.enabled = true;
         }
 			

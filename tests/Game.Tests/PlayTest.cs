@@ -148,4 +148,15 @@ public class PlayTest : GameTest
         Engine.Run(1);
         Assert.DoesNotContain(Debug.History, line => line.Key == LogType.Exception);
     }
+
+    [Fact]
+    public void TheBallShadowStaysHiddenWhenTheSettingHidesIt()
+    {
+        StartLevel(1, () => PlayerPrefs.SetInt("HideBallShadow", 1));
+        Do(KickOffTap);
+        Do("wait 0.5");
+        string screen = Do("screen");
+        Assert.Contains("Ball(Clone): [ball]", screen);
+        Assert.DoesNotContain("[ball_shadow]", screen);
+    }
 }
