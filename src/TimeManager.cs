@@ -89,8 +89,8 @@ public class TimeManager : MonoBehaviour {
     }
 
     // Every request is counted even when already paused, so each caller must call UnPause once per
-    // Pause before play can resume.
-    if (IsPaused) {
+    // Pause before play can resume. A resume still running is stopped below.
+    if (IsPaused && !UnPausing) {
       return;
     }
 
@@ -101,6 +101,10 @@ public class TimeManager : MonoBehaviour {
     // Stops any running unpause or tween so a countdown or speed-up cannot restore time after this
     // pause.
     StopAllCoroutines();
+    if (UnPausing) {
+      UnPausing = false;
+      countdownSprite.enabled = false;
+    }
     // While a tween is running Time.timeScale is mid-transition, so the last stored value is kept
     // instead of saving a partial scale.
     if( !isTweening ) {

@@ -55,4 +55,24 @@ public class PauseTest : GameTest
         Assert.False(TimeManager.Instance.IsPaused);
         Assert.True(EndOfLevelTest.Logged("Analytics LevelQuit", "livesLost: 1"));
     }
+
+    /// <summary>A pause asked for during the countdown holds until it is released, and then play resumes.</summary>
+    [Fact]
+    public void APauseDuringTheCountdownHoldsUntilReleased()
+    {
+        PlayFromTheMap(1, new[] { 2 });
+        Do("click Pause");
+        Do("click Continue");
+        Do("wait 1");
+        TimeManager.Instance.Pause(Player.Instance);
+        Do("wait 2");
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(TimeManager.Instance.IsPaused);
+        Assert.DoesNotContain("TimeManager/Countdown", Do("screen"));
+
+        TimeManager.Instance.UnPause(Player.Instance);
+        Do("wait 1.5");
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(TimeManager.Instance.IsPaused);
+    }
 }
