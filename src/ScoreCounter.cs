@@ -83,6 +83,12 @@ public class ScoreCounter : MonoBehaviour
 
     public void UpdateScore()
 	{
+		// As in Start, a scene without a LevelManager has no score to show.
+		if (LevelManager.Instance == null)
+		{
+			return;
+		}
+
 		int value = 0;
 
 		switch( scoreType )

@@ -159,4 +159,20 @@ public class PlayTest : GameTest
         Assert.Contains("Ball(Clone): [ball]", screen);
         Assert.DoesNotContain("[ball_shadow]", screen);
     }
+
+    [Fact]
+    public void AScoreCounterInASceneWithoutALevelManagerShowsZero()
+    {
+        UnityEngine.UI.Text score = null;
+        Engine.Deferred(() =>
+        {
+            score = new GameObject("Score").AddComponent<UnityEngine.UI.Text>();
+            UnityEngine.UI.Text increment = new GameObject("ScoreIncrement").AddComponent<UnityEngine.UI.Text>();
+            increment.gameObject.AddComponent<ScoreModifier>();
+            score.gameObject.AddComponent<ScoreCounter>().Set("textMesh", score).Set("incrementMesh", increment);
+        });
+        Engine.Run(0.2f);
+        Assert.Equal("0", score.text);
+        Assert.DoesNotContain(Debug.History, line => line.Key == LogType.Exception);
+    }
 }
