@@ -33,6 +33,7 @@ public class ScoreModifier : MonoBehaviour
 	IEnumerator Scale()
 	{
 		Animating = true;
+		timer = 0;
 
 		transform.localScale = new Vector3(transform.localScale.x, 0, transform.localScale.z);				
 
