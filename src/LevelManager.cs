@@ -415,15 +415,15 @@ public class LevelManager : MonoBehaviour
             // candy.
             var levelCandyReward = Mathf.Max( cur_level.levelInfo.Score / 10, 0 ); // Default level reward
 
-            // The count for this play uses a strict >, so a score exactly on a threshold sets the
-            // stored star but does not count here.
-            if (cur_level.levelInfo.Score > cur_level.levelValue)
+            // The count for this play uses >= as the stored stars do, so a score exactly on a
+            // threshold counts here too.
+            if (cur_level.levelInfo.Score >= cur_level.levelValue)
                 NumberOfStarsThisPlay++;
 
-            if (cur_level.levelInfo.Score > cur_level.starScore2)
+            if (cur_level.levelInfo.Score >= cur_level.starScore2)
                 NumberOfStarsThisPlay++;
 
-            if (cur_level.levelInfo.Score > cur_level.starScore3)
+            if (cur_level.levelInfo.Score >= cur_level.starScore3)
                 NumberOfStarsThisPlay++;
 
             // Only stars beyond the best earlier result pay candy, so replays pay nothing for
@@ -829,6 +829,11 @@ public class LevelManager : MonoBehaviour
     {
         Combo++;
 
+        if ( _biggestCombo < Combo )
+        {
+            _biggestCombo = Combo;
+        }
+
         if ( BrickAudioMultiplier == null )
         {
             return Combo;
@@ -846,11 +851,6 @@ public class LevelManager : MonoBehaviour
         if ( BrickAudioMultiplier[ multiplierIndex - 1 ] != null )
         {
             BrickAudioMultiplier[ multiplierIndex - 1 ].Play();
-        }
-
-        if ( _biggestCombo < Combo )
-        {
-            _biggestCombo = Combo;
         }
 
         return Combo;
