@@ -93,7 +93,7 @@ public class Collectible : MonoBehaviour
 
     void OnMouseDown()
     {
-        // A touch also presses the mouse; Update has taken it already.
+        // A touch also presses the mouse; Update takes the touch in the same frame.
         if (!TimeManager.Instance.IsPaused && Input.touchCount == 0)
         {
             Collected();
