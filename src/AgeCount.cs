@@ -28,21 +28,21 @@ public class AgeCount : MonoBehaviour
 	[SerializeField]
 	public GameObject[] bUnit;
 
-	int numberDec;
-	int numberUni;
+	int tens;
+	int units;
 	int completeAge;
 
 	void Start () 
 	{		
-		numberDec =0;
-		numberUni =0;
+		tens =0;
+		units =0;
 
 		// The tens digit is age[0] and the units digit is age[1].
-		GameObject teste = age[0];
-		teste.GetComponent<Text> ().text = ""+numberDec;
-		teste = age[1];
-		// Both start at zero, so writing numberDec here shows the same text.
-		teste.GetComponent<Text> ().text = ""+numberDec;
+		GameObject digitLabel = age[0];
+		digitLabel.GetComponent<Text> ().text = ""+tens;
+		digitLabel = age[1];
+		// Both start at zero, so writing tens here shows the same text.
+		digitLabel.GetComponent<Text> ().text = ""+tens;
 		completeAge = 0;
 	}
 	
@@ -58,74 +58,74 @@ public class AgeCount : MonoBehaviour
 
 	public void InputCountAge(bool dec, int number)
 	{
-		GameObject number1,bControl;
+		GameObject digitLabel,arrowButton;
 		if (dec) 
 		{
-			number1 = age[0];
-			numberDec=(numberDec+number);
-			if (numberDec<0) 
+			digitLabel = age[0];
+			tens=(tens+number);
+			if (tens<0) 
 			{				
-				bControl = bDec[0];
+				arrowButton = bDec[0];
 				// A half-transparent arrow marks the digit at its lowest; any other result
 				// restores it.
-				bControl.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
-				numberDec =0;
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
+				tens =0;
 			}
 			else
 			{
-				bControl = bDec[0];
-				bControl.GetComponent<SpriteRenderer>().color = Color.white;
+				arrowButton = bDec[0];
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.white;
 
 			}
-			if (numberDec>9)
+			if (tens>9)
 			{
-				bControl = bDec[1];
-				bControl.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
-				numberDec =9;
+				arrowButton = bDec[1];
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
+				tens =9;
 			}
 			else
 			{
-				bControl = bDec[1];
-				bControl.GetComponent<SpriteRenderer>().color = Color.white;
+				arrowButton = bDec[1];
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.white;
 				
 			}
 
-			number1.GetComponent<Text>().text = ""+numberDec;	//ajust to the text that the user will because of age.
+			digitLabel.GetComponent<Text>().text = ""+tens;	//ajust to the text that the user will because of age.
 			
 		}
 		if(!dec) 
 		{
-			number1 = age[1];
-			numberUni=(numberUni+number);
-			if (numberUni<0) 
+			digitLabel = age[1];
+			units=(units+number);
+			if (units<0) 
 			{
-				bControl = bUnit[0];
-				bControl.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
-				numberUni =0;
+				arrowButton = bUnit[0];
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
+				units =0;
 			}
 			else
 			{
-				bControl = bUnit[0];
-				bControl.GetComponent<SpriteRenderer>().color = Color.white;
+				arrowButton = bUnit[0];
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.white;
 				
 			}
-			if (numberUni>9)
+			if (units>9)
 			{
-				bControl = bUnit[1];
-				bControl.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
-				numberUni =9;
+				arrowButton = bUnit[1];
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.white, Color.clear, 0.5f);
+				units =9;
 			}
 			else
 			{
-				bControl = bUnit[1];
-				bControl.GetComponent<SpriteRenderer>().color = Color.white;
+				arrowButton = bUnit[1];
+				arrowButton.GetComponent<SpriteRenderer>().color = Color.white;
 				
 			}
-			number1.GetComponent<Text>().text = ""+numberUni;	//ajust to the text that the user will because of age.
+			digitLabel.GetComponent<Text>().text = ""+units;	//ajust to the text that the user will because of age.
 			
 		}
 		// Age is tens times ten plus units, e.g. 3 and 5 give 35, at most 99.
-		completeAge = (numberDec*10)+numberUni;
+		completeAge = (tens*10)+units;
 
 		// Continue is shown only for a nonzero age.
 		if (completeAge>0)
