@@ -34,8 +34,8 @@ public class FirstRunScript : MonoBehaviour
 		{
 			for (int i=0; i <statesObject.Length; i++) //hide the states
 			{
-				GameObject teste = statesObject[i];
-				teste.SetActive (false);
+				GameObject statePanel = statesObject[i];
+				statePanel.SetActive (false);
 			}
 			overlay.SetActive (false);	
 		}
@@ -50,12 +50,12 @@ public class FirstRunScript : MonoBehaviour
 	/// </summary>
 	public void MainSwitch()
 	{
-		GameObject teste;
+		GameObject statePanel;
 		// Every panel is hidden first, so at most one is active after the switch.
 		for (int i=0; i <statesObject.Length; i++)	//Set all the states as false
 		{
-			teste = statesObject[i];
-			teste.SetActive (false);
+			statePanel = statesObject[i];
+			statePanel.SetActive (false);
 		}
 		switch (currentState) 
 		{
@@ -63,13 +63,13 @@ public class FirstRunScript : MonoBehaviour
 			currentState = states.AgeVerify;				//Put the age selector on over the overlay
 			// Panels are picked by index, so statesObject needs at least three entries in this
 			// order.
-			teste = statesObject[1];
-			teste.SetActive (true);
+			statePanel = statesObject[1];
+			statePanel.SetActive (true);
 			break;
 		case states.AgeVerify:
 			currentState = states.InApp;
-			teste = statesObject[2];						//Put the Age to play faceboook in front of the overlay
-			teste.SetActive (true);
+			statePanel = statesObject[2];						//Put the Age to play faceboook in front of the overlay
+			statePanel.SetActive (true);
 			break;
 		case states.InApp:
 			// The last press hides the overlay without moving the state, so a further press saves
