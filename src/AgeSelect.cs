@@ -14,8 +14,8 @@ public class AgeSelect : MonoBehaviour {
 	 /// </summary>
 	 private void OnMouseDown()
 	{
-		AgeCount ageChoose = ageC.GetComponent<AgeCount>();
-		ageChoose.InputCountAge (dec, number);
+		AgeCount ageCount = ageC.GetComponent<AgeCount>();
+		ageCount.InputCountAge (dec, number);
 	}
 
 	 /// <summary>
@@ -23,13 +23,13 @@ public class AgeSelect : MonoBehaviour {
 	 /// </summary>
 	 private void OnClick()  
 	{
-		AgeCount ageChoose = ageC.GetComponent<AgeCount>();
-		ageChoose.InputCountAge (dec, number);
+		AgeCount ageCount = ageC.GetComponent<AgeCount>();
+		ageCount.InputCountAge (dec, number);
 	}
 
 	 private void OnTouch()  
 	{
-		AgeCount ageChoose = ageC.GetComponent<AgeCount>();
-		ageChoose.InputCountAge (dec, number);
+		AgeCount ageCount = ageC.GetComponent<AgeCount>();
+		ageCount.InputCountAge (dec, number);
 	}
 }
