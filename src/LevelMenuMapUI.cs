@@ -41,7 +41,7 @@ public class LevelMenuMapUI: MonoBehaviour
 		}
 
 		MapLevelElementUI[] mles = m_levelsParent.GetComponentsInChildren<MapLevelElementUI>();
-		Dictionary<int, MapLevelElementUI> removeAds = new Dictionary<int, MapLevelElementUI>();
+		Dictionary<int, MapLevelElementUI> elementsById = new Dictionary<int, MapLevelElementUI>();
 		
 		int createdLevel = 0; 
 		int completedLevels = 0; 
@@ -51,7 +51,7 @@ public class LevelMenuMapUI: MonoBehaviour
 		foreach (MapLevelElementUI mapLevelElementUI in mles)
 		{
 			// Keyed by level id; two map elements with the same id make Dictionary.Add throw.
-			removeAds.Add(mapLevelElementUI.Level.id, mapLevelElementUI);
+			elementsById.Add(mapLevelElementUI.Level.id, mapLevelElementUI);
 		}
 
 		int stars = 0;
@@ -64,9 +64,9 @@ public class LevelMenuMapUI: MonoBehaviour
 			{
 				stars += UserManager.WorldInfo.Levels[i].TotalStarsCollected;
 
-				if (removeAds.ContainsKey(UserManager.WorldInfo.Levels[i].ID))
+				if (elementsById.ContainsKey(UserManager.WorldInfo.Levels[i].ID))
 				{			
-					if (removeAds[UserManager.WorldInfo.Levels[i].ID].LevelType == MapLevelElementUI.Type.NORMAL)
+					if (elementsById[UserManager.WorldInfo.Levels[i].ID].LevelType == MapLevelElementUI.Type.NORMAL)
 					{
 						createdLevel++;
 					} 
@@ -78,7 +78,7 @@ public class LevelMenuMapUI: MonoBehaviour
 					// Status 4 is counted as a completed level.
 					if (UserManager.WorldInfo.Levels[i].Status == 4)
 					{
-						if (removeAds[UserManager.WorldInfo.Levels[i].ID].LevelType == MapLevelElementUI.Type.NORMAL)
+						if (elementsById[UserManager.WorldInfo.Levels[i].ID].LevelType == MapLevelElementUI.Type.NORMAL)
 						{
 							completedLevels++;
 						}
@@ -162,9 +162,9 @@ public class LevelMenuMapUI: MonoBehaviour
 	{
 		// Raising the bottom anchor and zeroing sizeDelta stretches the map over the area below
 		// it.
-		Vector2 offsetMin = m_mapRectTransform.anchorMin;
-		offsetMin.y = 0.02760234f;
-		m_mapRectTransform.anchorMin = offsetMin;
+		Vector2 anchorMin = m_mapRectTransform.anchorMin;
+		anchorMin.y = 0.02760234f;
+		m_mapRectTransform.anchorMin = anchorMin;
 		m_mapRectTransform.sizeDelta = Vector2.zero;
 	}
 
