@@ -50,14 +50,14 @@ public class PlayerInfoDisplay : MonoBehaviour
     [SerializeField]
     public PlayerInfoField SelectedField;
 
-    private Text mySprite;
+    private Text myText;
 
     // Use this for initialization
     private void Start()
     {
         // Update assumes this object has a Text component, and GetComponent runs in Start, so no
         // frame of Update runs before it is set.
-        mySprite = GetComponent<Text>();
+        myText = GetComponent<Text>();
     }
 
     // Update is called once per frame
@@ -68,83 +68,83 @@ public class PlayerInfoDisplay : MonoBehaviour
         switch (SelectedField)
         {
             case PlayerInfoField.LOCAL_DATA_SAVES:
-                mySprite.text = "Local Data Saves: " + UserManager.PlayerInfo.DataSaves;
+                myText.text = "Local Data Saves: " + UserManager.PlayerInfo.DataSaves;
                 break;
             case PlayerInfoField.CLOUD_SAVE_VERSION:
-                mySprite.text = "Cloud Save Version: " + UserManager.PlayerInfo.DataFormatVersion;
+                myText.text = "Cloud Save Version: " + UserManager.PlayerInfo.DataFormatVersion;
                 break;
             case PlayerInfoField.CLOUD_SAVE_INDEX:
-                mySprite.text = "Cloud Save Index: " + UserManager.PlayerInfo.CloudSaveIndex;
+                myText.text = "Cloud Save Index: " + UserManager.PlayerInfo.CloudSaveIndex;
                 break;
             case PlayerInfoField.CLOUD_SAVE_TIME:
-                mySprite.text = "Cloud Save Time: " + UserManager.PlayerInfo.CloudSaveTime;
+                myText.text = "Cloud Save Time: " + UserManager.PlayerInfo.CloudSaveTime;
                 break;
             case PlayerInfoField.CONNECTED_TO_GS:
-                mySprite.text = "Connected to GS: " + UserManager.PlayerInfo.ConnectedToGS;
+                myText.text = "Connected to GS: " + UserManager.PlayerInfo.ConnectedToGS;
                 break;
             case PlayerInfoField.CONNECTED_TO_FB:
-                mySprite.text = "Connected to FB: " + UserManager.PlayerInfo.ConnectedToFB;
+                myText.text = "Connected to FB: " + UserManager.PlayerInfo.ConnectedToFB;
                 break;
             case PlayerInfoField.LOGGED_INTO_FB:
-                mySprite.text = "Logged Into FB: " + UserManager.PlayerInfo.LoggedIntoFB;
+                myText.text = "Logged Into FB: " + UserManager.PlayerInfo.LoggedIntoFB;
                 break;
             case PlayerInfoField.GOT_FACEBOOK_BONUS:
-                mySprite.text = "Got Facebook Bonus: " + UserManager.PlayerInfo.GotFacebookBonus;
+                myText.text = "Got Facebook Bonus: " + UserManager.PlayerInfo.GotFacebookBonus;
                 break;
             case PlayerInfoField.FACEBOOK_ID:
-                mySprite.text = "Facebook ID: " + UserManager.PlayerInfo.FacebookID;
+                myText.text = "Facebook ID: " + UserManager.PlayerInfo.FacebookID;
                 break;
             case PlayerInfoField.GENDER:
-                mySprite.text = "Gender: " + UserManager.PlayerInfo.Gender;
+                myText.text = "Gender: " + UserManager.PlayerInfo.Gender;
                 break;
             case PlayerInfoField.BIRTHDAY:
-                mySprite.text = "Birthday: " + UserManager.PlayerInfo.Birthday;
+                myText.text = "Birthday: " + UserManager.PlayerInfo.Birthday;
                 break;
             case PlayerInfoField.CHARACTER_JIMMY:
-                mySprite.text = "Unlocked Jimmy: " + UserManager.PlayerInfo.Characters.Jimmy;
+                myText.text = "Unlocked Jimmy: " + UserManager.PlayerInfo.Characters.Jimmy;
                 break;
             case PlayerInfoField.CHARACTER_MONICA:
-                mySprite.text = "Unlocked Monica: " + UserManager.PlayerInfo.Characters.Monica;
+                myText.text = "Unlocked Monica: " + UserManager.PlayerInfo.Characters.Monica;
                 break;
             case PlayerInfoField.CHARACTER_SMUDGE:
-                mySprite.text = "Unlocked Smudge: " + UserManager.PlayerInfo.Characters.Smudge;
+                myText.text = "Unlocked Smudge: " + UserManager.PlayerInfo.Characters.Smudge;
                 break;
             case PlayerInfoField.CHARACTER_MAGGY:
-                mySprite.text = "Unlocked Maggy: " + UserManager.PlayerInfo.Characters.Maggy;
+                myText.text = "Unlocked Maggy: " + UserManager.PlayerInfo.Characters.Maggy;
                 break;
             case PlayerInfoField.CHARACTER_SUNNY:
-                mySprite.text = "Unlocked Sunny: " + UserManager.PlayerInfo.Characters.Sunny;
+                myText.text = "Unlocked Sunny: " + UserManager.PlayerInfo.Characters.Sunny;
                 break;
             case PlayerInfoField.CHARACTER_FRANKLIN:
-                mySprite.text = "Unlocked Franklin: " + UserManager.PlayerInfo.Characters.Franklin;
+                myText.text = "Unlocked Franklin: " + UserManager.PlayerInfo.Characters.Franklin;
                 break;
             case PlayerInfoField.CHARACTER_ANGEL:
-                mySprite.text = "Unlocked Angel: " + UserManager.PlayerInfo.Characters.Angel;
+                myText.text = "Unlocked Angel: " + UserManager.PlayerInfo.Characters.Angel;
                 break;
             case PlayerInfoField.CHARACTER_NICK_NOPE:
-                mySprite.text = "Unlocked NickNope: " + UserManager.PlayerInfo.Characters.NickNope;
+                myText.text = "Unlocked NickNope: " + UserManager.PlayerInfo.Characters.NickNope;
                 break;
             case PlayerInfoField.CHARACTER_JEREMIAH:
-                mySprite.text = "Unlocked Jeremiah: " + UserManager.PlayerInfo.Characters.Jeremiah;
+                myText.text = "Unlocked Jeremiah: " + UserManager.PlayerInfo.Characters.Jeremiah;
                 break;
             case PlayerInfoField.CHARACTER_FLUFFY:
-                mySprite.text = "Unlocked Fluffy: " + UserManager.PlayerInfo.Characters.Fluffy;
+                myText.text = "Unlocked Fluffy: " + UserManager.PlayerInfo.Characters.Fluffy;
                 break;
             case PlayerInfoField.SCORE:
-                mySprite.text = "Score: " + UserManager.PlayerInfo.Score;
+                myText.text = "Score: " + UserManager.PlayerInfo.Score;
                 break;
             case PlayerInfoField.PLAY_TIME:
-                mySprite.text = "PlayTime: " + UserManager.PlayerInfo.PlayTime;
+                myText.text = "PlayTime: " + UserManager.PlayerInfo.PlayTime;
                 break;
             case PlayerInfoField.REMOVE_ADS:
-                mySprite.text = "RemovedAds: " + UserManager.PlayerInfo.RemovedAds;
+                myText.text = "RemovedAds: " + UserManager.PlayerInfo.RemovedAds;
                 break;
             case PlayerInfoField.CASH:
-                mySprite.text = "Cash: " + UserManager.PlayerInfo.Candy;
+                myText.text = "Cash: " + UserManager.PlayerInfo.Candy;
                 break;
             // Reached by DIAMONDS and by any enum value without a case.
             default:
-                mySprite.text = "Unknown Field";
+                myText.text = "Unknown Field";
                 break;
         }
     }
