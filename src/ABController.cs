@@ -168,14 +168,14 @@ public class ABController : MonoBehaviour {
         {
             // Events are released in order of EventTimelineIndex. A gap in the indices costs one
             // empty Update per missing index.
-            List <ABEvent> TempList = EventList.FindAll(CheckTimeline);
+            List <ABEvent> DueEvents = EventList.FindAll(CheckTimeline);
             EventList.RemoveAll(CheckTimeline);
-            for(int i = 0; i < TempList.Count; i++)
+            for(int i = 0; i < DueEvents.Count; i++)
             {
-                if(TempList[i] != null)
+                if(DueEvents[i] != null)
                 {
-                    TempList[i].ActivateEvent();
-                    ActiveEventList.Add(TempList[i]);
+                    DueEvents[i].ActivateEvent();
+                    ActiveEventList.Add(DueEvents[i]);
                 }
             }
             TimelineTime++;
