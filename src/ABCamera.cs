@@ -17,8 +17,8 @@ public class ABCamera : MonoBehaviour {
     [SerializeField] public float EndY;
 
     // PRIVATE
-    private float destinyX;
-    private float destinyY;
+    private float targetX;
+    private float targetY;
     private bool endingAnimation = false;
 
 	void Awake () 
@@ -37,15 +37,15 @@ public class ABCamera : MonoBehaviour {
 
     public void MoveToNextFrame(float X, float Y)
     {
-        destinyX = X;
-        destinyY = Y;
+        targetX = X;
+        targetY = Y;
         StartCoroutine(MoveCamera());
     }
 
     public void MoveToEnd()
     {
-        destinyX = EndX;
-        destinyY = EndY;
+        targetX = EndX;
+        targetY = EndY;
         endingAnimation = true;
         StartCoroutine(MoveCamera());
     }
@@ -58,15 +58,15 @@ public class ABCamera : MonoBehaviour {
         Vector3 originalPosition = transform.localPosition;
         if (ShiftTime != 0)
         {
-            if (destinyX != originalPosition.x || destinyY != originalPosition.y)
+            if (targetX != originalPosition.x || targetY != originalPosition.y)
             {
                 float timer = 0;
                 while (timer < ShiftTime)
                 {
                     // Quadratic ease from 0 to the full offset; it uses unscaled time, so the move
                     // is independent of Time.timeScale.
-                    float xShift = (float)AuthenticMotion.Ease(timer, 0, destinyX - originalPosition.x, ShiftTime, EaseType.QUADRATIC);
-                    float yShift = (float)AuthenticMotion.Ease(timer, 0, destinyY - originalPosition.y, ShiftTime, EaseType.QUADRATIC);
+                    float xShift = (float)AuthenticMotion.Ease(timer, 0, targetX - originalPosition.x, ShiftTime, EaseType.QUADRATIC);
+                    float yShift = (float)AuthenticMotion.Ease(timer, 0, targetY - originalPosition.y, ShiftTime, EaseType.QUADRATIC);
                     transform.localPosition = originalPosition + new Vector3(xShift, yShift, 0);
                     timer += Time.unscaledDeltaTime;
                     yield return null;
@@ -75,7 +75,7 @@ public class ABCamera : MonoBehaviour {
         }
         // Snaps exactly to the target, because the timed loop stops before the eased value reaches
         // the full offset.
-        transform.localPosition = originalPosition + new Vector3(destinyX - originalPosition.x, destinyY - originalPosition.y, 0);
+        transform.localPosition = originalPosition + new Vector3(targetX - originalPosition.x, targetY - originalPosition.y, 0);
         ABController.Instance.CameraIsMoving = false;
         // Only MoveToEnd sets this flag, so only the final move triggers the scene change.
         if (endingAnimation)
