@@ -78,16 +78,16 @@ public class ScrollRectEnsureVisible : MonoBehaviour
             difference.y = 0f;
         }
 
-        var newNormalizedPosition = mContent.anchoredPosition3D + difference;
+        var newAnchoredPosition = mContent.anchoredPosition3D + difference;
 
         // Without snap and without animation the content is not moved; only the clamp below runs.
         if(_Snap && !shouldAnimate)
         {
-            mContent.anchoredPosition3D = newNormalizedPosition;
+            mContent.anchoredPosition3D = newAnchoredPosition;
         }
         else if (shouldAnimate) 
         {
-			StartCoroutine(MoveTo(newNormalizedPosition));
+			StartCoroutine(MoveTo(newAnchoredPosition));
 		}
 
         // Keeps the normalized position in 0..1.
