@@ -60,23 +60,23 @@ public class TeamButtonUI : MonoBehaviour {
             l_button.onClick.RemoveAllListeners();
             l_button.onClick.AddListener(() => { 
                 // Member types other than the three listed pass null to the popup.
-                string l_poiName = null; 
+                string l_reasonKey = null; 
                 switch(m_memberType)
                 {
                     case t_AssistType.Fluffy:
-                        l_poiName = "Buy_Unlock_Fluffly";
+                        l_reasonKey = "Buy_Unlock_Fluffly";
                         break;
 
                     case t_AssistType.Jeremiah:
-                        l_poiName = "Buy_Unlock_Jeremiah";
+                        l_reasonKey = "Buy_Unlock_Jeremiah";
                         break;
 
                     case t_AssistType.Maggy:
-                        l_poiName = "Buy_Unlock_Maggy";
+                        l_reasonKey = "Buy_Unlock_Maggy";
                         break;
                 }
 
-                PopupCanvasManager.Instance.ShowBuyAssistPopup(l_poiName); }
+                PopupCanvasManager.Instance.ShowBuyAssistPopup(l_reasonKey); }
             );
         }
 	}
