@@ -160,14 +160,14 @@ public class AssistButton : MonoBehaviour
 	{
 		m_clickedOnMe = true;
 		t_CharacterStatus assistStatus = GetAssistStatus ();
-		string capName = I2.Loc.ScriptLocalization.Get (string.Empty + type);
+		string assistName = I2.Loc.ScriptLocalization.Get (string.Empty + type);
 		string txt;
 		if (assistStatus == t_CharacterStatus.LOCKED) {
 			txt = I2.Loc.ScriptLocalization.Get ("UnlockCharacterText");
 		} else {
 			txt = I2.Loc.ScriptLocalization.Get ("ImproveCharacterText");
 		}
-		StringUitls.ReplacePlaceHolders(ref txt, capName);
+		StringUitls.ReplacePlaceHolders(ref txt, assistName);
 		// This is static and shared, so the confirm panel shows the text from the button clicked
 		// last.
 		ConfirmPanelText = txt;
