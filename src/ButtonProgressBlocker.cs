@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Locks a button while the Smudge value is 2. It uses a UI Button if present, otherwise a
+/// Locks a button while Smudge is locked. It uses a UI Button if present, otherwise a
 /// ButtonChangeScene's collider and sprite.
 /// </summary>
 public class ButtonProgressBlocker : MonoBehaviour {
@@ -31,7 +31,7 @@ public class ButtonProgressBlocker : MonoBehaviour {
         bool result = true;
         switch (UserManager.PlayerInfo.Characters.Smudge)
         {
-            case 2:
+            case (int)t_CharacterStatus.LOCKED:
                 result = false;
                 break;
             default:

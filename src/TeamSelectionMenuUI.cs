@@ -124,9 +124,9 @@ public class TeamSelectionMenuUI : MonoBehaviour
 	
 	private void SceneIsReady() 
 	{
-		// Skips the picker and starts the level with an empty team when Smudge is 2 or the level
+		// Skips the picker and starts the level with an empty team when Smudge is locked or the level
 		// never drops power-ups.
-		if( UserManager.PlayerInfo.Characters.Smudge == 2 || 
+		if( UserManager.PlayerInfo.Characters.Smudge == (int)t_CharacterStatus.LOCKED || 
 		LevelManager.Instance.CurrentLevel().GetBrickInfo().avgPowerUpDropRate == 0 )
 		{
 			m_team.Clear ();
