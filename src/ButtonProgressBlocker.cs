@@ -28,14 +28,14 @@ public class ButtonProgressBlocker : MonoBehaviour {
     /// </summary>
     void OnEnable()
     {
-        bool result = true;
+        bool unlocked = true;
         switch (UserManager.PlayerInfo.Characters.Smudge)
         {
             case (int)t_CharacterStatus.LOCKED:
-                result = false;
+                unlocked = false;
                 break;
             default:
-                result = true;
+                unlocked = true;
                 break;
         }
 
@@ -43,7 +43,7 @@ public class ButtonProgressBlocker : MonoBehaviour {
         {
             // A UI Button is only locked when a disabled sprite is set. This branch never unlocks
             // it.
-            if (!result && m_disabledSprite != null)
+            if (!unlocked && m_disabledSprite != null)
             {
                 m_newButton.interactable = false;
                 m_newButton.gameObject.GetComponent<Image>().sprite = m_disabledSprite;
@@ -51,7 +51,7 @@ public class ButtonProgressBlocker : MonoBehaviour {
         }
         else
         {
-            if (result)
+            if (unlocked)
             {
                 m_button.gameObject.GetComponent<CircleCollider2D>().enabled = true;
             }
