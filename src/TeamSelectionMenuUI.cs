@@ -112,10 +112,10 @@ public class TeamSelectionMenuUI : MonoBehaviour
 	{
 		// Levels before activation always get 3 lives. After activation, the count comes from
 		// whatever RemoveLives returns.
-		int lives = 3;
+		int lives = LivesSystem.MAX_LIVES_PER_LEVEL;
 
 		if( UserManager.PlayerInfo.CompletedStages >= LivesSystem.Instance.CompletedStagesUntilActivation )
-			lives = LivesSystem.Instance.RemoveLives(3);
+			lives = LivesSystem.Instance.RemoveLives(LivesSystem.MAX_LIVES_PER_LEVEL);
 
 		LevelManager.Instance.Lives = lives;
 		
