@@ -148,7 +148,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 			ballPool.Remove(this);
 			balls.Add(this);
 		}
-		((Collider2D) GetComponent<Collider2D>()).enabled =true;
+		GetComponent<Collider2D>().enabled =true;
 	}
 
 	void OnDisable(){
@@ -174,7 +174,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 			return;
 		}
 		//Sink border collision
-		float predictedHeight = radius * 1.1f + ((Rigidbody2D) GetComponent<Rigidbody2D>()).velocity.y*Time.fixedDeltaTime + transform.position.y;
+		float predictedHeight = radius * 1.1f + GetComponent<Rigidbody2D>().velocity.y*Time.fixedDeltaTime + transform.position.y;
 
 		float? v = null;
 		float damping = _speedDamping;
@@ -184,7 +184,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 				Fall ();
 			}
 		}
-		else if(predictedHeight + ((Rigidbody2D) GetComponent<Rigidbody2D>()).velocity.y * 0.1f  <  sinkHeight){
+		else if(predictedHeight + GetComponent<Rigidbody2D>().velocity.y * 0.1f  <  sinkHeight){
 			if(balls.Count == 1){
 				Saviour saviour = Saviour.Instance;
 				if(!LevelManager.Instance.IsGameFinished && saviour.Save(this)){
@@ -194,7 +194,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 		}
 		else if(predictedHeight < dampenArea.y){
 			// Inside the band, downward speed gets the lower cap and triple damping.
-			if(((Rigidbody2D) GetComponent<Rigidbody2D>()).velocity.y > 0){
+			if(GetComponent<Rigidbody2D>().velocity.y > 0){
 				v = maxVSpeedUpward;
 			}
 			else{
@@ -211,11 +211,11 @@ public class Ball : UnityEngine.MonoBehaviour {
 				v = 1f * maxVSpeedUpward*normalizedHigth;
 			}
 			else{
-				((Rigidbody2D) GetComponent<Rigidbody2D>()).AddForce(-Vector2.up);
+				GetComponent<Rigidbody2D>().AddForce(-Vector2.up);
 			}
 		}
 		if(v != null){
-			ClampSpeed(((Rigidbody2D) GetComponent<Rigidbody2D>()), maxHSpeed, (float)v, damping);
+			ClampSpeed(GetComponent<Rigidbody2D>(), maxHSpeed, (float)v, damping);
 		}
 		beingHit = false;
 	}
@@ -244,7 +244,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 	/// </summary>
 	private void OnHit(){
 		beingHit = true;
-		Vector2 speed = ((Rigidbody2D) GetComponent<Rigidbody2D>()).velocity;
+		Vector2 speed = GetComponent<Rigidbody2D>().velocity;
 		float absVSpeed = Mathf.Abs(speed.y);
 		float absHSpeed = Mathf.Abs(speed.x);
 		float damping = _speedDamping;
@@ -263,7 +263,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 			}
 		}
 
-		((Rigidbody2D) GetComponent<Rigidbody2D>()).AddForce(force*damping);
+		GetComponent<Rigidbody2D>().AddForce(force*damping);
 	}
 	
 	private void OnBrickHit(){
@@ -353,7 +353,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 	public static void SendToPool(Ball ball) {
 		balls.Remove(ball);
 		ballPool.Add(ball);
-		((Collider2D) ball.GetComponent<Collider2D>()).enabled = false;
+		ball.GetComponent<Collider2D>().enabled = false;
 	}
 
 	/// <summary>
@@ -378,7 +378,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 		}
 		ballPool.Remove(ball);
 		balls.Add(ball);
-		((Collider2D) ball.GetComponent<Collider2D>()).enabled = true;
+		ball.GetComponent<Collider2D>().enabled = true;
 		ball.gameObject.SetActive(true);
 		ball.shadow.gameObject.SetActive(true);
 		return ball.gameObject;
