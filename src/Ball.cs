@@ -278,7 +278,6 @@ public class Ball : UnityEngine.MonoBehaviour {
 		Vector2 speed = body.velocity;
 		float absVSpeed = Mathf.Abs(speed.y);
 		float absHSpeed = Mathf.Abs(speed.x);
-		float d = damping;
 
 		Vector2 overspeed = Vector2.zero;
 		
@@ -299,7 +298,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 		}
 		Debug.DrawRay(body.transform.position, overspeed.normalized, Color.black);
 		Debug.DrawRay(body.transform.position, overspeed, Color.white);
-		body.AddForce(overspeed*d);
+		body.AddForce(overspeed*damping);
 		lastSpeed = speed;
 	}
 
