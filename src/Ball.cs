@@ -176,7 +176,7 @@ public class Ball : UnityEngine.MonoBehaviour {
 		//Sink border collision
 		float predictedHeight = radius * 1.1f + GetComponent<Rigidbody2D>().velocity.y*Time.fixedDeltaTime + transform.position.y;
 
-		float? v = null;
+		float? maxVSpeed = null;
 		float damping = _speedDamping;
 		if(predictedHeight < sinkHeight){
 			// An immortal ball falls only once it is below -sinkHeight.
@@ -195,10 +195,10 @@ public class Ball : UnityEngine.MonoBehaviour {
 		else if(predictedHeight < dampenArea.y){
 			// Inside the band, downward speed gets the lower cap and triple damping.
 			if(GetComponent<Rigidbody2D>().velocity.y > 0){
-				v = maxVSpeedUpward;
+				maxVSpeed = maxVSpeedUpward;
 			}
 			else{
-				v = maxVSpeedDownward;
+				maxVSpeed = maxVSpeedDownward;
 				damping *= 3f;
 			}
 		}
@@ -208,14 +208,14 @@ public class Ball : UnityEngine.MonoBehaviour {
 			// downward push.
 			float normalizedHigth = (predictedHeight - dampenArea.y) / dampenArea.height;
 			if(normalizedHigth < 1.5f){
-				v = 1f * maxVSpeedUpward*normalizedHigth;
+				maxVSpeed = 1f * maxVSpeedUpward*normalizedHigth;
 			}
 			else{
 				GetComponent<Rigidbody2D>().AddForce(-Vector2.up);
 			}
 		}
-		if(v != null){
-			ClampSpeed(GetComponent<Rigidbody2D>(), maxHSpeed, (float)v, damping);
+		if(maxVSpeed != null){
+			ClampSpeed(GetComponent<Rigidbody2D>(), maxHSpeed, (float)maxVSpeed, damping);
 		}
 		beingHit = false;
 	}
@@ -448,11 +448,11 @@ public class Ball : UnityEngine.MonoBehaviour {
 		Ball ball = null;
 		float minHeight = float.MaxValue;
 
-		Ball[] pool = balls.ToArray();
-		for (int i = 0; i < pool.Length; i++){
-			if (pool[i].transform.position.y < minHeight){
-				ball = pool[i];
-				minHeight = pool[i].transform.position.y;
+		Ball[] inPlay = balls.ToArray();
+		for (int i = 0; i < inPlay.Length; i++){
+			if (inPlay[i].transform.position.y < minHeight){
+				ball = inPlay[i];
+				minHeight = inPlay[i].transform.position.y;
 			}
 		}
 
@@ -463,11 +463,11 @@ public class Ball : UnityEngine.MonoBehaviour {
 		Ball ball = null;
 		float maxHeight = float.MinValue;
 
-		Ball[] pool = balls.ToArray();
-		for (int i = 0; i < pool.Length; i++){
-			if (pool[i].transform.position.y > maxHeight){
-				ball = pool[i];
-				maxHeight = pool[i].transform.position.y;
+		Ball[] inPlay = balls.ToArray();
+		for (int i = 0; i < inPlay.Length; i++){
+			if (inPlay[i].transform.position.y > maxHeight){
+				ball = inPlay[i];
+				maxHeight = inPlay[i].transform.position.y;
 			}
 		}
 
@@ -480,16 +480,16 @@ public class Ball : UnityEngine.MonoBehaviour {
 	/// are armed, nothing changes.
 	/// </summary>
 	public static void EnableExplosiveBall(){
-		Ball[] pool = balls.ToArray();
-		if(pool.Length == 0 && Player.Instance.HeldBall != null){
+		Ball[] inPlay = balls.ToArray();
+		if(inPlay.Length == 0 && Player.Instance.HeldBall != null){
 			Player.Instance.HeldBall.GetComponent<Ball>().explosive.enabled = true;
 			return;
 		}
 		else{
 			List<Ball> avaliable = new List<Ball>();
-			for (int i = 0; i < pool.Length; i++){
-				if (!pool[i].IsSpecial()){
-					avaliable.Add(pool[i]);
+			for (int i = 0; i < inPlay.Length; i++){
+				if (!inPlay[i].IsSpecial()){
+					avaliable.Add(inPlay[i]);
 				}
 			}
 			if(avaliable.Count > 0){
