@@ -168,8 +168,7 @@ public class Brick : LoadableObject
         if(Application.isPlaying && rewardType == Collectible.TYPE.RANDOM_TEAM)
         {
             //Means this one is just a teammate under a brick. Resolve it
-            Collectible.TYPE t = LevelManager.Instance.GetRandomTeamMember();
-            rewardType = t;
+            rewardType = LevelManager.Instance.GetRandomTeamMember();
         }
         else if(Application.isPlaying && rewardType == Collectible.TYPE.JIMMY)
         {
@@ -186,7 +185,7 @@ public class Brick : LoadableObject
         }
             
 
-        m_explosiveBrick = this.gameObject.GetComponent<Explosive>() as Explosive;
+        m_explosiveBrick = this.gameObject.GetComponent<Explosive>();
         UpdateColor();
     }
 
