@@ -113,7 +113,7 @@ public class Brick : LoadableObject
             {
                 // The crack name comes from the sprite name minus "brick_", so a sprite named
                 // "brick_red" gives crack sprites "red_crack_1" and up.
-                string n = Regex.Replace(sprite.sprite.name, "brick_", string.Empty);
+                string baseName = Regex.Replace(sprite.sprite.name, "brick_", string.Empty);
 
                 brickCracks = new SpriteRenderer[hp];
                     
@@ -121,17 +121,17 @@ public class Brick : LoadableObject
                 {
                     // Hit points beyond the crack set reuse the last one: with 12 hp, indices 9 to
                     // 11 all load crack 10.
-                    int ind = i < maximumCrackValue ? i : maximumCrackValue;
-                    string tempName = n + "_crack_" + (ind + 1);
-                    GameObject temp = new GameObject(tempName);
-                    temp.transform.parent = transform;
-                    temp.transform.localPosition = new Vector3(0, 0, 0);
-                    temp.transform.localScale = new Vector3(1, 1, 1);
-                    temp.transform.localRotation = Quaternion.identity;
+                    int crackIndex = i < maximumCrackValue ? i : maximumCrackValue;
+                    string crackName = baseName + "_crack_" + (crackIndex + 1);
+                    GameObject crackObject = new GameObject(crackName);
+                    crackObject.transform.parent = transform;
+                    crackObject.transform.localPosition = new Vector3(0, 0, 0);
+                    crackObject.transform.localScale = new Vector3(1, 1, 1);
+                    crackObject.transform.localRotation = Quaternion.identity;
 
                     // On break the remaining slots stay null; OnHit and OnExitScene check each
                     // slot for null.
-                    brickCracks[i] = temp.AddComponent<SpriteRenderer>();
+                    brickCracks[i] = crackObject.AddComponent<SpriteRenderer>();
                     if (brickCracks[i] == null)
                     {
                         break;
@@ -140,7 +140,7 @@ public class Brick : LoadableObject
                     // sprite, so nothing shows.
                     if (layer.layerManager != null)
                     {
-                        Sprite s = layer.layerManager.GetCrack(tempName);
+                        Sprite s = layer.layerManager.GetCrack(crackName);
                         if (s == null)
                         {
                             break;
@@ -209,30 +209,30 @@ public class Brick : LoadableObject
 
             // Four independent coin flips, each adding a 0.002 offset; opposite flips cancel, so
             // each axis moves by -0.002, 0 or +0.002.
-            int pmorm = UnityEngine.Random.Range(0, 2);
+            int coin = UnityEngine.Random.Range(0, 2);
 
-            if (pmorm == 1)
+            if (coin == 1)
             {
                 targetPosition += Vector2.right / 500.0f;
             }
                 
-            pmorm = UnityEngine.Random.Range(0, 2);
+            coin = UnityEngine.Random.Range(0, 2);
 
-            if (pmorm == 1)
+            if (coin == 1)
             {
                 targetPosition += -Vector2.right  /500.0f;
             }
 
-            pmorm = UnityEngine.Random.Range(0, 2);
+            coin = UnityEngine.Random.Range(0, 2);
 
-            if (pmorm == 1)
+            if (coin == 1)
             {
                 targetPosition += Vector2.up /500.0f;
             }
 
-            pmorm = UnityEngine.Random.Range(0, 2);
+            coin = UnityEngine.Random.Range(0, 2);
 
-            if (pmorm == 1)
+            if (coin == 1)
             {
                 targetPosition += -Vector2.up  /500.0f;
             }
@@ -492,10 +492,10 @@ public class Brick : LoadableObject
             if(rewardType != Collectible.TYPE.NONE)
             {
                 //EXPLODING BRICK REWARD
-                GameObject col = CollectibleManager.Instance.CreateCollectible(rewardType);
-                if(col != null)
+                GameObject collectible = CollectibleManager.Instance.CreateCollectible(rewardType);
+                if(collectible != null)
                 {
-                    col.transform.position = this.transform.position;
+                    collectible.transform.position = this.transform.position;
                 }
 
                 if(!UserManager.PlayerInfo.CompletedCollectibleTutorial)
@@ -517,10 +517,10 @@ public class Brick : LoadableObject
                 if(roll < layer.randomPowerDownRatio)
                 {
                     //We rolled a failure! Spawn a random powerdown
-                    GameObject col = CollectibleManager.Instance.CreateCollectible(Collectible.TYPE.RANDOM_POWERDOWN);
-                    if(col != null)
+                    GameObject collectible = CollectibleManager.Instance.CreateCollectible(Collectible.TYPE.RANDOM_POWERDOWN);
+                    if(collectible != null)
                     {
-                        col.transform.position = this.transform.position;
+                        collectible.transform.position = this.transform.position;
                     }
                 }
                 else
@@ -529,10 +529,10 @@ public class Brick : LoadableObject
                     if(UnityEngine.Random.value < layer.randomPowerUpRatio)
                     {
                         //we rolled a win! Spawn a random powerup
-                        GameObject col = CollectibleManager.Instance.CreateCollectible(Collectible.TYPE.RANDOM_TEAM);
-                        if(col != null)
+                        GameObject collectible = CollectibleManager.Instance.CreateCollectible(Collectible.TYPE.RANDOM_TEAM);
+                        if(collectible != null)
                         {
-                            col.transform.position = this.transform.position;
+                            collectible.transform.position = this.transform.position;
                         }
                     }
                 }
@@ -573,11 +573,11 @@ public class Brick : LoadableObject
         }
         // The hp index is clamped to the BrickColors range but also used for lifeColor, which must
         // be at least as long.
-        int ind = Mathf.Clamp(hp - 1, 0, ColorDefs.BrickColors.Length - 1);
+        int colorIndex = Mathf.Clamp(hp - 1, 0, ColorDefs.BrickColors.Length - 1);
 
         if (layer != null && layer.Invulnerable)
         {
-            Color col = ColorDefs.lifeColor[ind];
+            Color col = ColorDefs.lifeColor[colorIndex];
             col.a = layer.InvulnerableBrickAlpha;
             sprite.color = col;
             return;
@@ -590,11 +590,11 @@ public class Brick : LoadableObject
         }
         else if (color == ColorDefs.defaultColor)
         {
-            sprite.color = ColorDefs.BrickColors[ind];
+            sprite.color = ColorDefs.BrickColors[colorIndex];
         }
         else
         {
-            sprite.color = Color.Lerp(color, ColorDefs.lifeColor[ind], .25f);
+            sprite.color = Color.Lerp(color, ColorDefs.lifeColor[colorIndex], .25f);
         }
 
         if (rewardType != Collectible.TYPE.NONE)
