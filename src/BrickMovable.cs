@@ -140,8 +140,8 @@ public class BrickMovable : MonoBehaviour
                     // While shaking, the brick keeps following the path with an offset of ±0.01 on
                     // each axis.
                     Vector2 currentPosition = Vector2.Lerp(startingPosition, target, valueOfLerp);
-                    int pmorm = UnityEngine.Random.Range(0, 2);
-                    if (pmorm == 1)
+                    int coin = UnityEngine.Random.Range(0, 2);
+                    if (coin == 1)
                     {
                         currentPosition += Vector2.right / 100.0f;
                     }
@@ -149,8 +149,8 @@ public class BrickMovable : MonoBehaviour
                     {
                         currentPosition += -Vector2.right / 100.0f;
                     }
-                    pmorm = UnityEngine.Random.Range(0, 2);
-                    if (pmorm == 1)
+                    coin = UnityEngine.Random.Range(0, 2);
+                    if (coin == 1)
                     {
                         currentPosition += Vector2.up / 100.0f;
                     }
