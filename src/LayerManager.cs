@@ -151,7 +151,7 @@ public class LayerManager : MonoBehaviour {
 
         for (int i = 0; i < currentLevel.layers.Length; i++)
         {
-            GameObject temp = Instantiate(currentLevel.layers[i], transform) as GameObject;
+            GameObject temp = Instantiate(currentLevel.layers[i], transform);
 
             // Layers sit one unit apart above the stand. With the stand at y 0.2, layer 0 goes to
             // 0.7 and layer 1 to 1.7.
@@ -190,7 +190,7 @@ public class LayerManager : MonoBehaviour {
                 layer = prefabBrickLayerList[randomNumber].GetComponent<BrickLayer>();
             } while (!layer.isAvailableInInfiniteMode);
 
-            GameObject temp = Instantiate(prefabBrickLayerList[randomNumber]) as GameObject;
+            GameObject temp = Instantiate(prefabBrickLayerList[randomNumber]);
 
             temp.transform.parent = this.transform;
             // Infinite layers go to y = count + 1 (1, 2, 3, ...), with no stand offset.
@@ -240,7 +240,7 @@ public class LayerManager : MonoBehaviour {
                         layer = prefabBrickLayerList[randomNumber].GetComponent<BrickLayer>();
                     } while (!layer.isAvailableInInfiniteMode);
 
-                    GameObject temp = Instantiate(prefabBrickLayerList[randomNumber]) as GameObject;
+                    GameObject temp = Instantiate(prefabBrickLayerList[randomNumber]);
 
                     temp.transform.parent = this.transform;
                     // Placed by list count, not by where existing layers sit. With 4 left, the
