@@ -159,9 +159,7 @@ public class LayerManager : MonoBehaviour {
             temp.transform.localPosition = nextLayerPos;
             temp.transform.localScale = new Vector3(LayerScale, LayerScale, LayerScale);
             
-            BrickLayer tempLayer = temp.GetComponent<BrickLayer>();
-
-            brickLayerList.Add(tempLayer);
+            brickLayerList.Add(temp.GetComponent<BrickLayer>());
             brickLayerList[brickLayerList.Count - 1].layerManager = this;
             // Only i 0 and 1 start hittable.
             if(i > 1)
