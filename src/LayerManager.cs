@@ -151,15 +151,15 @@ public class LayerManager : MonoBehaviour {
 
         for (int i = 0; i < currentLevel.layers.Length; i++)
         {
-            GameObject temp = Instantiate(currentLevel.layers[i], transform);
+            GameObject layerObject = Instantiate(currentLevel.layers[i], transform);
 
             // Layers sit one unit apart above the stand. With the stand at y 0.2, layer 0 goes to
             // 0.7 and layer 1 to 1.7.
             nextLayerPos.y = brickLayerList.Count * 1 + layerStandCollider.transform.localPosition.y + 0.5f;
-            temp.transform.localPosition = nextLayerPos;
-            temp.transform.localScale = new Vector3(LayerScale, LayerScale, LayerScale);
+            layerObject.transform.localPosition = nextLayerPos;
+            layerObject.transform.localScale = new Vector3(LayerScale, LayerScale, LayerScale);
             
-            brickLayerList.Add(temp.GetComponent<BrickLayer>());
+            brickLayerList.Add(layerObject.GetComponent<BrickLayer>());
             brickLayerList[brickLayerList.Count - 1].layerManager = this;
             // Only i 0 and 1 start hittable.
             if(i > 1)
@@ -180,22 +180,22 @@ public class LayerManager : MonoBehaviour {
             // Starts at a random index and steps forward with wrap-around to the next prefab
             // marked available. The index advances before the first check. At least one prefab
             // must be available or this loop never ends.
-            int randomNumber = Random.Range(0, prefabBrickLayerList.Count);
+            int prefabIndex = Random.Range(0, prefabBrickLayerList.Count);
 
             BrickLayer layer = null;
             do {
-                randomNumber = ++randomNumber % prefabBrickLayerList.Count;
-                layer = prefabBrickLayerList[randomNumber].GetComponent<BrickLayer>();
+                prefabIndex = ++prefabIndex % prefabBrickLayerList.Count;
+                layer = prefabBrickLayerList[prefabIndex].GetComponent<BrickLayer>();
             } while (!layer.isAvailableInInfiniteMode);
 
-            GameObject temp = Instantiate(prefabBrickLayerList[randomNumber]);
+            GameObject layerObject = Instantiate(prefabBrickLayerList[prefabIndex]);
 
-            temp.transform.parent = this.transform;
+            layerObject.transform.parent = this.transform;
             // Infinite layers go to y = count + 1 (1, 2, 3, ...), with no stand offset.
             nextLayerPos.y = brickLayerList.Count * 1f + 1f;
-            temp.transform.localPosition = nextLayerPos;
-            temp.transform.localScale = new Vector3(LayerScale, LayerScale, LayerScale);
-            brickLayerList.Add(temp.GetComponent<BrickLayer>());
+            layerObject.transform.localPosition = nextLayerPos;
+            layerObject.transform.localScale = new Vector3(LayerScale, LayerScale, LayerScale);
+            brickLayerList.Add(layerObject.GetComponent<BrickLayer>());
             brickLayerList[brickLayerList.Count - 1].layerManager = this;
             if(i > 1)
             {
@@ -230,23 +230,23 @@ public class LayerManager : MonoBehaviour {
             {
                 for (int i = 0; i < layersNumberInInfinite; i++)
                 {
-                    int randomNumber = Random.Range(0, prefabBrickLayerList.Count);
+                    int prefabIndex = Random.Range(0, prefabBrickLayerList.Count);
 
                     BrickLayer layer = null;
                     do {
-                        randomNumber = ++randomNumber % prefabBrickLayerList.Count;
-                        layer = prefabBrickLayerList[randomNumber].GetComponent<BrickLayer>();
+                        prefabIndex = ++prefabIndex % prefabBrickLayerList.Count;
+                        layer = prefabBrickLayerList[prefabIndex].GetComponent<BrickLayer>();
                     } while (!layer.isAvailableInInfiniteMode);
 
-                    GameObject temp = Instantiate(prefabBrickLayerList[randomNumber]);
+                    GameObject layerObject = Instantiate(prefabBrickLayerList[prefabIndex]);
 
-                    temp.transform.parent = this.transform;
+                    layerObject.transform.parent = this.transform;
                     // Placed by list count, not by where existing layers sit. With 4 left, the
                     // first new layer goes to y 4.5.
                     nextLayerPos.y = brickLayerList.Count * 1f + 0.5f;
-                    temp.transform.localPosition = nextLayerPos;
-                    temp.transform.localScale = new Vector3(LayerScale, LayerScale, LayerScale);
-                    brickLayerList.Add(temp.GetComponent<BrickLayer>());
+                    layerObject.transform.localPosition = nextLayerPos;
+                    layerObject.transform.localScale = new Vector3(LayerScale, LayerScale, LayerScale);
+                    brickLayerList.Add(layerObject.GetComponent<BrickLayer>());
                     brickLayerList[brickLayerList.Count - 1].layerManager = this;
                     // Every refill layer starts locked; the unlock loop below frees the bottom
                     // two.
