@@ -996,22 +996,22 @@ public class LevelManager : MonoBehaviour
     }
     #endregion
 
-    public void DelayedExplosion( IEnumerable<GameObject> colliders, float explosionDelayMs, bool isCausedByPowerUp )
+    public void DelayedExplosion( IEnumerable<GameObject> targets, float explosionDelay, bool isCausedByPowerUp )
     {
-        foreach (GameObject coll in colliders)
+        foreach (GameObject target in targets)
         {
             // Only objects on the brick physics layer are sent the message, and this manager's own
             // object is skipped.
-            if (coll != null && coll != gameObject && coll.layer == Brick.PHYSICS_LAYER )
+            if (target != null && target != gameObject && target.layer == Brick.PHYSICS_LAYER )
             {
                 if ( isCausedByPowerUp )
                 {
                     // Explosions caused by power ups also hit indestructible bricks and chain
                     // explosives, but give no power up.
-                    coll.SendMessage("ExplodeBrick", new Brick.DestroyBrickArgs(
+                    target.SendMessage("ExplodeBrick", new Brick.DestroyBrickArgs(
                                 destroyIndestructibles: true,
                                 rewardPoints: true,
-                                delayTime: explosionDelayMs,
+                                delayTime: explosionDelay,
                                 rewardCombo: true,
                                 pofAllowed: true,
                                 rewardAllowed: false),
@@ -1019,10 +1019,10 @@ public class LevelManager : MonoBehaviour
                 }
                 else
                 {
-                    coll.SendMessage("ExplodeBrick", new Brick.DestroyBrickArgs(
+                    target.SendMessage("ExplodeBrick", new Brick.DestroyBrickArgs(
                                 destroyIndestructibles: false,
                                 rewardPoints: true,
-                                delayTime: explosionDelayMs,
+                                delayTime: explosionDelay,
                                 rewardCombo: false,
                                 pofAllowed: true,
                                 rewardAllowed: true),
