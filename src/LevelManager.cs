@@ -259,7 +259,7 @@ public class LevelManager : MonoBehaviour
             defaultLevelInfo.GotStar03 = false;
             defaultLevelInfo.ID = 0;
             defaultLevelInfo.Score = 0;
-            defaultLevelInfo.Status = 1;
+            defaultLevelInfo.Status = (int)t_LevelStatus.LOCKED;
             defaultLevelInfo.Time = 0;
 
             foreach (LevelObject level in world.levels)
@@ -363,7 +363,7 @@ public class LevelManager : MonoBehaviour
                                                         Lives,
                                                         Score);
                
-            cur_level.levelInfo.Status = 4;
+            cur_level.levelInfo.Status = (int)t_LevelStatus.COMPLETED;
 
             for ( int nextLevelIndex = 0; nextLevelIndex < cur_level.nextLevels.Count; ++nextLevelIndex )
             {
@@ -371,9 +371,9 @@ public class LevelManager : MonoBehaviour
 
                 // Only locked next levels, status 0 or 1, are opened; levels already opened or
                 // finished keep their status.
-                if ( nextLevel.levelInfo.Status == 1 || nextLevel.levelInfo.Status == 0 )
+                if ( nextLevel.levelInfo.Status == (int)t_LevelStatus.LOCKED || nextLevel.levelInfo.Status == 0 )
                 {
-                    nextLevel.levelInfo.Status = 2;
+                    nextLevel.levelInfo.Status = (int)t_LevelStatus.UNLOCKING;
                     // Writing back into the dictionary keeps the entry in step when levelInfo is a
                     // value copy.
                     levels[ nextLevel.id ].levelInfo = nextLevel.levelInfo;

@@ -99,7 +99,7 @@ public class LevelObject : ScriptableObject
             return false;
         }
 
-        if ( levelInfo.Status == 1 || levelInfo.Status == 0 )
+        if ( levelInfo.Status == (int)t_LevelStatus.LOCKED || levelInfo.Status == 0 )
         {
             return true;
         }
