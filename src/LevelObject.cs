@@ -70,8 +70,8 @@ public class LevelObject : ScriptableObject
         {
             // A null layer throws here, unlike GetBrickInfo, which logs the null and returns
             // early.
-            Brick[] brick = layers[ i ].GetComponentsInChildren< Brick >( true );
-            brickCount += brick.Length;
+            Brick[] bricks = layers[ i ].GetComponentsInChildren< Brick >( true );
+            brickCount += bricks.Length;
         }
 
         if ( brickCount == 0 )
