@@ -203,8 +203,8 @@ public class LivesSystem : MonoBehaviour
         if (ammount <= 0) {
             return;
         }
-        if (ammount > 3) { //Used to ensure that we aren't doing a crushing refound
-            ammount = 3;
+        if (ammount > MAX_LIVES_PER_LEVEL) { //Used to ensure that we aren't doing a crushing refound
+            ammount = MAX_LIVES_PER_LEVEL;
         }
         // The stamp is rewritten only when the refund fills the count; the running timer is left
         // untouched either way.
