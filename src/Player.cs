@@ -118,7 +118,7 @@ public class Player : MonoBehaviour
     {
         Ball existingBall = FindObjectOfType<Ball>();
         // An existing ball in the scene is reused, so a second ball is not spawned.
-        GameObject newball = existingBall != null ? existingBall.gameObject : Instantiate(ballprefab) as GameObject;
+        GameObject newball = existingBall != null ? existingBall.gameObject : Instantiate(ballprefab);
         GetNewBall(newball);
 
         LevelManager.Instance.GameEnded += OnGameEnd;
