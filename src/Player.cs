@@ -382,13 +382,13 @@ public class Player : MonoBehaviour
     private void KickStartBall(Vector3 inPosition)
     {
         //try to get collision
-        Vector3 screenPos = Camera.main.ScreenToWorldPoint(inPosition);
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(inPosition);
         // The z value is set to 0 so the Bounds.Contains test against the 2D collider uses the
         // same plane.
-        screenPos.z = 0f;
-        Vector2 touchPos = new Vector2(screenPos.x, screenPos.y);
+        worldPos.z = 0f;
+        Vector2 touchPos = new Vector2(worldPos.x, worldPos.y);
         
-        if (this.kneeBounds.bounds.Contains(screenPos))
+        if (this.kneeBounds.bounds.Contains(worldPos))
         {
             animator.SetBool("walkingBall", false);
             animator.SetBool("run", false);
@@ -703,7 +703,7 @@ public class Player : MonoBehaviour
     public void PlayRandomFootstepSound()
     {
         // The int Random.Range excludes the maximum, so every footstep index is valid.
-        int range = Random.Range(0, s_footstepSounds.Length);
-        s_footstepSounds[range].Play();
+        int index = Random.Range(0, s_footstepSounds.Length);
+        s_footstepSounds[index].Play();
     }
 }
