@@ -42,12 +42,12 @@ public class TutorialManagerUI : MonoBehaviour {
 
     [SerializeField] private Animator m_animator;
 
+    private bool _debugGui;
+
     /// <summary>
     /// Set while a chained tutorial is shown, so Show does not pause a second time; cleared when
     /// the chain ends.
     /// </summary>
-    private bool _debugGui;
-
     private bool m_linkedTutorial;
 
     private float m_minTutorialTime;
