@@ -50,7 +50,7 @@ public class TutorialManagerUI : MonoBehaviour {
     /// </summary>
     private bool m_linkedTutorial;
 
-    private float m_minTutorialTime;
+    private float m_timeShown;
 
     public static TutorialManagerUI Instance {
         get;
@@ -92,11 +92,11 @@ public class TutorialManagerUI : MonoBehaviour {
 	    // Counts real time while the OK button is locked; with the default 2.5, OK becomes
 	    // clickable after about 2.5 seconds.
 	    if (m_activeTutorial != null && !m_buttonOK.interactable) {
-            if (m_minTutorialTime >= m_activeTutorial.MinTutorialTime) {
+            if (m_timeShown >= m_activeTutorial.MinTutorialTime) {
                 m_buttonOK.interactable = true;
             } else {
                 // Unscaled time keeps the countdown moving regardless of time scale.
-                m_minTutorialTime += Time.unscaledDeltaTime;
+                m_timeShown += Time.unscaledDeltaTime;
             }
         }
 	}
@@ -105,10 +105,10 @@ public class TutorialManagerUI : MonoBehaviour {
     // Public Methods
     // -----------------------------------------------
 
-    public void ShowTutorial(Type inCollectible) {
+    public void ShowTutorial(Type inTutorial) {
 
         // Character tutorials also unlock that team member as they are shown.
-        switch (inCollectible) {
+        switch (inTutorial) {
             case Type.NICKNOPE:
                 m_activeTutorial = m_NickTutorial;
                 
@@ -166,7 +166,7 @@ public class TutorialManagerUI : MonoBehaviour {
     }
 
     private void Show() {
-        m_minTutorialTime = 0;
+        m_timeShown = 0;
 
         // The overlay takes touches so nothing behind the tutorial reacts.
         m_overlay.raycastTarget = true;
