@@ -113,9 +113,9 @@ public class VictoryGamePopUp : MonoBehaviour {
             {
 			    // Time label runs from the level Time down to 0 while the score drops by the same
 			    // amount, e.g. Time 30 at half duration shows 15 and score minus 15.
-			    int l_tempValue = (int) Mathf.Lerp(LevelManager.Instance.CurrentLevel().levelInfo.Time, 0, m_timePassed / m_timerCountTime);
-                timeElapsedPro.text = l_tempValue + "";
-                bricksPro.text = (LevelManager.Instance.Score - (LevelManager.Instance.CurrentLevel().levelInfo.Time - l_tempValue)).ToString() + "";
+			    int l_timeLeft = (int) Mathf.Lerp(LevelManager.Instance.CurrentLevel().levelInfo.Time, 0, m_timePassed / m_timerCountTime);
+                timeElapsedPro.text = l_timeLeft + "";
+                bricksPro.text = (LevelManager.Instance.Score - (LevelManager.Instance.CurrentLevel().levelInfo.Time - l_timeLeft)).ToString() + "";
             }
         }
         else if (m_showLivesPoints)
@@ -144,16 +144,16 @@ public class VictoryGamePopUp : MonoBehaviour {
     bool LerpScore(float inFrom, float inTo, float inDuration, Text inText, AudioSource inScoreSound)
     {
         m_timePassed += Time.deltaTime;
-		float l_tempValue = Mathf.Lerp(inFrom, inTo, m_timePassed / inDuration);
+		float l_currentValue = Mathf.Lerp(inFrom, inTo, m_timePassed / inDuration);
 
-        if(l_tempValue <= 0)
+        if(l_currentValue <= 0)
         {
             inText.text = 0 + "";
             m_timePassed = 0;
             return true;
         }
 
-        inText.text = (int)l_tempValue + "";
+        inText.text = (int)l_currentValue + "";
         if (m_timePassed > inDuration)
         {
             m_timePassed = 0;
