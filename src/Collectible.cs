@@ -54,10 +54,10 @@ public class Collectible : MonoBehaviour
         int fingerCount = Input.touches.Length;
         for (int i = 0; i < fingerCount; i++)
         {
-            Vector3 wp = Camera.main.ScreenToWorldPoint(Input.touches[i].position);
+            Vector3 worldPoint = Camera.main.ScreenToWorldPoint(Input.touches[i].position);
             // Vector2 is the same as Vector3 except it only has x and y coordinates
             // So we have to convert our touch position to Vector2:
-            Vector2 touchPos = new Vector2(wp.x, wp.y);
+            Vector2 touchPos = new Vector2(worldPoint.x, worldPoint.y);
 
             // Only the topmost collider at the point counts, so a collectible covered by another
             // is not taken.
