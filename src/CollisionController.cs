@@ -47,11 +47,11 @@ public class CollisionController : MonoBehaviour {
 	void OnTriggerStay2D(Collider2D col){
 		GameObject go = col.gameObject;
 		if(go.GetComponent<Rigidbody2D>() != null){
-			int layerObj = downwardLayer;
+			int layer = downwardLayer;
 			if(go.GetComponent<Rigidbody2D>().velocity.y > 0){
-				layerObj = upwardLayer;
+				layer = upwardLayer;
 			}
-			go.layer = layerObj;
+			go.layer = layer;
 		}
 	}
 }
