@@ -28,31 +28,31 @@ public class LevelDataDump : MonoBehaviour
 		target.text = string.Empty;
 		int i = 0 ;
 		
-		foreach( t_Level l in UserManager.WorldInfo.Levels)
+		foreach( t_Level level in UserManager.WorldInfo.Levels)
 		{
 			// Counted before the skip, so numbering keeps the slot of skipped ID-0 entries.
 			i++;
-			if (l.ID == 0)
+			if (level.ID == 0)
 			{
 				continue;
 			}
 			target.text += "(" + i.ToString("D3") + "): ";
-			target.text += "ID(" + l.ID + ") ";
+			target.text += "ID(" + level.ID + ") ";
 			target.text += "gSt(";
-			target.text += l.GotStar01 ? "*" : "-";
-			target.text += l.GotStar02 ? "*" : "-";
-			target.text += l.GotStar03 ? "*" : "-";
+			target.text += level.GotStar01 ? "*" : "-";
+			target.text += level.GotStar02 ? "*" : "-";
+			target.text += level.GotStar03 ? "*" : "-";
 			target.text += ") ";
 			
-			target.text += "gC(" + (l.GotCollectible ? "Y" : "N") + ") ";
+			target.text += "gC(" + (level.GotCollectible ? "Y" : "N") + ") ";
 			
 			// D5 and D3 pad with zeros; longer values are not cut.
-			target.text += "Sc(" + l.Score.ToString("D5") + ") ";
-			target.text += "T(" + l.Time.ToString("D3") + ") ";
+			target.text += "Sc(" + level.Score.ToString("D5") + ") ";
+			target.text += "T(" + level.Time.ToString("D3") + ") ";
 			
-			target.text += "CID(" + l.CollectibleID + ") ";
-			target.text += "Stat(" + (t_LevelStatus)l.Status + ") ";
-			target.text += "totSt(" + l.TotalStarsCollected + ") ";
+			target.text += "CID(" + level.CollectibleID + ") ";
+			target.text += "Stat(" + (t_LevelStatus)level.Status + ") ";
+			target.text += "totSt(" + level.TotalStarsCollected + ") ";
 			target.text += "\n";
 		}
 	}
