@@ -312,7 +312,7 @@ public class Player : MonoBehaviour
     {
         if (makingKickoff) return direction;
 
-        float tmpDirection = 0;
+        float inputDirection = 0;
         Vector3 curPos = transform.position;
         switch (controlMode)
         {
@@ -322,10 +322,10 @@ public class Player : MonoBehaviour
                     // The screen is split into halves. A press exactly on the centre line gives no
                     // movement.
                     if (Input.mousePosition.x > Screen.width / 2f) {
-                        currentDirection = tmpDirection = 1;
+                        currentDirection = inputDirection = 1;
                     }
                     else if (Input.mousePosition.x < Screen.width / 2f) {
-                        currentDirection = tmpDirection = -1;
+                        currentDirection = inputDirection = -1;
                     }
                 }
                 break;
@@ -336,18 +336,18 @@ public class Player : MonoBehaviour
                     // A 0.1-unit dead zone around the player stops jitter when the finger is right
                     // over the player.
                     if (mousePosition > curPos.x + 0.1f)
-                        currentDirection  = tmpDirection = 1;
+                        currentDirection  = inputDirection = 1;
                     else if (mousePosition < curPos.x - 0.1f)
-                        currentDirection = tmpDirection = -1;
+                        currentDirection = inputDirection = -1;
                 }
                 break;
             case ControlMode.TILT:
                 // Gravity is in g, so x stays within -1..1; a tilt past 0.1 g runs that way.
                 if (Input.gyro.gravity.x > 0.1f) {
-                    currentDirection  = tmpDirection = 1;
+                    currentDirection  = inputDirection = 1;
                 }
                 else if (Input.gyro.gravity.x < -0.1f) {
-                    currentDirection = tmpDirection = -1;
+                    currentDirection = inputDirection = -1;
                 }
                 break;
             default:
@@ -357,11 +357,11 @@ public class Player : MonoBehaviour
 
         if (Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D))
         {
-            currentDirection  = tmpDirection = 1;
+            currentDirection  = inputDirection = 1;
         }
         else if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A))
         {
-            currentDirection = tmpDirection = -1;
+            currentDirection = inputDirection = -1;
         }
 
         //if ball is being held, check for touches on the screen
@@ -376,7 +376,7 @@ public class Player : MonoBehaviour
             }
         }
 
-        return tmpDirection;
+        return inputDirection;
     }
 
     private void KickStartBall(Vector3 inPosition)
