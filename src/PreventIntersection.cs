@@ -20,10 +20,10 @@ public class PreventIntersection : MonoBehaviour
             newForce.x = -contact.normal.x * forceMultiplier;
 
             // A static collider (ground, wall) has no body to push.
-            Rigidbody2D rigidb = contact.collider.GetComponent<Rigidbody2D>();
-            if (rigidb != null)
+            Rigidbody2D body = contact.collider.GetComponent<Rigidbody2D>();
+            if (body != null)
             {
-                rigidb.AddForceAtPosition(newForce, contact.point);
+                body.AddForceAtPosition(newForce, contact.point);
             }
         }
     }
