@@ -62,10 +62,9 @@ public class LivesTimer : MonoBehaviour
 
     public void StartTimer( float timeInSeconds )
     {
-        float previous = m_seconds;
         // A running timer is aborted first so its abort callback fires and the old coroutine
         // stops.
-        if(previous > 0)
+        if(m_seconds > 0)
         {
             AbortTimer();
         }
