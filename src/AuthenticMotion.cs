@@ -39,9 +39,9 @@ public class AuthenticMotion : MonoBehaviour
                 // The in-out curves work in half-duration units. Below 1 is the easing-in half,
                 // and the rest is shifted by 2, or by 1 for QUADRATIC, to mirror the second half.
                 time /= (duration / 2);
-                if (time < 1) return (double)(-variation / 2 * (Math.Sqrt(1 - time * time) - 1) + from);
+                if (time < 1) return -variation / 2 * (Math.Sqrt(1 - time * time) - 1) + from;
                 time -= 2;
-                return (double)(variation / 2 * (Math.Sqrt(1 - time * time) + 1) + from);
+                return variation / 2 * (Math.Sqrt(1 - time * time) + 1) + from;
             case EaseType.CUBIC:
                 time /= (duration / 2);
                 if (time < 1) return (double)(variation / 2 * time * time * time + from);
