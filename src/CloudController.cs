@@ -30,7 +30,7 @@ public class CloudController : MonoBehaviour
         // Adds at most one cloud per frame until cloudNumber is reached.
         if (cloudList.Count < cloudNumber)
         {
-            cloudList.Add((GameObject)GameObject.Instantiate(cloudPrefab));
+            cloudList.Add(GameObject.Instantiate(cloudPrefab));
             Cloud cloudScript = cloudList[cloudList.Count - 1].GetComponent<Cloud>();
             cloudScript.transform.parent = transform;
             cloudScript.Randomize();
