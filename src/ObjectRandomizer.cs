@@ -25,7 +25,7 @@ public class ObjectRandomizer : MonoBehaviour
 		while(currentVisible < VisibleNumber)
 		{
 			// The int overload of Random.Range excludes the maximum, so every index is valid.
-			int currentIndex = (int)Random.Range (0, ObjectList.Length);
+			int currentIndex = Random.Range (0, ObjectList.Length);
 			if(!ObjectList[currentIndex].activeSelf)
 			{
 				ObjectList[currentIndex].SetActive (true);
