@@ -21,7 +21,6 @@ public class PixelPerfect:MonoBehaviour {
 
 
 
-		var spritePixelPerUnit = this.spritePixelPerUnit;
 		// Example: a 1000-pixel-wide screen over 3 units gives ratio 333.3, so 100 / 333.3 sets
 		// scale 0.3.
 		var scale = spritePixelPerUnit / ratio;
