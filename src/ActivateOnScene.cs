@@ -60,8 +60,7 @@ public class ActivateOnScene : MonoBehaviour {
 
 			for(int i = 0; i < activatedObjects.Length; i++)
 			{
-				GameObject tmpObj = activatedObjects[i];
-				tmpObj.SetActive(true);
+				activatedObjects[i].SetActive(true);
 			}
 
 			TimeManager.Instance.Pause( this );
@@ -76,8 +75,7 @@ public class ActivateOnScene : MonoBehaviour {
 		{
 			for(int i = 0; i < activatedObjects.Length; i++)
 			{
-				GameObject tmpObj = activatedObjects[i];
-				tmpObj.SetActive(false);
+				activatedObjects[i].SetActive(false);
 			}
 
 			// The unpause happens before the fade-out starts. The object stays active afterwards
