@@ -58,11 +58,11 @@ public class HideUIElement : MonoBehaviour
 
 	public void UpdateElement(Vector2 valueChanged, bool forceUpdateEvent = false)
 	{
-		Vector3[] warr = new Vector3[4];
-		GetComponent<RectTransform>().GetWorldCorners(warr);
+		Vector3[] worldCorners = new Vector3[4];
+		GetComponent<RectTransform>().GetWorldCorners(worldCorners);
 		
-		float top = Mathf.Max(warr[0].y, warr[1].y, warr[2].y, warr[3].y);
-		float bottom = Mathf.Min(warr[0].y, warr[1].y, warr[2].y, warr[3].y);
+		float top = Mathf.Max(worldCorners[0].y, worldCorners[1].y, worldCorners[2].y, worldCorners[3].y);
+		float bottom = Mathf.Min(worldCorners[0].y, worldCorners[1].y, worldCorners[2].y, worldCorners[3].y);
 		
 		// World corners are compared with screen pixels, which holds for a screen-space overlay
 		// canvas.
