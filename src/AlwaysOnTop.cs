@@ -25,10 +25,10 @@ public class AlwaysOnTop : MonoBehaviour
 			return;
 		}
 		Vector3 pos = transform.position;
-		float WIDTH = Screen.width/3f;
+		float thirdOfWidth = Screen.width/3f;
 		// Height divided by one third of the width gives 3*h/w world units; for 1080x1920 that is
 		// 5.33. Subtracting the collider's half-height puts its top edge at that y.
-		pos.y = Screen.height/WIDTH - this.GetComponent<Collider2D>().bounds.extents.y;
+		pos.y = Screen.height/thirdOfWidth - this.GetComponent<Collider2D>().bounds.extents.y;
 		transform.position = pos;
 		cameraPos = Camera.main.transform.position;
 	}
