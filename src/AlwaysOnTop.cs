@@ -7,11 +7,11 @@ public class AlwaysOnTop : MonoBehaviour
 
 	void Start()
 	{
-		UpdateSize();
+		UpdatePosition();
 	}
 
 	void Update() {
-		UpdateSize();
+		UpdatePosition();
 	}
 
 	/// <summary>
@@ -19,7 +19,7 @@ public class AlwaysOnTop : MonoBehaviour
 	/// always runs because cameraPos starts as the zero vector, unless the camera sits exactly at
 	/// the origin.
 	/// </summary>
-	private void UpdateSize()
+	private void UpdatePosition()
 	{
 		if (cameraPos == Camera.main.transform.position) {
 			return;
