@@ -58,7 +58,7 @@ public class LoadableInterface : LoadableObject {
 		GetComponents ();
 		transform.localPosition = InvisiblePosition;
 		originalObjectColor = GetObjectColor ();
-		LoadingManager.BeforeExitingScene += PrepareCloudsForExitScene;
+		LoadingManager.BeforeExitingScene += PrepareForExitScene;
 	}
 
 	protected override void Update()
@@ -68,7 +68,7 @@ public class LoadableInterface : LoadableObject {
 
 	#endregion
 	#region Methods
-	private void PrepareCloudsForEnterScene ()
+	private void PrepareForEnterScene ()
 	{
 		if (gameObject != null && gameObject.activeSelf)
 		{
@@ -80,7 +80,7 @@ public class LoadableInterface : LoadableObject {
 		}
 	}
 
-	void PrepareCloudsForExitScene ()
+	void PrepareForExitScene ()
 	{
 		if (gameObject != null && gameObject.activeSelf)
 		{
@@ -163,10 +163,10 @@ public class LoadableInterface : LoadableObject {
 			transform.localPosition = VisiblePosition;
 		}
 
-		LoadingManager.BeforeExitingScene -= PrepareCloudsForExitScene;
+		LoadingManager.BeforeExitingScene -= PrepareForExitScene;
 		// The panel swaps to the enter-scene event. The two handlers alternate, so each transition
 		// runs only one movement.
-		LoadingManager.AfterEnteringScene += PrepareCloudsForEnterScene;
+		LoadingManager.AfterEnteringScene += PrepareForEnterScene;
 	}
 
 	IEnumerator SceneStartMovement()
@@ -237,8 +237,8 @@ public class LoadableInterface : LoadableObject {
 			transform.localPosition = InvisiblePosition;
 		}
 		
-		LoadingManager.AfterEnteringScene -= PrepareCloudsForEnterScene;
-		LoadingManager.BeforeExitingScene += PrepareCloudsForExitScene;
+		LoadingManager.AfterEnteringScene -= PrepareForEnterScene;
+		LoadingManager.BeforeExitingScene += PrepareForExitScene;
 	}
 	#endregion
 
@@ -249,8 +249,8 @@ public class LoadableInterface : LoadableObject {
 	/// </summary>
 	void OnDestroy ()
 	{
-		LoadingManager.BeforeExitingScene -= PrepareCloudsForExitScene;
-		LoadingManager.AfterEnteringScene -= PrepareCloudsForEnterScene;
+		LoadingManager.BeforeExitingScene -= PrepareForExitScene;
+		LoadingManager.AfterEnteringScene -= PrepareForEnterScene;
 	}
 	#endregion
 
