@@ -18,8 +18,8 @@ public class ButtonShareScore : MonoBehaviour {
 	/// </summary>
 	void ChangeText(ref string originalText, string placeHolder, string newText)
 	{
-		var phi = originalText.IndexOf (placeHolder);
-		originalText = originalText.Replace (placeHolder, string.Empty).Insert (phi, newText);
+		var placeHolderIndex = originalText.IndexOf (placeHolder);
+		originalText = originalText.Replace (placeHolder, string.Empty).Insert (placeHolderIndex, newText);
 	}
 
 	public void PublishScore()
