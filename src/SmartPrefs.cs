@@ -177,10 +177,10 @@ public class SmartPrefs : MonoBehaviour {
             if (type.IsArray)
             {
                 // SetArray is found by name, so renaming it breaks nested array fields.
-                MethodInfo structSetterMethod = typeof(SmartPrefs).GetMethod("SetArray");
-                MethodInfo structSetterMethodGeneric = structSetterMethod.MakeGenericMethod(type.GetElementType());
+                MethodInfo arraySetterMethod = typeof(SmartPrefs).GetMethod("SetArray");
+                MethodInfo arraySetterMethodGeneric = arraySetterMethod.MakeGenericMethod(type.GetElementType());
                 
-                structSetterMethodGeneric.Invoke(null, new object[] { fieldKey, value });
+                arraySetterMethodGeneric.Invoke(null, new object[] { fieldKey, value });
 
             }
 
