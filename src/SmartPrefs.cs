@@ -154,8 +154,7 @@ public class SmartPrefs : MonoBehaviour {
         else if (type == typeof(long)) {
             // PlayerPrefs holds no 64-bit integer, so a long is kept as decimal text and GetValue
             // parses it back.
-            String tse = ((long)value).ToString();
-            PlayerPrefs.SetString(fieldKey, tse);
+            PlayerPrefs.SetString(fieldKey, ((long)value).ToString());
 
 
         }
