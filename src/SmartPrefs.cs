@@ -423,9 +423,9 @@ public class SmartPrefs : MonoBehaviour {
     static T[] GetBoolArray<T>(string fieldKey)
     {
         // Reads the Boolean keys SetBoolArray writes; any nonzero stored value reads back as true.
-        var earr = GetIntArray<bool>(fieldKey);
+        var storedBools = GetIntArray<bool>(fieldKey);
         Type type = typeof(T);
-        var returnValue = (from b in earr select (T)Convert.ChangeType(b, type)).ToArray();
+        var returnValue = (from b in storedBools select (T)Convert.ChangeType(b, type)).ToArray();
 
 
 
