@@ -165,7 +165,7 @@ public class UserManager : MonoBehaviour {
 			WorldInfo.Levels[i].ID = 0;
 			
 			WorldInfo.Levels[i].Score = 0;
-			WorldInfo.Levels[i].Status = 1;
+			WorldInfo.Levels[i].Status = (int)t_LevelStatus.LOCKED;
 			WorldInfo.Levels[i].NumberOfTimesPlayed = 0;
 			
 			WorldInfo.Levels[i].TotalStarsCollected = 0;
