@@ -67,7 +67,6 @@ public class UnityAnalyticsCustomEvents
 	/// </summary>
 	public static void WonLevel(int candyGained = 0, int length = 0, string levelName = "", int levelValue = -1, int livesLost = 0, int maxCombo = 0, 
 			int powerDownCollected = 0, int powerUpCollected = 0, int powerUpSpawned = 0, int score = 0, int stars = 0) {
-		string level = levelName;
 		AnalyticsResult res;
 		Dictionary<string,object> dics = new Dictionary<string, object>();
 		dics.Add ("length", length);
@@ -79,7 +78,7 @@ public class UnityAnalyticsCustomEvents
 		dics.Add ("powerUpCollected", powerUpCollected);
 		dics.Add ("score", score);
 		dics.Add ("stars", stars);
-		res = UnityEngine.Analytics.Experimental.AnalyticsEvent.LevelComplete(level, dics);
+		res = UnityEngine.Analytics.Experimental.AnalyticsEvent.LevelComplete(levelName, dics);
 
 		// Each star count becomes a separate event name, so a new star value creates a new event
 		// rather than a new parameter.
@@ -105,7 +104,6 @@ public class UnityAnalyticsCustomEvents
 	/// </summary>
 	public static void LevelQuit(int length = 0, string levelName = "", int levelValue = -1, int livesLost = 0, int maxCombo = 0, 
 			int powerDownCollected = 0, int powerDownSpawned = 0, int powerUpCollected = 0, int powerUpSpawned = 0, int score = 0) {
-		string level = levelName;
 		AnalyticsResult res;
 		Dictionary<string,object> dics = new Dictionary<string, object>();
 		dics.Add ("length", length);
@@ -117,12 +115,11 @@ public class UnityAnalyticsCustomEvents
 		dics.Add ("powerUpSpawned", powerUpSpawned);
 		dics.Add ("powerUpCollected", powerUpCollected);
 		dics.Add ("score", score);
-		res = UnityEngine.Analytics.Experimental.AnalyticsEvent.LevelQuit(level, dics);
+		res = UnityEngine.Analytics.Experimental.AnalyticsEvent.LevelQuit(levelName, dics);
 	}
 
 	public static void LostLevel(int length = 0, string levelName = "", int levelValue = -1, int livesLost = 0, int maxCombo = 0, 
 			int powerDownCollected = 0, int powerDownSpawned = 0, int powerUpCollected = 0, int powerUpSpawned = 0, int score = 0) {
-		string level = levelName;
 		AnalyticsResult res;
 		Dictionary<string,object> dics = new Dictionary<string, object>();
 		dics.Add ("length", length);
@@ -134,7 +131,7 @@ public class UnityAnalyticsCustomEvents
 		dics.Add ("powerUpSpawned", powerUpSpawned);
 		dics.Add ("powerUpCollected", powerUpCollected);
 		dics.Add ("score", score);
-		res = UnityEngine.Analytics.Experimental.AnalyticsEvent.LevelFail(level, dics);
+		res = UnityEngine.Analytics.Experimental.AnalyticsEvent.LevelFail(levelName, dics);
 	}
 
 	/// <summary>
