@@ -173,13 +173,13 @@ public class UnityAnalyticsCustomEvents
 	/// balance at the moment of failure is attached.
 	/// </summary>
 	public static void SoftPurchaseFailed (string productId, string reason = "OUT_OF_CANDY") {
-		string transaction_failed = "soft_transaction_failed";
+		string soft_transaction_failed = "soft_transaction_failed";
 		AnalyticsResult res;
 		Dictionary<string,object> dics = new Dictionary<string, object>();
 		dics.Add("string", productId);
 		dics.Add("reason", reason);
 		dics.Add("remainingCandy", UserManager.PlayerInfo.Candy);
-		res = Analytics.CustomEvent(transaction_failed, dics);
+		res = Analytics.CustomEvent(soft_transaction_failed, dics);
 	}
 
 	public static void SessionLength(int sessionLength)
