@@ -43,19 +43,19 @@ public class LevelList : MonoBehaviour
                 this.LevelPositionInMap.Add(curMapLevel.Level.id, curMapLevel);
 			}
 
-            // Status 2 becomes 3 here, so a level seen once on the map is no longer treated as
+            // UNLOCKING becomes UNLOCKED here, so a level seen once on the map is no longer treated as
             // newly opened on the next visit.
-            if (curMapLevel.Level.levelInfo.Status == 2)
+            if (curMapLevel.Level.levelInfo.Status == (int)t_LevelStatus.UNLOCKING)
             {
-                curMapLevel.Level.levelInfo.Status = 3;
+                curMapLevel.Level.levelInfo.Status = (int)t_LevelStatus.UNLOCKED;
             }
-            else if (curMapLevel.Level.levelInfo.Status == 4)
+            else if (curMapLevel.Level.levelInfo.Status == (int)t_LevelStatus.COMPLETED)
             {
                 // Only the first next level decides how the path is drawn, because the loop always
                 // breaks after one pass.
                 foreach (LevelObject curLevel in curMapLevel.Level.nextLevels)
                 {
-                    if (curLevel.levelInfo.Status == 2)
+                    if (curLevel.levelInfo.Status == (int)t_LevelStatus.UNLOCKING)
                     {
                         curMapLevel.DrawPath();
                     }

@@ -75,8 +75,7 @@ public class LevelMenuMapUI: MonoBehaviour
 						createdLevelBonus++;
 					}
 				
-					// Status 4 is counted as a completed level.
-					if (UserManager.WorldInfo.Levels[i].Status == 4)
+					if (UserManager.WorldInfo.Levels[i].Status == (int)t_LevelStatus.COMPLETED)
 					{
 						if (elementsById[UserManager.WorldInfo.Levels[i].ID].LevelType == MapLevelElementUI.Type.NORMAL)
 						{
